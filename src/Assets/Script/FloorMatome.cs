@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FloorMatome : MonoBehaviour
+{
+    public Transform kaidanTF;
+    public SpriteRenderer kabeSR;
+
+    public FloorNum floorNum;
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class Wapu:MonoBehaviour
+{
+    public Sprite[] syoukanSp;
+    public SpriteRenderer sr;
+    private float time;
+    private int spritemax = 9;
+    private int nowSpNum = -1;
+    private Vector3 outPos = new Vector3(-1000, -1000);
+    void Start () {
+        spritemax = syoukanSp.Length;
+    }
+    public void set(Vector3 pos)
+    {
+        time = 0;
+        this.transform.position = pos;
+    }
+    void Update () {
+        time += Time.deltaTime;
+        int now = (int)(time * 35);
+        if (now < spritemax) {
+            if (nowSpNum != now) {
+                sr.sprite = syoukanSp[now];
+                nowSpNum = now;
+            }
+        }else{
+            if (now <= 19){
+                this.transform.position = outPos;
+                time += 10000;
+            }
+        }
+
+    }
+
+}

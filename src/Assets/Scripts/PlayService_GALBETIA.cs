@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PlayService_GALBETIA : MonoBehaviour {
+
+    void Start() {
+
+    }
+	
+    void Update() {
+	
+	}
+}

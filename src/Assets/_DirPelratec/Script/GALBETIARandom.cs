@@ -1,0 +1,42 @@
+public class GALBETIARandom
+{
+    private static System.Random cRandom = new System.Random(System.Environment.TickCount);
+
+    public GALBETIARandom()
+    {
+    }
+
+    public static float ThreadRandom(float a, float b)
+    {
+        double num = GALBETIARandom.cRandom.NextDouble();
+        float num2 = (float)num;
+        return a + num2 * b;
+    }
+
+    public static float ThreadVaule()
+    {
+        return (float)GALBETIARandom.cRandom.NextDouble();
+    }
+
+    public static float plusMinus()
+    {
+        return (float) ((double) UnityEngine.Random.value >= 0.5 ? -1 : 1);
+    }
+
+    public static float plusMinus(float r)
+    {
+        return (float) ((double) UnityEngine.Random.value >= (double) r ? -1 : 1);
+    }
+
+    public static float plusMinus_range_base1(float plusMin, float r)
+    {
+        float num = (float) ((double) UnityEngine.Random.value >= 0.5 ? -1 : 1);
+        float num2 = plusMin + UnityEngine.Random.value * r;
+        return 1f + num * num2;
+    }
+
+    public static T GetAryRand<T>(T[] ary)
+    {
+        return ary[UnityEngine.Random.Range(0, ary.Length)];
+    }
+}
