@@ -3,7 +3,6 @@ using TMPro;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System;
-using HTUnityPlugins;
 
 public class MainGameUI : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiniJSON;
 using UnityEngine.Events;
 using DG.Tweening;
 
