@@ -39,6 +39,9 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object obj) { }
 
+		public static T FindObjectOfType<T>() where T : Object =>
+			PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
+
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null);

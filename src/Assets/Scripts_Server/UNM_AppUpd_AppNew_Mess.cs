@@ -45,7 +45,7 @@ public class UNM_AppUpd_AppNew_Mess : MonoBehaviour
 				{
                     titlePopWindow.init(true, 400f);
                     titlePopWindow.setumei(L.g("アプデして"));
-                    titlePopWindow.button(L.g("アプデ"), OpenUpdURL);
+                    titlePopWindow.button(L.g("アプデ"), OpenUpdURL, true);
 				}
 			}
         }
@@ -71,7 +71,7 @@ public class UNM_AppUpd_AppNew_Mess : MonoBehaviour
 					{
                         titlePopWindow.init(true, 400f);
                         titlePopWindow.setumei(L.g("アプデして"));
-                        titlePopWindow.button(L.g("アプデ"), OpenUpdURL);
+                        titlePopWindow.button(L.g("アプデ"), OpenUpdURL, true);
 					}
 					OverloadWindowMana.inst.ComMesageButton1("",
 						L.g("アプデして"),

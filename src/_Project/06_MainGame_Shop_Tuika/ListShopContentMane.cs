@@ -318,7 +318,7 @@ public class ListShopContentMane : ExtendsListContentMane
 			int fireSordId = lvup2ttttt;
 
 			KakeraParameMane kps = myManaC.kakeraParaMana;
-			ShopParame spc = shopParameMane.getData (fireSordId + 4);
+			ShopParame spc = shopParameMane.getData (fireSordId + 3);
 
 			//確認前に買えなくされちゃう
 			int FTimes = shopParameMane.fireSordTimes [fireSordId];

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SoldierListContent : MonoBehaviour
+{
+	// TODO(skeleton) issue 8
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GoldItemGetWindow : MonoBehaviour
+{
+	// TODO(skeleton) issue 8
+	public void setStart(int floor, int boxLV) { }
+}
