@@ -1,0 +1,202 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>Builds the scene the game's scripts expect (the Unity scene itself is missing): the
+/// game's managers and windows under an inactive root, their fields filled by a small reflective
+/// wiring plus the explicit lines below where the code needs more; then it activates the root.</summary>
+public static class Scene
+{
+	private static GameObject root, title, game, prefabs;
+	private static Camera gameCamera;
+	private static readonly Dictionary<Type, Component> instances = new Dictionary<Type, Component>();
+	private static readonly Queue<Component> unwired = new Queue<Component>();
+
+	// Managers and windows outside FirstLoad's game object: they wake on the title screen.
+	private static readonly HashSet<string> TitleSide = new HashSet<string>
+	{
+		"FirstLoad", "FisrtStartSceenCamera", "TitlePopWindow", "TitleLangeChWindow", "GameEndKakuninWindow", "AndroidEscapeFunc",
+		"ScreenTranslationOverRideWall", "InitInstMana", "AwakeInitMana", "AllLoadingScreen", "SelectOneWindow_HousyuKakutokuWindow",
+		"SaveDataVIroMana", "DataVIro81Wrapper", "StaticMana", "DebugMana", "LoadBackCanvas", "UnityIAP_Mediator", "L", "AudioMana",
+		"CloudSaveLoadMana", "CloudSaveLoadViewMana", "GP_SavedGames_GALBETIA", "GP_SineIn_GALBETIA", "IOS_iCloud_GALBETIA",
+		"DataStrSaveLoad", "SavePHP", "LoadPHP", "SarberInfo", "AdsMana", "WWWMana", "GetTIME", "GetMIDMana", "GetNIDMana",
+		"UNM_AppUpd_AppNew_Mess", "OverloadWindowMana", "CommonPopWindow", "IcoGraMana", "ServerPlayer181", "GetKakinSerber",
+		"ScreenRate", "GameCamera", "BackAnime_Thread", "CamrraScriptExt", "ThreedSyori", "PlayService_GALBETIA",
+	};
+
+	// Prefabs the code instantiates: kept under an inactive holder, as assets are.
+	private static readonly HashSet<string> PrefabFields = new HashSet<string>
+	{
+		"PFloor", "PEneC", "PDropItem", "PDropGoldItem", "PMyC", "PNum1_19", "PGetItem", "PGetGoldItem",
+		"Num1P", "GetCoinP", "GetItemP", "GeteColdItemP", "content",
+	};
+
+	// Types with one object per field that holds them, not one for the whole scene.
+	private static readonly HashSet<string> PerField = new HashSet<string> { "Syoukan", "Wapu", "UIScroll", "LoguinBonusPlusDayPanalOne" };
+
+	// Rows, prefab parts and the list base class: no scene object of their own.
+	private static readonly HashSet<string> NotInScene = new HashSet<string>
+	{
+		"Enemy", "My", "FloorMatome", "FloorNum", "DamegeText", "GetCoin", "GetItem", "UIScrollContent", "HeroListContent",
+		"SoldierListContent", "ShopListContent", "KakeraListContent", "InfoItem", "LoguinBonusPlusDayPanalOne", "Syoukan", "Wapu",
+		"UIScroll", "ButtonScript", "ButtonScriptEnter", "ButtonScriptUpDownClick", "ButtonScriptUpDownExit", "ButtonW",
+		"ExtendsListContentMane", "FirstL", "FirstL_TMP", "ConsoleProRemoteServer", "DropItemAnim", "BlueSuisyouAnime_Crystal_Takarabako",
+		"ES2Load", "NoTouchHantei",
+	};
+
+	// Lengths of the arrays the code indexes (Type.field); other arrays start empty.
+	private static readonly Dictionary<string, int> ArrayLength = new Dictionary<string, int>
+	{
+		["DougaAdKakuninWindow.textList"] = 7, ["OptionMana.labeTMPList"] = 12, ["OuenWindowC.textLabelList1"] = 3,
+		["OuenWindowC.textLabelList2"] = 3, ["OuenWindowC.textLabelList3"] = 4, ["Syoukan.syoukanSp"] = 10, ["Wapu.syoukanSp"] = 10,
+		["SkillTounokakeraGraMan.skill"] = 13, ["SkillTounokakeraGraMan.item"] = 58, ["SkillTounokakeraGraMan.shop"] = 8,
+		["FloorMana.numSp"] = 10, ["FisrtStartSceenCamera.kumoSP"] = 3,
+		["BackAnime_Thread.kumoSR"] = 3, ["BackAnime_Thread.kumoSP"] = 3, ["HeroGraMane.hero"] = 11, ["HeroGraMane.hero2"] = 11,
+		["HeroGraMane.hero3"] = 11,
+	};
+
+	// Windows and marks the game opens itself: inactive at the start.
+	private static readonly string[] StartInactive =
+	{
+		"TitlePopWindow", "TitleLangeChWindow", "GameEndKakuninWindow", "CommonPopWindow", "LoadBackCanvas", "AllLoadingScreen",
+		"SelectOneWindow_HousyuKakutokuWindow", "ItemGetWindow", "GoldItemGetWindow", "DougaAdKakuninWindow", "MassageWindow",
+		"AutoHuinOpWindow", "LoguinBonusPlusWindow", "TimeRankingWindow_housyu", "TimeRankingWindow_select", "KumoTakarabako",
+		"InfoWindow", "HuguaiHoukokuNet", "OuenWindowC", "CloudSaveLoadViewMana", "BlueSuisyouAnime",
+	};
+
+	public static GameObject Build()
+	{
+		instances.Clear();
+		unwired.Clear();
+		root = new GameObject("Scene");
+		root.SetActive(false);
+		title = Child(root, "Title");
+		game = Child(root, "Game");
+		prefabs = Child(root, "Prefabs");
+		prefabs.SetActive(false);
+		gameCamera = Child(title, "GameCamera").AddComponent<Camera>();
+		gameCamera.orthographicSize = Screen.height / 2f;
+
+		// Every manager and window of the game: one object each, those the others' Awake needs first.
+		foreach (var t in new[] { typeof(InitInstMana), typeof(SaveDataVIroMana), typeof(AudioMana), typeof(L) }) Get(t);
+		foreach (var t in typeof(FirstLoad).Assembly.GetTypes())
+			if (typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType && t.Assembly == typeof(FirstLoad).Assembly && !NotInScene.Contains(t.Name))
+				Get(t);
+		Get<InitInstMana>().gameObject.name = "InitMana";
+
+		// FirstLoad's own objects: the game (inactive until START) and the loading canvas with its six children.
+		var firstLoad = Get<FirstLoad>();
+		firstLoad.game = game;
+		firstLoad.loadCanmpas = Child(title, "loadCanvas");
+		for (int i = 0; i < 6; i++) Child(firstLoad.loadCanmpas, "loadCanvas" + i);
+		firstLoad.loadCamera = Child(title, "loadCamera").AddComponent<Camera>();
+		foreach (var list in new ExtendsListContentMane[] { Get<ListHeroContentMane>(), Get<ListSoldierContentMane>(), Get<ListShopContentMane>() })
+		{
+			var scroll = Child(list.gameObject, "uiScroll").AddComponent<UIScroll>();
+			scroll.listContentMane = list;
+			list.uiScrollC = scroll;
+			unwired.Enqueue(scroll);
+		}
+		var kumo = Get<FisrtStartSceenCamera>();
+		kumo.kumo = Enumerable.Range(0, 12).Select(i => Make(typeof(SpriteRenderer), kumo, "kumo" + i, false)).Cast<SpriteRenderer>().Select(r => r.transform).ToArray();
+		Get<SkillTounokakeraGraMan>().shopScale = Enumerable.Repeat(1f, 8).ToArray();
+
+		while (unwired.Count > 0) Wire(unwired.Dequeue());
+
+		Get<HeroGraMane>().soldierInspectorDirect = Enumerable.Range(0, Get<ParameMane>().dataMy.param.Count * 11).Select(i => Blank("soldier" + i)).ToArray();
+		Get<GameCamera>().enabled = false;
+		Get<BackAnime_Thread>().enabled = false;
+		foreach (var name in StartInactive) instances.First(p => p.Key.Name == name).Value.gameObject.SetActive(false);
+		Get<FisrtStartSceenCamera>().backWallObj.SetActive(false);
+
+		root.SetActive(true);
+		return root;
+	}
+
+	public static T Get<T>() where T : Component => (T)Get(typeof(T));
+
+	/// <summary>The scene's one object of a type, made on demand.</summary>
+	public static Component Get(Type t)
+	{
+		if (instances.TryGetValue(t, out var c)) return c;
+		var go = Child(TitleSide.Contains(t.Name) ? title : game, t.Name);
+		c = go.AddComponent(t);
+		instances[t] = c;
+		unwired.Enqueue(c);
+		return c;
+	}
+
+	private static GameObject Child(GameObject parent, string name)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	private static Sprite Blank(string name) => new Sprite { name = name };
+
+	private static bool IsGame(Type t) => t.Assembly == typeof(FirstLoad).Assembly;
+
+	/// <summary>Fills every null Object field (public or [SerializeField]) of a game component.</summary>
+	private static void Wire(Component c)
+	{
+		bool inPrefab = !c.gameObject.activeInHierarchy && c.transform.root == root.transform && IsUnder(c.transform, prefabs.transform);
+		for (var t = c.GetType(); t != null && IsGame(t); t = t.BaseType)
+			foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly) continue;
+				var ft = f.FieldType;
+				if (ft.IsArray && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetElementType()))
+				{
+					if (f.GetValue(c) is Array a && a.Length > 0) continue;
+					ArrayLength.TryGetValue(t.Name + "." + f.Name, out int n);
+					var arr = Array.CreateInstance(ft.GetElementType(), n);
+					for (int i = 0; i < n; i++) arr.SetValue(Make(ft.GetElementType(), c, f.Name + i, inPrefab), i);
+					f.SetValue(c, arr);
+				}
+				else if (typeof(UnityEngine.Object).IsAssignableFrom(ft) && (f.GetValue(c) as UnityEngine.Object) == null)
+					f.SetValue(c, Make(ft, c, f.Name, inPrefab));
+			}
+	}
+
+	private static bool IsUnder(Transform t, Transform parent)
+	{
+		for (; t != null; t = t.parent) if (t == parent) return true;
+		return false;
+	}
+
+	private static UnityEngine.Object Make(Type t, Component owner, string name, bool inPrefab)
+	{
+		if (t == typeof(GameObject)) return Child(PrefabFields.Contains(name) ? prefabs : owner.gameObject, name);
+		if (t == typeof(Transform) || t == typeof(RectTransform)) return Child(owner.gameObject, name).transform;
+		if (t == typeof(Sprite)) return Blank(name);
+		if (t == typeof(AudioClip)) return new AudioClip { name = name };
+		if (t == typeof(Camera)) return gameCamera;
+		if (typeof(ScriptableObject).IsAssignableFrom(t))
+			return (UnityEngine.Object)typeof(DataTables).GetMethod(nameof(DataTables.Load)).MakeGenericMethod(t).Invoke(null, null);
+		if (IsGame(t) && !typeof(Selectable).IsAssignableFrom(t))
+		{
+			if (PrefabFields.Contains(name)) return Part(t, prefabs, name);
+			if (PerField.Contains(t.Name)) return Part(t, owner.gameObject, name);
+			if (inPrefab || t.IsAbstract) return null;
+			return Get(t);
+		}
+		if (t == typeof(Graphic) || t == typeof(MaskableGraphic)) t = typeof(Image);
+		var comp = Child(owner.gameObject, name).AddComponent(t);
+		if (comp is SpriteRenderer sr) sr.sprite = Blank(name);
+		if (comp is Image im) im.sprite = Blank(name);
+		if (IsGame(t)) unwired.Enqueue(comp);
+		return comp;
+	}
+
+	/// <summary>An object of its own carrying t (a prefab or a per-field part), wired in turn.</summary>
+	private static Component Part(Type t, GameObject parent, string name)
+	{
+		var c = Child(parent, name).AddComponent(t == typeof(GameObject) ? typeof(Transform) : t);
+		unwired.Enqueue(c);
+		return c;
+	}
+}
