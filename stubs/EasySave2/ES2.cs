@@ -9,6 +9,7 @@ using System.Linq;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
 using UnityEngine;
 
 public class ES2Settings { }
@@ -44,8 +45,11 @@ public static class ES2
 		File.Move(tmp, file, true);
 	}
 
+	// Easy Save writes doubles as they are: Infinity and NaN too (BigDoubleGALBETIA.load expects them back).
+	internal static readonly JsonSerializerOptions Options = new JsonSerializerOptions { NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals };
+
 	internal static JsonObject Entry(Type t, object value) =>
-		new JsonObject { ["type"] = TypeName(t), ["value"] = JsonSerializer.SerializeToNode(value, t) };
+		new JsonObject { ["type"] = TypeName(t), ["value"] = JsonSerializer.SerializeToNode(value, t, Options) };
 
 	private static void Put(string path, Type t, object value)
 	{
@@ -64,7 +68,7 @@ public static class ES2
 		if (e == null) throw new KeyNotFoundException("ES2: no tag " + path);
 		if ((string)e["type"] != TypeName(typeof(T)))
 			throw new InvalidCastException("ES2: " + path + " holds " + (string)e["type"] + ", not " + TypeName(typeof(T)));
-		return e["value"].Deserialize<T>();
+		return e["value"].Deserialize<T>(Options);
 	}
 
 	public static void Save<T>(T param, string path) => Put(path, typeof(T), param);
