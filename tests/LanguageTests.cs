@@ -1,0 +1,138 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// L (the language, its texts and number units) and the title screen's language window and back key.
+public class LanguageTests
+{
+	static L StartL(SystemLanguage system)
+	{
+		Application.systemLanguage = system;
+		return TestGame.Make<L>();
+	}
+
+	static T Inactive<T>() where T : Component
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		return go.AddComponent<T>();
+	}
+
+	static T New<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
+
+	static void Back()
+	{
+		Input.Back();
+		PlayerLoop.Frame(0.1f);
+	}
+
+	[Fact]
+	public void LanguageIsTheSavedChoiceElseTheSystems()
+	{
+		TestGame.Fresh();
+		SaveTests.Start();
+		StartL(SystemLanguage.Korean);
+		Assert.Equal(4, L.getContry());
+		StartL(SystemLanguage.French);
+		Assert.Equal(1, L.getContry());
+
+		DataVIro13.inst.setLange = 3;
+		StartL(SystemLanguage.Japanese);
+		Assert.Equal(2, L.getContry());
+	}
+
+	[Fact]
+	public void PickedLanguageIsSavedAndReadAtTheNextStart()
+	{
+		TestGame.Fresh();
+		SaveTests.Start();
+		TestGame.Make<AudioMana>().sound = New<AudioSource>();
+		var title = Inactive<FisrtStartSceenCamera>();
+		title.lClass = StartL(SystemLanguage.Japanese);
+		title.startText = New<TextMeshProUGUI>();
+		title.langeChButtonText = New<TextMeshProUGUI>();
+		title.backUpButtonText = New<TextMeshProUGUI>();
+		title.backWallObj = new GameObject();
+		title.titleLangeChWindow = New<TitleLangeChWindow>();
+		title.titleLangeChWindow.fisrtStartSceenCamera = title;
+
+		title.langSelectButtonOn(5);
+		Assert.Equal(5, L.getContry());
+		Assert.Equal("言語選択", title.langeChButtonText.text);
+		Assert.False(title.titleLangeChWindow.gameObject.activeSelf);
+		Assert.False(title.backWallObj.activeSelf);
+		SaveTests.Play(1f);
+
+		SaveTests.Start();
+		StartL(SystemLanguage.Japanese);
+		Assert.Equal(5, L.getContry());
+	}
+
+	[Fact]
+	public void NumbersAreWrittenWithTheUnitsOfTheLanguage()
+	{
+		TestGame.Fresh();
+		SaveTests.Start();
+		StartL(SystemLanguage.Japanese);
+		Assert.Equal("9999", L.Tani(9999));
+		Assert.Equal("1万", L.Tani(10000));
+		Assert.Equal("9999万9999", L.Tani(99999999));
+		Assert.Equal("1億5万", L.Tani(100050000));
+		Assert.Equal("1a5000京", L.Tani(new BigDoubleGALBETIA(1.5e20)));
+		Assert.Equal("2.5", L.Tani(2.5f));
+		Assert.Equal(new[] { 9, 9, 9, 9, 10, 9, 9, 9, 9 }, L.TaniA(new BigDoubleGALBETIA(99999999)));
+		Assert.Equal(new[] { 11, 1 }, L.TaniA(new BigDoubleGALBETIA(1e8)));
+
+		StartL(SystemLanguage.English);
+		Assert.Equal("999", L.Tani(999));
+		Assert.Equal("1K234", L.Tani(1234));
+		Assert.Equal("1a", L.Tani(1e15));
+		Assert.Equal(new[] { 4, 3, 2, 10, 1 }, L.TaniA(new BigDoubleGALBETIA(1234)));
+		var z = new BigDoubleGALBETIA().set(new double[] { 1, 90, 91 });
+		Assert.Equal("1z", L.Tani(z));
+		Assert.Equal(new[] { 39, 1 }, L.TaniASprit(L.TaniA(z)));
+		var aa = new BigDoubleGALBETIA().set(new double[] { 1, 93, 94 });
+		Assert.Equal("1aa", L.Tani(aa));
+		Assert.Equal(new[] { 14, 14, 1 }, L.TaniASprit(L.TaniA(aa)));
+	}
+
+	[Fact]
+	public void BackKeyRunsTheTopWindowElseOpensTheQuitWindow()
+	{
+		TestGame.Fresh();
+		SaveTests.Start();
+		StartL(SystemLanguage.Japanese);
+		((IList)typeof(AndroidEscapeFunc).GetField("funcList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		TestGame.Make<AudioMana>().sound = New<AudioSource>();
+		var quit = Inactive<GameEndKakuninWindow>();
+		quit.setumeiText = New<TextMeshProUGUI>();
+		quit.yesButtonText = New<Text>();
+		quit.noButtonText = New<Text>();
+		TestGame.Make<AndroidEscapeFunc>().gameEndKakuninWindow = quit;
+		var log = new List<string>();
+		GameObject a = new GameObject("a"), b = new GameObject("b"), c = new GameObject("c");
+		AndroidEscapeFunc.AddEscapeFunc(a, () => log.Add("a"));
+		AndroidEscapeFunc.AddEscapeFunc(b, () => log.Add("b"));
+		AndroidEscapeFunc.AddEscapeFunc(a, () => log.Add("a2"));
+		AndroidEscapeFunc.AddEscapeFunc(c, null);
+
+		Back();
+		Assert.Empty(log);
+		AndroidEscapeFunc.RemoveEscapeFunc(c);
+		Back();
+		AndroidEscapeFunc.RemoveEscapeFunc(a);
+		Back();
+		Assert.Equal(new[] { "a2", "b" }, log);
+
+		b.SetActive(false);
+		Back();
+		Assert.True(quit.gameObject.activeSelf);
+		Assert.Equal("ゲームを終了しますか", quit.setumeiText.text);
+		Back();
+		Assert.False(quit.gameObject.activeSelf);
+	}
+}
