@@ -251,7 +251,7 @@ public class MainParameMana : MonoBehaviour
         for (var i = 0; i < getTimes - 1; i++)
             kakeraParaMana.LVUPITEM_GetItemFromItemID(itemID, false, true);
 
-        item = kakeraParaMana.LVUPITEM_GetItemFromItemID(itemID);
+        item = kakeraParaMana.LVUPITEM_GetItemFromItemID(itemID, true);
 
         if (item != null) windowUIMana.onTakarabakoWindow(item, skillTounokakeraGraMane.item[item.itemID]);
     }
@@ -263,7 +263,7 @@ public class MainParameMana : MonoBehaviour
         for (var i = 0; i < itemTimes - 1; i++)
             kakeraParaMana.LVUPITEM_GetItemFromItemID(46, false, true);
 
-        item = kakeraParaMana.LVUPITEM_GetItemFromItemID(46);
+        item = kakeraParaMana.LVUPITEM_GetItemFromItemID(46, true);
 
         if (item != null)
         {
@@ -282,7 +282,7 @@ public class MainParameMana : MonoBehaviour
         for (var i = 0; i < itemTimes - 1; i++)
             kakeraParaMana.LVUPITEM_GetItemFromItemID(46, false, true);
 
-        item = kakeraParaMana.LVUPITEM_GetItemFromItemID(46);
+        item = kakeraParaMana.LVUPITEM_GetItemFromItemID(46, true);
 
         if (item != null)
         {
