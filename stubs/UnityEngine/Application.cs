@@ -154,7 +154,14 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Object Load(string path) => Load<Sprite>(path);
+		/// <summary>The game loads its sprite prefabs this way (EnemyGraMane): an inactive prefab carrying a SpriteRenderer with the placeholder.</summary>
+		public static Object Load(string path)
+		{
+			var prefab = new GameObject(Path.GetFileName(path));
+			prefab.SetActive(false);
+			prefab.AddComponent<SpriteRenderer>().sprite = Load<Sprite>(path);
+			return prefab;
+		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
