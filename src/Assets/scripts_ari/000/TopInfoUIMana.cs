@@ -1,10 +1,39 @@
 using UnityEngine;
 
+// 上のバー（コイン・勇者・兵士・最上階・封印）
 public class TopInfoUIMana : MonoBehaviour
 {
-	// TODO(skeleton) issue 8
 	public static TopInfoUIMana inst;
+
 	public TopInfoUITextMana topInfoUITextMana;
-	public void ChangePosY(float y) { }
-	public float GetTopJumpLine(Camera camera) { return 0f; }
+
+	// バー全体
+	public RectTransform topInfoRT;
+
+	// バーの下端：ここより上をダブルタップすると最上階へ飛ぶ
+	public RectTransform jumpLineRT;
+
+	private float baseY;
+
+	private void Awake()
+	{
+		inst = this;
+		baseY = topInfoRT.localPosition.y;
+	}
+
+	//---広告の高さぶん下にずらす
+	public void ChangePosY(float y)
+	{
+		Vector3 v = topInfoRT.localPosition;
+		v.y = baseY - y;
+		topInfoRT.localPosition = v;
+	}
+
+	//---バーの下端のワールド座標Y
+	public float GetTopJumpLine(Camera camera)
+	{
+		Vector3 v = jumpLineRT.position;
+		v.z = 1f;
+		return camera.ScreenToWorldPoint(v).y;
+	}
 }
