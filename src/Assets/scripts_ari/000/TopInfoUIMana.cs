@@ -7,9 +7,6 @@ public class TopInfoUIMana : MonoBehaviour
 
 	public TopInfoUITextMana topInfoUITextMana;
 
-	// バー全体
-	public RectTransform topInfoRT;
-
 	// バーの下端：ここより上をダブルタップすると最上階へ飛ぶ
 	public RectTransform jumpLineRT;
 
@@ -18,15 +15,15 @@ public class TopInfoUIMana : MonoBehaviour
 	private void Awake()
 	{
 		inst = this;
-		baseY = topInfoRT.localPosition.y;
+		baseY = transform.localPosition.y;
 	}
 
 	//---広告の高さぶん下にずらす
 	public void ChangePosY(float y)
 	{
-		Vector3 v = topInfoRT.localPosition;
+		Vector3 v = transform.localPosition;
 		v.y = baseY - y;
-		topInfoRT.localPosition = v;
+		transform.localPosition = v;
 	}
 
 	//---バーの下端のワールド座標Y
