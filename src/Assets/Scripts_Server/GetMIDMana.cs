@@ -1,10 +1,63 @@
+using System.Collections.Generic;
 using UnityEngine;
+using DG.Tweening;
 
+//サーバが作るプレイヤーのID(MID)、一度もらったらセーブ(pto15[2])に残す
 public class GetMIDMana : MonoBehaviour
 {
-	// TODO(skeleton) issue 10
 	public static GetMIDMana inst;
-	public bool IsGet() { return false; }
-	public string GetMIDStr() { return string.Empty; }
-	public double GetMID(bool b = false) { return 0; }
+
+	private ReWWW reWWW;
+
+	void Awake()
+	{
+		inst = this;
+	}
+
+	public bool IsGet()
+	{
+		return DataVIro81.inst.pto15[2] > 0;
+	}
+
+	public string GetMIDStr()
+	{
+		return DataVIro81.inst.pto15[2] + string.Empty;
+	}
+
+	//まだなければサーバにもらいに行く、notSendは見るだけ
+	public double GetMID(bool notSend = false)
+	{
+		if (!notSend && !IsGet())
+			Send();
+		return DataVIro81.inst.pto15[2];
+	}
+
+	void Send()
+	{
+		if (reWWW == null)
+			reWWW = new ReWWW(TTKURL.url_GetMID181, 3);
+
+		if (reWWW.IsNow())
+			return;
+
+		reWWW.SendDict.Clear();
+		reWWW.SendDict.Add("s_key", "YOUR_MID_KEY");
+		reWWW.SendDict.Add("s_id", PlayerIDMana.GetID() + "");
+		reWWW.SendDict.Add("s_os", SystemData.GetOSStr());
+		reWWW.SendDict.Add("s_var", MainParameMana.currentVarInt + "");
+		reWWW.POST(Receive, 2);
+	}
+
+	void Receive(Dictionary<string, string> dict)
+	{
+		if (dict != null && dict.ContainsKey("mid"))
+		{
+			DataVIro81.inst.pto15[2] = double.Parse(dict["mid"]);
+			DataVIro81.inst.SAVE();
+		}
+		else
+		{
+			DOVirtual.DelayedCall(6f + Random.value * 3f, () => GetMID());
+		}
+	}
 }

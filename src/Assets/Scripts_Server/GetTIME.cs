@@ -1,22 +1,106 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
+//サーバの時間
 public class GetTIME : MonoBehaviour
 {
-	// TODO(skeleton) issue 10
 	public static GetTIME inst;
-	public GetVarAndTime getVarAndTime = new GetVarAndTime();
-	public void StartFunc(UnityAction<int, double> func) { }
-	public double GetNetTimeSec() { return 0; }
-	public double GetMaxNowTime_NetOrDvice() { return 0; }
-	public bool IsOKLastTime() { return false; }
-	public void GetAppPause() { }
-	public void SetServerInfo_TimeServer(string k1, string k2, string k3) { }
 
+	public GetVarAndTime getVarAndTime = new GetVarAndTime();
+
+	//最後に受け取ったサーバの時間と、その時の起動からの時間
+	double netTime = 0;
+	float netRealTime;
+
+	//時間サーバ（サーバ情報で切り替わる）
+	string timeURL = TTKURL.url_GetTime;
+	string timeKey = "YOUR_TIME_KEY";
+	string timeResKey = "time";
+
+	void Awake()
+	{
+		inst = this;
+	}
+
+	//func(1, サーバのunixTime) 接続できないときは func(0, 0)
+	public void StartFunc(UnityAction<int, double> func)
+	{
+		WWWMana.inst.tempDict.Clear();
+		WWWMana.inst.tempDict.Add("s_key", timeKey);
+		WWWMana.inst.POST((dict) => Receive(dict, func), timeURL, WWWMana.inst.tempDict, 2);
+	}
+
+	void Receive(Dictionary<string, string> dict, UnityAction<int, double> func)
+	{
+		if (dict != null && dict.ContainsKey(timeResKey))
+		{
+			netTime = double.Parse(dict[timeResKey]);
+			netRealTime = Time.realtimeSinceStartup;
+			func(1, netTime);
+		}
+		else
+		{
+			func(0, 0);
+		}
+	}
+
+	//今のサーバの時間、まだ受け取っていなければ0
+	public double GetNetTimeSec()
+	{
+		if (netTime <= 0)
+			return 0;
+		return Math.Floor(netTime + (Time.realtimeSinceStartup - netRealTime));
+	}
+
+	public double GetMaxNowTime_NetOrDvice()
+	{
+		return Math.Max(GetNetTimeSec(), GALBETIATime.getNowTime());
+	}
+
+	//端末の時計がサーバと180秒以内
+	public bool IsOKLastTime()
+	{
+		return netTime > 0 && GALBETIAMath.adsSa(GetNetTimeSec(), GALBETIATime.getNowTime()) < 180;
+	}
+
+	//バックグラウンド中に端末の時計を変えられるので、もう一度もらうまで使わない
+	public void GetAppPause()
+	{
+		netTime = 0;
+	}
+
+	//"0"はそのまま
+	public void SetServerInfo_TimeServer(string k1, string k2, string k3)
+	{
+		if (k1 != "0") timeURL = k1;
+		if (k2 != "0") timeKey = k2;
+		if (k3 != "0") timeResKey = k3;
+	}
+
+	//アプデのお知らせ
 	public class GetVarAndTime
 	{
-		public void SetServerInfo_UpdAndTime(double updtime, int updvar, Dictionary<string, string> dict) { }
-		public bool CheckAppUpd() { return false; }
+		double updtime;
+		int updvar;
+		double serverTime;
+		float serverRealTime;
+
+		public void SetServerInfo_UpdAndTime(double updtime, int updvar, Dictionary<string, string> dict)
+		{
+			this.updtime = updtime;
+			this.updvar = updvar;
+			serverTime = double.Parse(dict["time"]);
+			serverRealTime = Time.realtimeSinceStartup;
+		}
+
+		//新しいバージョンが出ていて、公開の時間を過ぎている
+		public bool CheckAppUpd()
+		{
+			if (updvar == 0 || updtime == 0)
+				return false;
+			return updvar > VerasionMana.currentVarInt && serverTime + (Time.realtimeSinceStartup - serverRealTime) > updtime;
+		}
 	}
 }
