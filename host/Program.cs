@@ -14,6 +14,7 @@ public static class Program
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		PlayerLoop.speed = float.TryParse(Environment.GetEnvironmentVariable("GAME_SPEED"), out float speed) ? speed : 1f;
 		Scene.Build();
 		PlayerLoop.Frame(Step);
 		string line;
@@ -26,6 +27,7 @@ public static class Program
 			catch (Exception ex) { Console.WriteLine("error: " + ex.GetBaseException().Message); }
 		}
 		while (!PlayerLoop.quitting) PlayerLoop.Frame(Step);
+		Environment.Exit(0);
 		return 0;
 	}
 

@@ -35,7 +35,7 @@ public static class Scene
 	};
 
 	// Types with one object per field that holds them, not one for the whole scene.
-	private static readonly HashSet<string> PerField = new HashSet<string> { "Syoukan", "Wapu", "UIScroll", "LoguinBonusPlusDayPanalOne" };
+	private static readonly HashSet<string> PerField = new HashSet<string> { "Syoukan", "Wapu", "LoguinBonusPlusDayPanalOne" };
 
 	// Rows, prefab parts and the list base class: no scene object of their own.
 	private static readonly HashSet<string> NotInScene = new HashSet<string>
@@ -54,7 +54,7 @@ public static class Scene
 		["OuenWindowC.textLabelList2"] = 3, ["OuenWindowC.textLabelList3"] = 4, ["Syoukan.syoukanSp"] = 10, ["Wapu.syoukanSp"] = 10,
 		["SkillTounokakeraGraMan.skill"] = 13, ["SkillTounokakeraGraMan.item"] = 58, ["SkillTounokakeraGraMan.shop"] = 8,
 		["FloorMana.numSp"] = 10, ["FisrtStartSceenCamera.kumoSP"] = 3,
-		["BackAnime_Thread.kumoSR"] = 3, ["BackAnime_Thread.kumoSP"] = 3, ["HeroGraMane.hero"] = 11, ["HeroGraMane.hero2"] = 11,
+		["BackAnime_Thread.kumoSR"] = 14, ["MainTuchCheck.skillButtonList"] = 4, ["ZikkouSkillManager.skillTimeText"] = 4, ["BackAnime_Thread.kumoSP"] = 3, ["HeroGraMane.hero"] = 11, ["HeroGraMane.hero2"] = 11,
 		["HeroGraMane.hero3"] = 11,
 	};
 
@@ -102,11 +102,49 @@ public static class Scene
 		}
 		var kumo = Get<FisrtStartSceenCamera>();
 		kumo.kumo = Enumerable.Range(0, 12).Select(i => Make(typeof(SpriteRenderer), kumo, "kumo" + i, false)).Cast<SpriteRenderer>().Select(r => r.transform).ToArray();
+		// The glyphs of the damage numbers, looked up by name (Effect.firstInit2).
+		var effect = Get<Effect>();
+		effect.num1List = Enumerable.Range(0, 10).Select(i => "Num1_" + i).Concat(Enumerable.Range(1, 4).Select(i => "Num1_j" + i))
+			.Concat(new[] { "Num1_K", "Num1_M", "Num1_B", "Num1_T" }).Concat(Enumerable.Range(1, 26).Select(i => "Num1_e" + i)).Select(Blank).ToList();
+		effect.num2NList = Enumerable.Range(0, 45).Select(i => Blank("Num2_" + i)).ToList();
 		Get<SkillTounokakeraGraMan>().shopScale = Enumerable.Repeat(1f, 8).ToArray();
 
-		while (unwired.Count > 0) Wire(unwired.Dequeue());
+		while (unwired.Count > 0) { var wc = unwired.Dequeue(); if (Environment.GetEnvironmentVariable("SCENE_DEBUG") != null) Console.Error.WriteLine("wire " + PlayerLoop.PathOf(wc.gameObject) + " " + wc.GetType().Name); Wire(wc); }
+
+		// The floor prefab's walls, which the first floor loses (EnemyFloorManager.gameStart).
+		var floor = Get<FloorMana>().PFloor.gameObject;
+		Child(floor, "rightKabe");
+		Child(floor, "bottomKabe");
 
 		Get<HeroGraMane>().soldierInspectorDirect = Enumerable.Range(0, Get<ParameMane>().dataMy.param.Count * 11).Select(i => Blank("soldier" + i)).ToArray();
+		// Where the windows' parts sit: the bottom menu's lists, the options window, the debug overlay.
+		var ui = Get<MainGameUI>();
+		foreach (var list in new[] { ui.listHeroContentMane.gameObject, ui.listSoldierContentMana.gameObject, ui.kakeraList, ui.shopList })
+			Inactive(list, ui.mainList);
+		Inactive(Get<ListShopContentMane>().gameObject, ui.shopList);
+		Inactive(ui.mainList, null);
+		var option = Get<OptionMana>();
+		option.optionBack.transform.SetParent(game.transform, false);
+		option.transform.SetParent(option.optionBack.transform, false);
+		foreach (var label in option.labeTMPList) label.transform.SetParent(option.windowOption.transform, false);
+		Get<SnsFunc>().transform.SetParent(option.windowOption.transform, false);
+		foreach (var w in new[] { option.optionBack, option.windowOption, option.windowCredit, option.windowInfo, option.windowOuen, option.windowHoukoku, option.wallBackObj, option.bottomMenuBlackWall })
+			Inactive(w, null);
+		// The main canvas spans the screen.
+		var mainGame = Get<MainGame>();
+		mainGame.mainUIRT.sizeDelta = new Vector2(Screen.width, Screen.height);
+		Get<TutorialManager>().mainUIRT = mainGame.mainUIRT;
+		// The backdrops that block a tap on the game, shared with the windows that raise them.
+		var touch = Get<MainTuchCheck>();
+		touch.optionWindow = Get<SnsFunc>().optionBackObj = option.optionBack;
+		Inactive(touch.uiWallBackObj = Get<WindowUIMana>().wallBackObj, null);
+		touch.kakinLoadBackObj = Get<LoadBackCanvas>().gameObject;
+		// The title's texts and buttons are on the loading canvas, which goes when the game starts.
+		var titleCam = Get<FisrtStartSceenCamera>();
+		foreach (var part in new Component[] { titleCam.startText, titleCam.startLoadImage, titleCam.imageA, titleCam.imageB, titleCam.backUpButtonImage, titleCam.backUpButtonText,
+			titleCam.langeChButtonImage, titleCam.langeChButtonText, titleCam.loadCanvasGroup, titleCam.langSelectButton.transform })
+			part.transform.SetParent(firstLoad.loadCanmpas.transform, false);
+		Get<DebugFPS>().transform.SetParent(Get<DebugMana>().transform.Find("FPSObj"), false);
 		Get<GameCamera>().enabled = false;
 		Get<BackAnime_Thread>().enabled = false;
 		foreach (var name in StartInactive) instances.First(p => p.Key.Name == name).Value.gameObject.SetActive(false);
@@ -136,6 +174,12 @@ public static class Scene
 		return go;
 	}
 
+	private static void Inactive(GameObject go, GameObject parent)
+	{
+		if (parent != null) go.transform.SetParent(parent.transform, false);
+		go.SetActive(false);
+	}
+
 	private static Sprite Blank(string name) => new Sprite { name = name };
 
 	private static bool IsGame(Type t) => t.Assembly == typeof(FirstLoad).Assembly;
@@ -156,6 +200,14 @@ public static class Scene
 					var arr = Array.CreateInstance(ft.GetElementType(), n);
 					for (int i = 0; i < n; i++) arr.SetValue(Make(ft.GetElementType(), c, f.Name + i, inPrefab), i);
 					f.SetValue(c, arr);
+				}
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(UnityEngine.Object).IsAssignableFrom(ft.GetGenericArguments()[0]))
+				{
+					if (f.GetValue(c) is System.Collections.IList l && l.Count > 0) continue;
+					ArrayLength.TryGetValue(t.Name + "." + f.Name, out int n);
+					var list = (System.Collections.IList)Activator.CreateInstance(ft);
+					for (int i = 0; i < n; i++) list.Add(Make(ft.GetGenericArguments()[0], c, f.Name + i, inPrefab));
+					f.SetValue(c, list);
 				}
 				else if (typeof(UnityEngine.Object).IsAssignableFrom(ft) && (f.GetValue(c) as UnityEngine.Object) == null)
 					f.SetValue(c, Make(ft, c, f.Name, inPrefab));
@@ -180,12 +232,14 @@ public static class Scene
 		if (IsGame(t) && !typeof(Selectable).IsAssignableFrom(t))
 		{
 			if (PrefabFields.Contains(name)) return Part(t, prefabs, name);
-			if (PerField.Contains(t.Name)) return Part(t, owner.gameObject, name);
-			if (inPrefab || t.IsAbstract) return null;
+			if (t == typeof(UIScroll) || t == typeof(ExtendsListContentMane)) return null;
+			if (PerField.Contains(t.Name) || NotInScene.Contains(t.Name)) return Part(t, owner.gameObject, name);
+			if (inPrefab) return null;
 			return Get(t);
 		}
 		if (t == typeof(Graphic) || t == typeof(MaskableGraphic)) t = typeof(Image);
 		var comp = Child(owner.gameObject, name).AddComponent(t);
+		if (comp is Selectable sel) sel.targetGraphic = comp.gameObject.AddComponent<Image>();
 		if (comp is SpriteRenderer sr) sr.sprite = Blank(name);
 		if (comp is Image im) im.sprite = Blank(name);
 		if (IsGame(t)) unwired.Enqueue(comp);

@@ -28,6 +28,14 @@ namespace UnityEngine
 
 		public static int frameCount { get; private set; }
 
+		/// <summary>How many times faster than real time the frames run; 0 runs them as fast as the
+		/// machine can. The game has a thread of its own (ThreedSyori) that works in real time, so a
+		/// player's run keeps to real time (1).</summary>
+		public static float speed;
+
+		private static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		private static double due;
+
 		/// <summary>Drops the whole scene and the engine's static state (a fresh start).</summary>
 		public static void Reset()
 		{
@@ -228,6 +236,12 @@ namespace UnityEngine
 				DestroyNow(d.obj);
 			}
 			Input.EndFrame();
+			if (speed > 0f)
+			{
+				due = Math.Max(due, clock.Elapsed.TotalSeconds - 0.25) + dt / speed;
+				double wait = due - clock.Elapsed.TotalSeconds;
+				if (wait > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(wait));
+			}
 		}
 
 		private static bool Runs(MonoBehaviour mb) => !mb.destroyed && mb.awoken && mb.enabledValue && mb.go.activeInHierarchy;

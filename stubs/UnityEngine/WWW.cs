@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's WWW and WWWForm: real HTTP requests. The setting GAME_SERVER
-// (e.g. http://127.0.0.1:8080) sends every request to that address instead of the one in the URL.
+// (default http://127.0.0.1:8080, the game-server stand-in) sends every request to that address
+// instead of the one in the URL, so no run reaches the addresses the game names.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -78,8 +79,8 @@ namespace UnityEngine
 		public static string Route(string url)
 		{
 			string server = Environment.GetEnvironmentVariable("GAME_SERVER");
-			if (string.IsNullOrEmpty(server) || !Uri.TryCreate(url, UriKind.Absolute, out var u)) return url;
-			return server.TrimEnd('/') + u.PathAndQuery;
+			if (string.IsNullOrEmpty(server)) server = "http://127.0.0.1:8080";
+			return Uri.TryCreate(url, UriKind.Absolute, out var u) ? server.TrimEnd('/') + u.PathAndQuery : url;
 		}
 
 		private async Task Send(string url, HttpContent content)
