@@ -131,10 +131,10 @@ public class NetworkTests : IDisposable
 		Assert.Equal(zyuni(51), mana.housyuWindow.zyuniText.text);
 	}
 
-	[Fact(Skip = "waits for L.getContry and L.chengLang (issue 5): the report's subject names the language")]
+	[Fact]
 	public void ABugReportArrivesWithTheZippedSave()
 	{
-		TestGame.Make<L>().chengLang(0);
+		TestGame.Make<L>().chengLang(1);
 		DataVIro13.inst.dataLoad_dataRefactoring();
 		TestGame.Make<DataVIro81Wrapper>().dataLoad_dataRefactoring();
 		new VerasionMana().dataSyori();

@@ -1,22 +1,85 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // The engine and the game keep static state: the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>A fresh engine with its own save folder, for each test.</summary>
+/// <summary>A fresh engine with its own save folder, for each test; or the whole game from the start.</summary>
 public static class TestGame
 {
+	// The game's statics as they are before any scene: plain values, and which objects are made anew.
+	private static readonly List<(FieldInfo field, object value, bool renew)> statics = Snapshot();
+
+	private static List<(FieldInfo, object, bool)> Snapshot()
+	{
+		var list = new List<(FieldInfo, object, bool)>();
+		var types = typeof(FirstLoad).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
+		types.AddRange(types.Where(t => t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(PoolObjMana<>)).Select(t => t.BaseType).ToList());
+		foreach (var t in types)
+		{
+			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (f.IsLiteral || f.IsInitOnly) continue;
+				object v = f.GetValue(null);
+				bool renew = v != null && !(v is string) && !f.FieldType.IsValueType && !f.FieldType.IsArray && !(v is Delegate) && f.FieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null;
+				if (v == null || renew || f.FieldType.IsValueType || v is string) list.Add((f, v, renew));
+			}
+		}
+		return list;
+	}
+
+	/// <summary>An earlier game's own thread (ThreedSyori) keeps to its scene: pause it before that scene goes.</summary>
+	private static void StopThread()
+	{
+		if (ThreedSyori.inst == null) return;
+		ThreedSyori.inst.threadPause = true;
+		System.Threading.Thread.Sleep(250);
+	}
+
+	/// <summary>Puts the game's statics back as a new process has them.</summary>
+	public static void ResetStatics()
+	{
+		foreach (var (f, v, renew) in statics) f.SetValue(null, renew ? Activator.CreateInstance(f.FieldType, true) : v);
+	}
+
 	public static string Fresh()
 	{
+		StopThread();
 		PlayerLoop.Reset();
+		PlayerLoop.speed = 0f;
 		string dir = Path.Combine(Path.GetTempPath(), "towergame-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dir);
 		Application.persistentDataPath = dir;
 		return dir;
 	}
+
+	/// <summary>The game as the start builds it, on its title screen; the saves of an earlier start stay when reusing its folder.</summary>
+	public static void Start(string saveDir = null)
+	{
+		StopThread();
+		PlayerLoop.Reset();
+		PlayerLoop.speed = 0f;
+		Application.persistentDataPath = saveDir ?? Fresh();
+		ResetStatics();
+		Scene.Build();
+		Program.Run("wait 2");
+	}
+
+	/// <summary>From the title screen into the game.</summary>
+	public static void Play(string saveDir = null)
+	{
+		Start(saveDir);
+		Program.Run("tap");
+		Program.Run("wait 1");
+	}
+
+	public static string Screen(string path) => Program.ScreenTexts().FirstOrDefault(t => t.path.EndsWith(path)).text;
 
 	/// <summary>A new active object carrying T (Awake and OnEnable run at once).</summary>
 	public static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name).AddComponent<T>();
