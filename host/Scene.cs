@@ -18,7 +18,7 @@ public static class Scene
 	// Managers and windows outside FirstLoad's game object: they wake on the title screen.
 	private static readonly HashSet<string> TitleSide = new HashSet<string>
 	{
-		"FirstLoad", "FisrtStartSceenCamera", "TitlePopWindow", "TitleLangeChWindow", "GameEndKakuninWindow", "AndroidEscapeFunc",
+		"FirstLoad", "FisrtStartSceenCamera", "TitlePopWindow", "TitleLangeChWindow", "GameEndKakuninWindow",
 		"ScreenTranslationOverRideWall", "InitInstMana", "AwakeInitMana", "AllLoadingScreen", "SelectOneWindow_HousyuKakutokuWindow",
 		"SaveDataVIroMana", "DataVIro81Wrapper", "StaticMana", "DebugMana", "LoadBackCanvas", "UnityIAP_Mediator", "L", "AudioMana",
 		"CloudSaveLoadMana", "CloudSaveLoadViewMana", "GP_SavedGames_GALBETIA", "GP_SineIn_GALBETIA", "IOS_iCloud_GALBETIA",
@@ -93,7 +93,8 @@ public static class Scene
 		firstLoad.loadCanmpas = Child(title, "loadCanvas");
 		for (int i = 0; i < 6; i++) Child(firstLoad.loadCanmpas, "loadCanvas" + i);
 		firstLoad.loadCamera = Child(title, "loadCamera").AddComponent<Camera>();
-		foreach (var list in new ExtendsListContentMane[] { Get<ListHeroContentMane>(), Get<ListSoldierContentMane>(), Get<ListShopContentMane>() })
+		var lists = new ExtendsListContentMane[] { Get<ListHeroContentMane>(), Get<ListSoldierContentMane>(), Get<ListShopContentMane>() };
+		foreach (var list in lists)
 		{
 			var scroll = Child(list.gameObject, "uiScroll").AddComponent<UIScroll>();
 			scroll.listContentMane = list;
@@ -111,6 +112,15 @@ public static class Scene
 
 		while (unwired.Count > 0) { var wc = unwired.Dequeue(); if (Environment.GetEnvironmentVariable("SCENE_DEBUG") != null) Console.Error.WriteLine("wire " + PlayerLoop.PathOf(wc.gameObject) + " " + wc.GetType().Name); Wire(wc); }
 
+		// Each list's row shows only its own parts: hero rows, soldier rows (a hero row with a spawn bar), shop rows.
+		for (int i = 0; i < lists.Length; i++)
+		{
+			var row = lists[i].uiScrollC.content;
+			row.heroListContent.gameObject.SetActive(i < 2);
+			row.soldierListContent.gameObject.SetActive(i == 1);
+			row.shopListContent.gameObject.SetActive(i == 2);
+			row.itemListContent.gameObject.SetActive(false);
+		}
 		// The floor prefab's walls, which the first floor loses (EnemyFloorManager.gameStart).
 		var floor = Get<FloorMana>().PFloor.gameObject;
 		Child(floor, "rightKabe");
