@@ -79,7 +79,7 @@ public static class TestGame
 		Program.Run("wait 1");
 	}
 
-	public static string Screen(string path) => Program.ScreenTexts().FirstOrDefault(t => t.path.EndsWith(path)).text;
+	public static string Screen(string path) => Program.ScreenTexts().FirstOrDefault(t => t.path.EndsWith("/" + path)).text;
 
 	/// <summary>A new active object carrying T (Awake and OnEnable run at once).</summary>
 	public static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name).AddComponent<T>();
