@@ -112,9 +112,11 @@ public static class Scene
 
 		while (unwired.Count > 0) { var wc = unwired.Dequeue(); if (Environment.GetEnvironmentVariable("SCENE_DEBUG") != null) Console.Error.WriteLine("wire " + PlayerLoop.PathOf(wc.gameObject) + " " + wc.GetType().Name); Wire(wc); }
 
-		// Each list's row shows only its own parts: hero rows, soldier rows (a hero row with a spawn bar), shop rows.
+		// Each list shows as many rows as its window's height holds, and each row only its own parts:
+		// hero rows, soldier rows (a hero row with a spawn bar), shop rows.: hero rows, soldier rows (a hero row with a spawn bar), shop rows.
 		for (int i = 0; i < lists.Length; i++)
 		{
+			lists[i].uiScrollC.maskRT.sizeDelta = new Vector2(Screen.width, 900f);
 			var row = lists[i].uiScrollC.content;
 			row.heroListContent.gameObject.SetActive(i < 2);
 			row.soldierListContent.gameObject.SetActive(i == 1);
@@ -131,7 +133,7 @@ public static class Scene
 		var ui = Get<MainGameUI>();
 		foreach (var list in new[] { ui.listHeroContentMane.gameObject, ui.listSoldierContentMana.gameObject, ui.kakeraList, ui.shopList })
 			Inactive(list, ui.mainList);
-		Inactive(Get<ListShopContentMane>().gameObject, ui.shopList);
+		Get<ListShopContentMane>().transform.SetParent(ui.shopList.transform, false);
 		Inactive(ui.mainList, null);
 		var option = Get<OptionMana>();
 		option.optionBack.transform.SetParent(game.transform, false);
@@ -149,6 +151,15 @@ public static class Scene
 		touch.optionWindow = Get<SnsFunc>().optionBackObj = option.optionBack;
 		Inactive(touch.uiWallBackObj = Get<WindowUIMana>().wallBackObj, null);
 		touch.kakinLoadBackObj = Get<LoadBackCanvas>().gameObject;
+		// What the pop-ups' buttons do when pressed.
+		var pop = Get<CommonPopWindow>();
+		OnClick(pop, "button1", pop.BUTTON_button1);
+		OnClick(pop, "button2", pop.BUTTON_button2);
+		OnClick(pop, "close", pop.BUTTON_close);
+		var titlePop = Get<TitlePopWindow>();
+		OnClick(titlePop, "b1", titlePop.b1ButtonON);
+		OnClick(titlePop, "b2", titlePop.b2ButtonON);
+		OnClick(titlePop, "c1", titlePop.c1ButtonON);
 		// The title's texts and buttons are on the loading canvas, which goes when the game starts.
 		var titleCam = Get<FisrtStartSceenCamera>();
 		foreach (var part in new Component[] { titleCam.startText, titleCam.startLoadImage, titleCam.imageA, titleCam.imageB, titleCam.backUpButtonImage, titleCam.backUpButtonText,
@@ -183,6 +194,9 @@ public static class Scene
 		go.transform.SetParent(parent.transform, false);
 		return go;
 	}
+
+	private static void OnClick(Component owner, string button, UnityEngine.Events.UnityAction action) =>
+		owner.transform.Find(button).GetComponent<Button>().onClick.AddListener(action);
 
 	private static void Inactive(GameObject go, GameObject parent)
 	{
