@@ -14,7 +14,7 @@ public static class Program
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		PlayerLoop.speed = float.TryParse(Environment.GetEnvironmentVariable("GAME_SPEED"), out float speed) ? speed : 1f;
+		PlayerLoop.speed = 1f;
 		Scene.Build();
 		PlayerLoop.Frame(Step);
 		string line;

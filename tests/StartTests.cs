@@ -41,7 +41,7 @@ public class StartTests
 	[Fact]
 	public void HeroesBeatEnemiesForCoinsAndClimb()
 	{
-		TestGame.Play();
+		TestGame.Play(speed: 1f);
 		double best = Number("bestFloorText");
 		for (int i = 0; i < 3; i++)
 		{
@@ -73,7 +73,7 @@ public class StartTests
 	[Fact]
 	public void QuitSavesAndTheNextStartResumesFloorAndCoins()
 	{
-		TestGame.Play();
+		TestGame.Play(speed: 1f);
 		Program.Run("tap 360 700");
 		Program.Run("wait 12");
 		string best = Text("bestFloorText");

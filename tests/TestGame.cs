@@ -59,22 +59,23 @@ public static class TestGame
 		return dir;
 	}
 
-	/// <summary>The game as the start builds it, on its title screen; the saves of an earlier start stay when reusing its folder.</summary>
-	public static void Start(string saveDir = null)
+	/// <summary>The game as the start builds it, on its title screen; the saves of an earlier start stay when reusing its folder.
+	/// Battles need real time (speed 1): the game's own thread finds who meets whom every 100 ms.</summary>
+	public static void Start(string saveDir = null, float speed = 0f)
 	{
+		Application.persistentDataPath = saveDir ?? Fresh();
 		StopThread();
 		PlayerLoop.Reset();
-		PlayerLoop.speed = 0f;
-		Application.persistentDataPath = saveDir ?? Fresh();
+		PlayerLoop.speed = speed;
 		ResetStatics();
 		Scene.Build();
 		Program.Run("wait 2");
 	}
 
 	/// <summary>From the title screen into the game.</summary>
-	public static void Play(string saveDir = null)
+	public static void Play(string saveDir = null, float speed = 0f)
 	{
-		Start(saveDir);
+		Start(saveDir, speed);
 		Program.Run("tap");
 		Program.Run("wait 1");
 	}
