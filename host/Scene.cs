@@ -170,6 +170,8 @@ public static class Scene
 		Get<BackAnime_Thread>().enabled = false;
 		foreach (var name in StartInactive) instances.First(p => p.Key.Name == name).Value.gameObject.SetActive(false);
 		Get<FisrtStartSceenCamera>().backWallObj.SetActive(false);
+		Get<KuesutoMana>().kuestStartWindow.SetActive(false);
+		Get<TopFloorLogo>().logo.SetActive(false);
 
 		root.SetActive(true);
 		return root;

@@ -19,13 +19,13 @@ public class ListHeroContentMane : ExtendsListContentMane
 
 	private const int SkillTimes = 12;
 
-	private HeroListContent[] heroListContent;
+	protected HeroListContent[] heroListContent;
 
 	private float timeUpd;
 
-	private readonly dataMyPrame tStat = new dataMyPrame(-1, false, null);
+	protected readonly dataMyPrame tStat = new dataMyPrame(-1, false, null);
 
-	private readonly BigDoubleGALBETIA tCost = new BigDoubleGALBETIA(0.0);
+	protected readonly BigDoubleGALBETIA tCost = new BigDoubleGALBETIA(0.0);
 
 	private readonly BigDoubleGALBETIA tSa = new BigDoubleGALBETIA(0.0);
 
@@ -54,6 +54,7 @@ public class ListHeroContentMane : ExtendsListContentMane
 			UIScrollContent uisc = contentList[i];
 			HeroListContent hlc = uisc.heroListContent;
 			heroListContent[i] = hlc;
+			setContent(uisc, i);
 
 			//スクロール用（背景）のボタン
 			ButtonScriptUpDownExit buttonSU = uisc.buttonScript1;
@@ -65,7 +66,17 @@ public class ListHeroContentMane : ExtendsListContentMane
 			SetButton(hlc.buttonCLVUP10, i, buttonClick10);
 			SetButton(hlc.buttonCLVUP100, i, buttonClick100);
 		}
-		uiScrollC.setItemTimes(SkillTimes);
+		uiScrollC.setItemTimes(itemTimes());
+	}
+
+	//---行ごとに持つもの（兵士リストはバー）
+	protected virtual void setContent(UIScrollContent uisc, int i)
+	{
+	}
+
+	protected virtual int itemTimes()
+	{
+		return SkillTimes;
 	}
 
 	private void SetButton(ButtonScriptUpDownClick b, int i, ButtonScriptUpDownClick.clickFunc click)
@@ -102,7 +113,7 @@ public class ListHeroContentMane : ExtendsListContentMane
 		lvup(listID, 100);
 	}
 
-	private int GetBairitu()
+	protected int GetBairitu()
 	{
 		if (DataVIroIranai.Inst.LVUPButtonType == 1)
 		{
@@ -134,7 +145,7 @@ public class ListHeroContentMane : ExtendsListContentMane
 		}
 	}
 
-	public void lvUpButtonUpd()
+	public virtual void lvUpButtonUpd()
 	{
 		if (contentList == null || !gameObject.activeInHierarchy)
 		{
@@ -152,35 +163,39 @@ public class ListHeroContentMane : ExtendsListContentMane
 	private void SetHero(HeroListContent h)
 	{
 		dataMyPrame stat = parameMane.GetHeroLVStat();
-		int lv = stat.lv;
-		int bairitu = GetBairitu();
+		parameHeroMyMana.GetHeroLVStat(tStat, stat.lv + GetBairitu());
+		h.imageIcon.sprite = heroGraMane.hero[0];
+		h.textName.text = L.gTMP("勇者");
+		SetUnit(h, stat, 0, L.gTMP("レベルアップ"));
+	}
 
+	//---勇者と兵士の行：今の値と、上げたあと（tStat）の増え分、コスト
+	protected void SetUnit(HeroListContent h, dataMyPrame stat, int contentID, string title)
+	{
+		int bairitu = GetBairitu();
 		h.hero.SetActive(true);
 		h.skill.SetActive(false);
 		h.SetButtonPos(0);
-		h.imageIcon.sprite = heroGraMane.hero[0];
-		h.textName.text = L.gTMP("勇者");
-		h.textLV.text = "LV " + lv;
+		h.textLV.text = "LV " + stat.lv;
 		h.textHP.text = L.Tani(stat.hp);
 		h.textATK.text = L.Tani(stat.atk);
 		h.textSPEED.text = (int)stat.speed + string.Empty;
 
 		//---上げたあとの増え分
-		parameHeroMyMana.GetHeroLVStat(tStat, lv + bairitu);
 		h.textPHP.text = "+" + L.Tani(tSa.set(tStat.hp).mainasu(stat.hp));
 		h.textPATK.text = "+" + L.Tani(tSa.set(tStat.atk).mainasu(stat.atk));
 		h.textPSPEED.text = "+" + (int)(tStat.speed - stat.speed);
 
-		h.textLvUpTitle.text = L.gTMP("レベルアップ") + (bairitu > 1 ? " x" + bairitu : string.Empty);
-		SetCostText(h, GetCost(0, bairitu), true);
+		h.textLvUpTitle.text = title + (bairitu > 1 ? " x" + bairitu : string.Empty);
+		SetCostText(h, GetCost(contentID, bairitu), true);
 		h.bikkuriIcon.gameObject.SetActive(mainParaMana.coinIsUP(stat.coinNextCost));
 
 		if (DataVIroIranai.Inst.LVUPButtonType == 1)
 		{
-			GetCost(0, 10);
+			GetCost(contentID, 10);
 			h.textLVUP10.text = L.Tani(tCost);
 			h.buttonLVUP10.interactable = mainParaMana.coinIsUP(tCost);
-			GetCost(0, 100);
+			GetCost(contentID, 100);
 			h.textLVUP100.text = L.Tani(tCost);
 			h.buttonLVUP100.interactable = mainParaMana.coinIsUP(tCost);
 		}
@@ -230,7 +245,7 @@ public class ListHeroContentMane : ExtendsListContentMane
 	}
 
 	//---times LVぶん（スキルは上限まで）のコインを tCost に入れ、上がるLV数を返す
-	private int GetCost(int contentID, int times)
+	protected virtual int GetCost(int contentID, int times)
 	{
 		tCost.set(0.0);
 		if (contentID == 0)
@@ -255,11 +270,22 @@ public class ListHeroContentMane : ExtendsListContentMane
 		return times;
 	}
 
+	//---スキルは勇者のLVが条件に届くまで上げられない
+	protected virtual bool lvupOK(int contentID)
+	{
+		return contentID == 0 || parameMane.GetHeroLVStat().lv >= parameMane.getSkillParame(contentID, 0, false).zyoukeni1;
+	}
+
+	protected virtual void lvupParame(int contentID, int times)
+	{
+		parameMane.lvUP(contentID, times);
+	}
+
 	//---レベルアップ：コインを払ってLVを上げ、ParameManeに計算しなおしてもらう
 	private void lvup(int listID, int times)
 	{
 		int contentID = uiScrollC.getContentIDFromListID(listID);
-		if (contentID != 0 && parameMane.GetHeroLVStat().lv < parameMane.getSkillParame(contentID, 0, false).zyoukeni1)
+		if (!lvupOK(contentID))
 		{
 			return;
 		}
@@ -269,9 +295,7 @@ public class ListHeroContentMane : ExtendsListContentMane
 			return;
 		}
 		mainParaMana.reduceCoinP(tCost);
-		DataVIro7.inst.heroSkillLV[contentID] += times;
-		DataVIro7.inst.DelaySAVE();
-		parameMane.updateItem();
+		lvupParame(contentID, times);
 
 		//エフェクト
 		Transform trans = contentList[listID].transform;
