@@ -28,6 +28,16 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void EnemiesTakeTheHpAndAttackOfTheirFloor()
+	{
+		var floors = Floors();
+		var row = floors.dataFloor.param[0];
+		Enemy first = floors.GetEnemyA(0)[0];
+		Assert.Equal(row.BaseHP * row.BaseHpSc, first.hp.getDouble(), 9);
+		Assert.Equal(row.BaseATK * row.BaseAtkSc, first.atk.getDouble(), 9);
+	}
+
+	[Fact]
 	public void AKillPaysItsCoins()
 	{
 		var floors = Floors();
@@ -108,5 +118,29 @@ public class BattleTests
 		Assert.False(kuest.kuestuStartMati || window.activeSelf);
 		kuest.saveAllSaveFunc();
 		Assert.Equal(new double[] { 1, 40 }, DataVIro7.inst.keO12[..2]);
+	}
+
+	[Fact]
+	public void ANewDungeonKeepsItemsAndCrystalsAndResetsTheRest()
+	{
+		var floors = Floors();
+		var para = floors.mainParaMana;
+		para.kakeraParaMana.LVUPITEM_GetItemFromItemID(1, true);
+		para.addCrP(5);
+		int crystals = DataVIro81Wrapper.crystalBfo25;
+		DataVIro7.inst.heroSkillLV[0] = 20;
+		DataVIro7.inst.coinExp.set(5000);
+		floors.deadEnemyAndNotDeadMy(11, 1);
+		Program.Run("press MainParameMana.SkillReset");
+		Program.Run("click button1");// はい
+		Program.Run("wait 3");
+		// every manager reset, in order, as the game checks it
+		Assert.Contains(para.errorCheckStr169, new[] { "Ye1234ef1fg1g2g3g412345abcdef678g5hhiiXJabciJl1lnnWk123kVU12T", "Ye1234ef1fg1g2g3g412345abcdef678g5hhiiXJabcdefghiJl1lnnWk123kVU12T" });
+		Assert.Equal(1, DataVIro81Wrapper.resetTimes);
+		Assert.Contains(1, DataVIro73.inst.itemID);
+		Assert.Equal(crystals, DataVIro81Wrapper.crystalBfo25);
+		Assert.Equal(1, DataVIro7.inst.heroSkillLV[0]);
+		Assert.True(DataVIro7.inst.coinExp < 5000);
+		Assert.Equal(1, DataVIro81Wrapper.bestFloor);
 	}
 }
