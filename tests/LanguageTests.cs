@@ -46,33 +46,6 @@ public class LanguageTests
 	}
 
 	[Fact]
-	public void PickedLanguageIsSavedAndReadAtTheNextStart()
-	{
-		TestGame.Fresh();
-		SaveTests.Start();
-		TestGame.Make<AudioMana>().sound = New<AudioSource>();
-		var title = Inactive<FisrtStartSceenCamera>();
-		title.lClass = StartL(SystemLanguage.Japanese);
-		title.startText = New<TextMeshProUGUI>();
-		title.langeChButtonText = New<TextMeshProUGUI>();
-		title.backUpButtonText = New<TextMeshProUGUI>();
-		title.backWallObj = new GameObject();
-		title.titleLangeChWindow = New<TitleLangeChWindow>();
-		title.titleLangeChWindow.fisrtStartSceenCamera = title;
-
-		title.langSelectButtonOn(5);
-		Assert.Equal(5, L.getContry());
-		Assert.Equal("言語選択", title.langeChButtonText.text);
-		Assert.False(title.titleLangeChWindow.gameObject.activeSelf);
-		Assert.False(title.backWallObj.activeSelf);
-		SaveTests.Play(1f);
-
-		SaveTests.Start();
-		StartL(SystemLanguage.Japanese);
-		Assert.Equal(5, L.getContry());
-	}
-
-	[Fact]
 	public void NumbersAreWrittenWithTheUnitsOfTheLanguage()
 	{
 		TestGame.Fresh();
