@@ -66,7 +66,7 @@ namespace UnityEngine
 
 		public static string PathOf(GameObject go) => go.transform.parent == null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
-		private static IEnumerable<MonoBehaviour> Behaviours() =>
+		private static MonoBehaviour[] Behaviours() =>
 			AllObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).OrderBy(m => m.order).ToArray();
 
 		internal static MethodInfo FindMessage(Type t, string name, int args)
@@ -218,10 +218,11 @@ namespace UnityEngine
 			Time.time += dt;
 			Time.realtimeSinceStartup += dt;
 			Input.BeginFrame();
-			foreach (var mb in Behaviours())
+			var behaviours = Behaviours();
+			foreach (var mb in behaviours)
 				if (!mb.started && Runs(mb)) { mb.started = true; mb.Call("Start"); }
 			foreach (var name in new[] { "Update", "LateUpdate", "FixedUpdate" })
-				foreach (var mb in Behaviours())
+				foreach (var mb in behaviours)
 					if (mb.started && Runs(mb)) Tick(mb, name);
 			foreach (var co in coroutines.ToArray())
 			{
