@@ -79,6 +79,7 @@ public static class Scene
 		prefabs.SetActive(false);
 		gameCamera = Child(title, "GameCamera").AddComponent<Camera>();
 		gameCamera.orthographicSize = Screen.height / 2f;
+		Child(title, "EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
 
 		// Every manager and window of the game: one object each, those the others' Awake needs first.
 		foreach (var t in new[] { typeof(InitInstMana), typeof(SaveDataVIroMana), typeof(AudioMana), typeof(L) }) Get(t);

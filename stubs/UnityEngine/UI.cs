@@ -84,6 +84,8 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; set; }
 
+		private void OnEnable() => current = this;
+
 		internal static bool overUI;
 
 		public bool IsPointerOverGameObject() => overUI;
