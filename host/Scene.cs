@@ -111,7 +111,7 @@ public static class Scene
 		effect.num2NList = Enumerable.Range(0, 45).Select(i => Blank("Num2_" + i)).ToList();
 		Get<SkillTounokakeraGraMan>().shopScale = Enumerable.Repeat(1f, 8).ToArray();
 
-		while (unwired.Count > 0) { var wc = unwired.Dequeue(); if (Environment.GetEnvironmentVariable("SCENE_DEBUG") != null) Console.Error.WriteLine("wire " + PlayerLoop.PathOf(wc.gameObject) + " " + wc.GetType().Name); Wire(wc); }
+		while (unwired.Count > 0) Wire(unwired.Dequeue());
 
 		// Each list shows as many rows as its window's height holds, and each row only its own parts:
 		// hero rows, soldier rows (a hero row with a spawn bar), shop rows.: hero rows, soldier rows (a hero row with a spawn bar), shop rows.
@@ -214,7 +214,7 @@ public static class Scene
 	/// <summary>Fills every null Object field (public or [SerializeField]) of a game component.</summary>
 	private static void Wire(Component c)
 	{
-		bool inPrefab = !c.gameObject.activeInHierarchy && c.transform.root == root.transform && IsUnder(c.transform, prefabs.transform);
+		bool inPrefab = IsUnder(c.transform, prefabs.transform);
 		for (var t = c.GetType(); t != null && IsGame(t); t = t.BaseType)
 			foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
