@@ -70,18 +70,25 @@ public class BattleTests
 		var floors = Floors();
 		var skills = floors.mainC.zikkouSkillManeC;
 		DataVIro7.inst.heroSkillLV[9] = 1;
-		skills.updateItem();
+		DataVIro7.inst.heroSkillLV[11] = 5;// the recharge 10% shorter
+		Program.Run("press MainGameUI.onClickHeroButton");
+		Assert.Contains(Program.ScreenTexts(), t => t.path.EndsWith("textName") && t.text == "勇者召喚");
+		Assert.Contains(Program.ScreenTexts(), t => t.path.EndsWith("textSetumei") && t.text == "同時に召喚できる勇者 1人");
+		Program.Run("press MainGameUI.onClickListClose");
+		SkillParame sp = floors.mainC.parameMane.getSkillParame(9, 0, true);
 		double coin = floors.getCoin(20, 0).getDouble();
-		skills.skillButtonClick(3);
-		Assert.True(skills.isActiveSkill());
-		Assert.True(floors.getCoin(20, 0).getDouble() > coin);
+		Program.Run("press ZikkouSkillManager.skillButtonClick 3");
+		Assert.Equal(sp.i2, floors.getCoin(20, 0).getDouble() / coin, 5);
 		Assert.Equal(8, DataVIro81.inst.gei[9]);
-		PlayerLoop.Run(31f);
+		Program.Run("press ZikkouSkillManager.skillButtonClick 3");
+		Assert.Equal("使用中です", TestGame.Screen("keikokuText"));
+		PlayerLoop.Run(sp.i1 - 0.5f);
+		Assert.True(skills.isActiveSkill());
+		PlayerLoop.Run(1f);
 		Assert.False(skills.isActiveSkill());
 		Assert.Equal(coin, floors.getCoin(20, 0).getDouble());
-		Assert.Equal(1, skills.useSkillTimes());
 		Assert.Equal(0, DataVIro81.inst.gei[9]);
-		Assert.True(DataVIro81.inst.gei[13] > 500);
+		Assert.InRange(DataVIro81.inst.gei[13], 539, 540);
 	}
 
 	[Fact]

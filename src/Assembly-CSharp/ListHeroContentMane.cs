@@ -203,7 +203,7 @@ public class ListHeroContentMane : ExtendsListContentMane
 
 	private void SetSkill(HeroListContent h, int contentID)
 	{
-		SkillParame sp = parameMane.getSkillParame(contentID, 0, false);
+		SkillParame sp = parameMane.getSkillParame(contentID, 0, true);
 		bool lockOn = parameMane.GetHeroLVStat().lv < sp.zyoukeni1;
 
 		h.hero.SetActive(false);
@@ -214,7 +214,6 @@ public class ListHeroContentMane : ExtendsListContentMane
 		h.textSetumei.text = sp.setumei;
 		h.textLV.text = "LV " + sp.lv;
 		h.textGenzai.text = L.g("現在");
-		h.textAtai.text = sp.prmae;
 		h.textZyouken.gameObject.SetActive(lockOn);
 		h.textZyouken.text = sp.zyouken;
 		bool canBuy = !lockOn && mainParaMana.coinIsUP(sp.coinNextCost) && (sp.maxlv == 0 || sp.lv < sp.maxlv);

@@ -14,12 +14,16 @@ public class ZikkouSkillManager : MonoBehaviour
     readonly int[] skillParameID = { 6, 7, 8, 9 };
     //効果時間をのばす塔のかけら
     readonly int[] skillTimeItemID = { 10, 12, 14, 16 };
-    const float skillTimeBase = 30f;//効果時間
+    //効果を上げる塔のかけら(%)
+    readonly int[] skillKoukaItemID = { 11, 13, 15, 17 };
     const float skillKaihukuTime = 600f;//回復時間
 
     bool[] skillOn = new bool[skillMax];
     float[] skillTime = new float[skillMax];//ON:効果の残り OFF:回復の残り
     float[] itemSkillTime = new float[skillMax];
+    float[] itemSkillKouka = new float[skillMax];
+    float itemSkillTimeP;//アイテム9 スキル時間%
+    float itemKaihukuP;//アイテム8 スキル回復時間%
     int[] tempHyoujiTime = new int[skillMax];
 
     public void gameStart()
@@ -68,7 +72,10 @@ public class ZikkouSkillManager : MonoBehaviour
         for (int i = 0; i < skillMax; i++)
         {
             itemSkillTime[i] = mainC.parameMane.kakeraParaMana.getPara(skillTimeItemID[i], 0);
+            itemSkillKouka[i] = 1 + mainC.parameMane.kakeraParaMana.getPara(skillKoukaItemID[i], 0) * 0.01f;
         }
+        itemSkillTimeP = mainC.parameMane.kakeraParaMana.getPara(9, 0);
+        itemKaihukuP = mainC.parameMane.kakeraParaMana.getPara(8, 0);
     }
 
     //セーブ用にgeiへ入れる
@@ -162,7 +169,8 @@ public class ZikkouSkillManager : MonoBehaviour
         }
         AudioMana.ok();
         skillOn[id] = true;
-        skillTime[id] = skillTimeBase + itemSkillTime[id];
+        //スキルの秒数(i1)+アイテム　スキル3とアイテム9の%でのばす
+        skillTime[id] = (mainC.parameMane.getSkillParame(skillParameID[id], 0, false).i1 + itemSkillTime[id]) * (1 + (mainC.parameMane.getSkillParame(3, 0, false).i1 + itemSkillTimeP) * 0.01f);
         skillOnFunc(id);
         skillDataSyori();
         DataVIro81.inst.DelaySAVE();
@@ -171,26 +179,28 @@ public class ZikkouSkillManager : MonoBehaviour
     void skillOnFunc(int id)
     {
         SkillParame sp = mainC.parameMane.getSkillParame(skillParameID[id], 0, false);
+        //効果(i2)はスキル効果のアイテムの%で上がる
+        float kouka = sp.i2 * itemSkillKouka[id];
         if (id == 0)
         {
             //兵士の出る速さ、移動の速さの倍率
-            mainC.myMana.skillDopingOn(sp.i1, sp.i2);
+            mainC.myMana.skillDopingOn(kouka, kouka);
         }
         else if (id == 1)
         {
             //最上階に出る確率(%)
-            mainC.myMana.skillWapuOnFunc(sp.i1 * 0.01f);
+            mainC.myMana.skillWapuOnFunc(kouka * 0.01f);
         }
         else if (id == 2)
         {
             //同時召喚数の追加、押している間の召喚間隔(秒)
-            mainC.myMana.skillHeroMutekiOnFunc((int)sp.i1, sp.i2);
+            mainC.myMana.skillHeroMutekiOnFunc((int)kouka, sp.i2);
             mainC.myMana.ReSetHeriOKTimes();
         }
         else
         {
             //コインの倍率
-            mainC.enemyFloorMana.skillOugonkaOnFunc(sp.i1);
+            mainC.enemyFloorMana.skillOugonkaOnFunc(kouka);
         }
     }
 
@@ -231,7 +241,8 @@ public class ZikkouSkillManager : MonoBehaviour
         {
             skillOn[id] = false;
             skillOffFunc(id);
-            skillTime[id] += skillKaihukuTime;
+            //スキル11とアイテム8の%で回復時間を短くする
+            skillTime[id] += skillKaihukuTime * (1 - (mainC.parameMane.getSkillParame(11, 0, false).i1 + itemKaihukuP) * 0.01f);
         }
         if (skillTime[id] < 0)
         {
