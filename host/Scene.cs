@@ -94,7 +94,7 @@ public static class Scene
 		firstLoad.loadCanmpas = Child(title, "loadCanvas");
 		for (int i = 0; i < 6; i++) Child(firstLoad.loadCanmpas, "loadCanvas" + i);
 		firstLoad.loadCamera = Child(title, "loadCamera").AddComponent<Camera>();
-		var lists = new ExtendsListContentMane[] { Get<ListHeroContentMane>(), Get<ListSoldierContentMane>(), Get<ListShopContentMane>() };
+		var lists = new ExtendsListContentMane[] { Get<ListHeroContentMane>(), Get<ListSoldierContentMane>(), Get<ListShopContentMane>(), Get<ListKakeraContentMane>() };
 		foreach (var list in lists)
 		{
 			var scroll = Child(list.gameObject, "uiScroll").AddComponent<UIScroll>();
@@ -122,7 +122,7 @@ public static class Scene
 			row.heroListContent.gameObject.SetActive(i < 2);
 			row.soldierListContent.gameObject.SetActive(i == 1);
 			row.shopListContent.gameObject.SetActive(i == 2);
-			row.itemListContent.gameObject.SetActive(false);
+			row.itemListContent.gameObject.SetActive(i == 3);
 		}
 		// The floor prefab's walls, which the first floor loses (EnemyFloorManager.gameStart).
 		var floor = Get<FloorMana>().PFloor.gameObject;
@@ -135,6 +135,7 @@ public static class Scene
 		foreach (var list in new[] { ui.listHeroContentMane.gameObject, ui.listSoldierContentMana.gameObject, ui.kakeraList, ui.shopList })
 			Inactive(list, ui.mainList);
 		Get<ListShopContentMane>().transform.SetParent(ui.shopList.transform, false);
+		Get<ListKakeraContentMane>().transform.SetParent(ui.kakeraList.transform, false);
 		Inactive(ui.mainList, null);
 		var option = Get<OptionMana>();
 		option.optionBack.transform.SetParent(game.transform, false);

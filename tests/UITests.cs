@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
@@ -46,5 +47,45 @@ public class UITests
 		Assert.Equal("212", pressed);
 		Assert.False(mana.IsActiveComPopWindow());
 		Assert.Null(TestGame.Screen("GameEndKakuninWindow/setumeiText"));
+	}
+
+	[Fact]
+	public void TheItemListHasARowForEachKindOfItemOwned()
+	{
+		TestGame.Play();
+		var kakera = Object.FindObjectOfType<KakeraParameMane>();
+		kakera.LVUPITEM_GetItemFromItemID(2);
+		kakera.LVUPITEM_GetItemFromItemID(5);
+		Program.Run("press MainGameUI.onClickTounokakeraButton");
+		string[] Rows() => Program.ScreenTexts().Where(t => t.path.EndsWith("itemListContent/textName")).Select(t => t.text).ToArray();
+		Assert.Equal(new[] { "con2name 1LV", "con5name 1LV" }, Rows());
+		Assert.Contains(Program.ScreenTexts(), t => t.path.EndsWith("itemListContent/textSetumei") && t.text == kakera.GetDataFromIID(5).paraStr);
+		kakera.LVUPITEM_GetItemFromItemID(44);
+		Program.Run("wait 1");
+		Assert.Equal(3, Rows().Length);
+	}
+
+	[Fact]
+	public void TheReviewRequestOpensAtTheThirdCloseOfTheItemListAndItsYesOpensTheStore()
+	{
+		TestGame.Play();
+		DataVIro81Wrapper.resetTimes = 2;
+		DataVIro81.inst.bfo25[0] = 8;// best floor
+		Scene.Get<SnsFunc>().SetServerInfo_Rebyu(1);// the launch info: ask from the first start on
+		var ouen = Scene.Get<OuenWindowC>();
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.False(ouen.gameObject.activeSelf);
+			Program.Run("press MainGameUI.onClickTounokakeraButton");
+			Program.Run("press MainGameUI.onClickListClose");
+		}
+		Assert.True(ouen.win1.activeInHierarchy);
+		var output = new System.IO.StringWriter();
+		var stdout = System.Console.Out;
+		System.Console.SetOut(output);
+		ouen.win1YES();
+		ouen.winYES_rebyu();
+		System.Console.SetOut(stdout);
+		Assert.Contains("OpenURL market://details?id=", output.ToString());
 	}
 }
