@@ -54,7 +54,7 @@ public class LanguageTests
 		Assert.Equal("9999", L.Tani(9999));
 		Assert.Equal("1万", L.Tani(10000));
 		Assert.Equal("9999万9999", L.Tani(99999999));
-		Assert.Equal("1億5万", L.Tani(100050000));
+		Assert.Equal("1億0005万", L.Tani(100050000));
 		Assert.Equal("1a5000京", L.Tani(new BigDoubleGALBETIA(1.5e20)));
 		Assert.Equal("2.5", L.Tani(2.5f));
 		Assert.Equal(new[] { 9, 9, 9, 9, 10, 9, 9, 9, 9 }, L.TaniA(new BigDoubleGALBETIA(99999999)));
@@ -63,6 +63,7 @@ public class LanguageTests
 		StartL(SystemLanguage.English);
 		Assert.Equal("999", L.Tani(999));
 		Assert.Equal("1K234", L.Tani(1234));
+		Assert.Equal("12K005", L.Tani(12005));
 		Assert.Equal("1a", L.Tani(1e15));
 		Assert.Equal(new[] { 4, 3, 2, 10, 1 }, L.TaniA(new BigDoubleGALBETIA(1234)));
 		var z = new BigDoubleGALBETIA().set(new double[] { 1, 90, 91 });

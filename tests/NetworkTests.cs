@@ -62,6 +62,29 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
+	public void TheLoginBonusPaysOnceADayAndOnDayTwoWhatDayOneAnnounced()
+	{
+		TestGame.Play();
+		string Bonus()
+		{
+			Program.Run("press LeftTopButtonUIMana.BUTTON_BoxGreen");
+			Program.Run("wait 1");
+			string text = TestGame.Screen("CommonPopWindow/mainText");
+			Program.Run("click button1");
+			return text;
+		}
+		string day1 = Bonus();
+		Assert.StartsWith("  <sprite=\"GALBETIAEmoji\" index=4>x8 ", day1);
+		Assert.Contains("index=4>x10", day1);// tomorrow's
+		Assert.Equal(8, DataVIro81Wrapper.crystalBfo25);
+		Assert.StartsWith(L.g("今日のデイリーボーナスは"), Bonus());
+		Assert.Equal(8, DataVIro81Wrapper.crystalBfo25);
+		DataVIro81.inst.pto15[14] -= 1;// the last day a day back
+		Assert.StartsWith("  <sprite=\"GALBETIAEmoji\" index=4>x10 ", Bonus());
+		Assert.Equal(18, DataVIro81Wrapper.crystalBfo25);
+	}
+
+	[Fact]
 	public void ABugReportArrivesWithTheZippedSave()
 	{
 		TestGame.Play();

@@ -86,6 +86,20 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TheAutoSealIsKeptAfterARestart()
+	{
+		TestGame.Play();
+		DataVIro81.inst.bfo25[0] = 30;// best floor
+		DataVIro81Wrapper.autoHuinNum = 10;// as the auto-seal window saves it
+		Program.Run("wait 5");
+		Program.Run("quit");
+		TestGame.Play(Application.persistentDataPath);
+		Assert.Equal("20", Text("huinText"));
+		Program.Run("tap 360 300");
+		Assert.Equal("0/1", Text("heroText"));
+	}
+
+	[Fact]
 	public void TheBackKeyWithNothingOpenAsksWhetherToQuit()
 	{
 		TestGame.Play();

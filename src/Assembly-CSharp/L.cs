@@ -169,7 +169,7 @@ public class L : MonoBehaviour
 		string s = ue + taniStr(t);
 		if (sita > 0)
 		{
-			s += sita + taniStr(t - 1);
+			s += sita.ToString().PadLeft(taniKeta(), '0') + taniStr(t - 1);
 		}
 		return s;
 	}

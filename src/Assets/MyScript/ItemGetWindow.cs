@@ -6,10 +6,10 @@ using UnityEngine.UI;
 public class ItemGetWindow : MonoBehaviour
 {
 	// アイテムのウインドウを閉じたとき、レビュー依頼を出してよいか
-	public bool isReviewOpen_ItemGetWindowClose;
+	public bool isReviewOpen_ItemGetWindowClose = true;
 
 	// オプションやアイテム一覧を閉じたとき、レビュー依頼を出してよいか
-	public bool isReviewOpen_OptionCloseOrItemList;
+	public bool isReviewOpen_OptionCloseOrItemList = true;
 
 	public Image icoImage;
 	public Text nameText;

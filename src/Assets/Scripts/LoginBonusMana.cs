@@ -201,7 +201,7 @@ public class LoginBonusMana : MonoBehaviour
             DataVIro81Wrapper.inst.setPto15notSave(14, game0Day);
 
         }
-        int i= (int)DataVIro81Wrapper.inst.getPto15(15);
+        int i= Math.Max(0, (int)DataVIro81Wrapper.inst.getPto15(15));
         i++;
         DataVIro81Wrapper.inst.setPto15Save(15, i);
 

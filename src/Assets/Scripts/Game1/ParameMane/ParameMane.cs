@@ -99,6 +99,7 @@ public class ParameMane : MonoBehaviour
 	{
 		myManaC.setHeroOkTimes((int)getSkillParame(1, 0, false).i1);
 		myManaC.setBerserkerKakuritu(getSkillParame(2, 0, false).i1 * 0.01f);
+		kakeraParaMana.enemyFloorMane.activeFloorMinAutoSet(DataVIro81Wrapper.autoHuinNum);
 	}
 
 	//勇者リストのLVUP　0:勇者 1～12:スキル
