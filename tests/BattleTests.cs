@@ -121,8 +121,12 @@ public class BattleTests
 		kuest.OpenStartKuesutoWindow();
 		Assert.True(kuest.kuestuStartMati && window.activeSelf);
 		Assert.Contains("40", kuest.kuestText.text);
+		Program.Run("tap 360 700");
+		Assert.Equal("0/1", TestGame.Screen("heroText"));// a tap summons nothing while it is open
 		kuest.BUTTON_KuestStart();
 		Assert.False(kuest.kuestuStartMati || window.activeSelf);
+		Program.Run("tap 360 700");
+		Assert.Equal("1/1", TestGame.Screen("heroText"));
 		kuest.saveAllSaveFunc();
 		Assert.Equal(new double[] { 1, 40 }, DataVIro7.inst.keO12[..2]);
 	}

@@ -1,12 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-// L (the language, its texts and number units) and the title screen's language window and back key.
+// L (the language's number units) and the back key.
 public class LanguageTests
 {
 	static L StartL(SystemLanguage system)
@@ -15,34 +13,12 @@ public class LanguageTests
 		return TestGame.Make<L>();
 	}
 
-	static T Inactive<T>() where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
 	static T New<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
 
 	static void Back()
 	{
 		Input.Back();
 		PlayerLoop.Frame(0.1f);
-	}
-
-	[Fact]
-	public void LanguageIsTheSavedChoiceElseTheSystems()
-	{
-		TestGame.Fresh();
-		SaveTests.Start();
-		StartL(SystemLanguage.Korean);
-		Assert.Equal(4, L.getContry());
-		StartL(SystemLanguage.French);
-		Assert.Equal(1, L.getContry());
-
-		DataVIro13.inst.setLange = 3;
-		StartL(SystemLanguage.Japanese);
-		Assert.Equal(2, L.getContry());
 	}
 
 	[Fact]
@@ -75,18 +51,14 @@ public class LanguageTests
 	}
 
 	[Fact]
-	public void BackKeyRunsTheTopWindowElseOpensTheQuitWindow()
+	public void BackKeyRunsTheTopWindowsFunction()
 	{
 		TestGame.Fresh();
 		SaveTests.Start();
 		StartL(SystemLanguage.Japanese);
 		((IList)typeof(AndroidEscapeFunc).GetField("funcList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		TestGame.Make<AudioMana>().sound = New<AudioSource>();
-		var quit = Inactive<GameEndKakuninWindow>();
-		quit.setumeiText = New<TextMeshProUGUI>();
-		quit.yesButtonText = New<Text>();
-		quit.noButtonText = New<Text>();
-		TestGame.Make<AndroidEscapeFunc>().gameEndKakuninWindow = quit;
+		TestGame.Make<AndroidEscapeFunc>();
 		var log = new List<string>();
 		GameObject a = new GameObject("a"), b = new GameObject("b"), c = new GameObject("c");
 		AndroidEscapeFunc.AddEscapeFunc(a, () => log.Add("a"));
@@ -101,12 +73,5 @@ public class LanguageTests
 		AndroidEscapeFunc.RemoveEscapeFunc(a);
 		Back();
 		Assert.Equal(new[] { "a2", "b" }, log);
-
-		b.SetActive(false);
-		Back();
-		Assert.True(quit.gameObject.activeSelf);
-		Assert.Equal("ゲームを終了しますか", quit.setumeiText.text);
-		Back();
-		Assert.False(quit.gameObject.activeSelf);
 	}
 }

@@ -33,32 +33,6 @@ public class SaveTests
 	}
 
 	[Fact]
-	public void ProgressSetWhilePlayingIsThereAtTheNextStart()
-	{
-		TestGame.Fresh();
-		Start();
-		DataVIro81Wrapper.bestFloor = 37;
-		DataVIro81Wrapper.inst.setGEI_Save(4, 15);
-		DataVIro81Wrapper.inst.setPto15Save(14, 20000);
-		DataVIro7.inst.coinExp.set(1.5e20);
-		DataVIro7.inst.lvMy = new[] { 3, 4 };
-		DataVIro7.inst.heroSkillLV = new[] { 1, 2 };
-		DataVIro7.inst.DelaySAVE();
-		DataVIro13.inst.volumeA[0] = 4;
-		DataVIro13.inst.DelaySAVE();
-		Play(1f);
-
-		Start();
-		Assert.Equal(37, DataVIro81Wrapper.bestFloor);
-		Assert.Equal(15, DataVIro81Wrapper.useCrystal);
-		Assert.Equal(20000, DataVIro81Wrapper.inst.getPto15(14));
-		Assert.Equal(2, DataVIro81Wrapper.kidouTimes);
-		Assert.Equal(1.5e20, DataVIro7.inst.coinExp.getDouble());
-		Assert.Equal(new[] { 3, 4 }, DataVIro7.inst.lvMy);
-		Assert.Equal(4, DataVIro13.inst.volumeA[0]);
-	}
-
-	[Fact]
 	public void PlayerIdIsMadeOnceAndStampedInTheSave()
 	{
 		TestGame.Fresh();

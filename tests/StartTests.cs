@@ -56,7 +56,10 @@ public class StartTests
 	public void HeroAndSoldierLevelUpFromTheirListsAndSoldiersSpawn()
 	{
 		TestGame.Play();
+		var parame = Scene.Get<ParameMane>();
+		Assert.False(parame.soldierBikkuriyouKakunin());// the soldier list's "!": no soldier to hire for 0 coins
 		DataVIro7.inst.coinExp.set(100);
+		Assert.True(parame.soldierBikkuriyouKakunin());
 		Program.Run("press MainGameUI.onClickHeroButton");
 		Program.Run("click buttonCLVUP");
 		Assert.Equal("LV 2", Text("heroListContent/textLV"));

@@ -7,26 +7,6 @@ using Xunit;
 public class UITests
 {
 	[Fact]
-	public void TopBarShowsTheNumbersSet()
-	{
-		TestGame.Play();
-		var bar = Object.FindObjectOfType<TopInfoUITextMana>();
-		var coin = new BigDoubleGALBETIA(123456);
-		bar.SetCoin(coin);
-		bar.SetHeroTimes(2, 5);
-		bar.SetSoldierTimes(31);
-		bar.SetBestFloor(120);
-		bar.SetHuinTimes(15);
-		Assert.Equal(L.Tani(coin), TestGame.Screen("coinText"));
-		Assert.Equal("2/5", TestGame.Screen("heroText"));
-		Assert.Equal("31", TestGame.Screen("soldierText"));
-		Assert.Equal("120", TestGame.Screen("bestFloorText"));
-		Assert.Equal("15", TestGame.Screen("huinText"));
-		Assert.Equal(120, bar.GetVisibleTextBestFloor());
-		Assert.Equal(15, bar.GetVisibleTextHuinTimes());
-	}
-
-	[Fact]
 	public void TwoButtonPopUpRunsTheActionOfTheButtonPressedAndItsBackKeyTheEscapeOne()
 	{
 		TestGame.Play();

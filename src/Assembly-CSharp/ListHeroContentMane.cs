@@ -54,7 +54,6 @@ public class ListHeroContentMane : ExtendsListContentMane
 			UIScrollContent uisc = contentList[i];
 			HeroListContent hlc = uisc.heroListContent;
 			heroListContent[i] = hlc;
-			setContent(uisc, i);
 
 			//スクロール用（背景）のボタン
 			ButtonScriptUpDownExit buttonSU = uisc.buttonScript1;
@@ -67,11 +66,6 @@ public class ListHeroContentMane : ExtendsListContentMane
 			SetButton(hlc.buttonCLVUP100, i, buttonClick100);
 		}
 		uiScrollC.setItemTimes(itemTimes());
-	}
-
-	//---行ごとに持つもの（兵士リストはバー）
-	protected virtual void setContent(UIScrollContent uisc, int i)
-	{
 	}
 
 	protected virtual int itemTimes()

@@ -5,13 +5,16 @@ public class ListSoldierContentMane : ListHeroContentMane
 {
 	private SoldierListContent[] soldierListContent;
 
-	protected override void setContent(UIScrollContent uisc, int i)
+	//---行ごとの兵士のバー　見せる行は最初から雇った兵士と次の兵士まで
+	public override void setContentList(UIScrollContent[] contentList)
 	{
-		if (i == 0)
+		base.setContentList(contentList);
+		soldierListContent = new SoldierListContent[contentList.Length];
+		for (int i = 0; i < contentList.Length; i++)
 		{
-			soldierListContent = new SoldierListContent[contentList.Length];
+			soldierListContent[i] = contentList[i].soldierListContent;
 		}
-		soldierListContent[i] = uisc.soldierListContent;
+		seigen();
 	}
 
 	protected override int itemTimes()

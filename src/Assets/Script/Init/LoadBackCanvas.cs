@@ -5,29 +5,29 @@ using UnityEngine.Events;
 // 通信待ちなどで画面を止めるローディング
 public class LoadBackCanvas : MonoBehaviour
 {
-	public static LoadBackCanvas inst;
+    public static LoadBackCanvas inst;
 
-	private Tween openTween;
+    private Tween openTween;
 
-	public void InitInst()
-	{
-		inst = this;
-	}
+    public void InitInst()
+    {
+        inst = this;
+    }
 
-	//表示してtime秒後にfuncを呼ぶ
-	public void Open(float time, UnityAction func)
-	{
-		base.gameObject.SetActive(value: true);
-		openTween = DOVirtual.DelayedCall(time, () => func());
-	}
+    //表示してtime秒後にfuncを呼ぶ
+    public void Open(float time, UnityAction func)
+    {
+        base.gameObject.SetActive(value: true);
+        openTween = DOVirtual.DelayedCall(time, () => func());
+    }
 
-	//t:まだ呼んでいないfuncも取り消す
-	public void Close(bool t)
-	{
-		if (t && openTween != null)
-		{
-			openTween.Kill();
-		}
-		base.gameObject.SetActive(value: false);
-	}
+    //t:まだ呼んでいないfuncも取り消す
+    public void Close(bool t)
+    {
+        if (t && openTween != null)
+        {
+            openTween.Kill();
+        }
+        base.gameObject.SetActive(value: false);
+    }
 }
