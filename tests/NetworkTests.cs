@@ -85,6 +85,35 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
+	public void HoursAwayGiveACoinBonusAtLaunchPaidOnItsButton()
+	{
+		TestGame.Play();
+		DataVIro81Wrapper.bestFloor = 10;
+		Program.Run("wait 5");
+		Program.Run("quit");
+		var pto15 = ES2.Load<double[]>("viroD81?tag=pto15");
+		pto15[9] -= 3 * 3600;// the last time three hours back
+		ES2.Save(pto15, "viroD81?tag=pto15");
+		TestGame.Play(Application.persistentDataPath);
+		string text = TestGame.Screen("CommonPopWindow/mainText");
+		double coins = DataVIro7.inst.coinExp.getDouble();
+		Program.Run("click button1");
+		Assert.Equal(L.g("[0]コインを獲得しました！").Replace("[0]", L.Tani(Math.Floor(DataVIro7.inst.coinExp.getDouble() - coins))), text);
+	}
+
+	[Fact]
+	public void ThePlayerDataTheServerKeepsCarriesTheSavesValues()
+	{
+		TestGame.Play();
+		DataVIro81Wrapper.bestFloor = 27;
+		DataVIro81.inst.pto15[4] = 3600;// play time
+		Program.Run("wait 12");
+		string sent = File.ReadAllText(Path.Combine(server.folder, "PlayerDataAndPlayer_Write.txt"));
+		Assert.Contains("s_BestFloor=27&", sent);
+		Assert.Matches("s_PlayTime=36[0-9][0-9]&", sent);
+	}
+
+	[Fact]
 	public void ABugReportArrivesWithTheZippedSave()
 	{
 		TestGame.Play();

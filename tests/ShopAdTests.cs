@@ -22,6 +22,23 @@ public class ShopAdTests : IDisposable
 		Assert.Equal(L.g("クリスタル獲得！"), TestGame.Screen("CommonPopWindow/titleText"));
 	}
 
+	[Fact]
+	public void TheUltimateCoinsForTenCrystalsPayTheCoinsTheirRowNames()
+	{
+		TestGame.Play();
+		DataVIro81Wrapper.crystalBfo25 = 9;
+		Program.Run("press MainGameUI.onClickShopButton");
+		string row = TestGame.Screen("shopListContent/textSetumei");// the first row's: the ultimate coins
+		double coins = DataVIro7.inst.coinExp.getDouble();
+		Program.Run("click shopListContent/buttonCLVUP");
+		Assert.Equal(coins, DataVIro7.inst.coinExp.getDouble());
+		Assert.Equal(9, DataVIro81Wrapper.crystalBfo25);
+		DataVIro81Wrapper.crystalBfo25 = 10;
+		Program.Run("click shopListContent/buttonCLVUP");
+		Assert.Equal(0, DataVIro81Wrapper.crystalBfo25);
+		Assert.Equal(row, L.Tani(DataVIro7.inst.coinExp.getDouble() - coins) + L.g("のコインを獲得する"));
+	}
+
 	static void BuyFireSword()
 	{
 		Program.Run("press MainGameUI.onClickShopButton");

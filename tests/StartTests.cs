@@ -103,6 +103,47 @@ public class StartTests
 	}
 
 	[Fact]
+	public void OptionsBgmSeAndTheLevelUpButtonTypeAreKeptAcrossARestart()
+	{
+		TestGame.Play();
+		Program.Run("press OptionMana.BUTTON_OptionOpen");
+		Program.Run("press OptionMana.BUTTON_BGM");
+		Program.Run("press OptionMana.BUTTON_SE");
+		Program.Run("press OptionMana.BUTTON_SE");
+		Program.Run("press OptionMana.BUTTON_LVUPButtonTypeCH");
+		Program.Run("press OptionMana.BUTTON_Close");
+		Program.Run("wait 5");
+		Program.Run("quit");
+		TestGame.Play(Application.persistentDataPath);
+		var option = Scene.Get<OptionMana>();
+		Program.Run("press OptionMana.BUTTON_OptionOpen");
+		Assert.Equal(0f, option.bgmBar.transform.localScale.x);// 6, then 0 after a press
+		Assert.Equal(2f / 6f, option.seBar.transform.localScale.x, 5);// 6, then 0 and 2 after two presses
+		Assert.EndsWith("[" + L.gTMP("ダイレクト") + "]", option.lvupButtonText.text);
+	}
+
+	[Fact]
+	public void TheTutorialFollowsThePlayerFromTheWelcomeToTheFirstSoldier()
+	{
+		TestGame.Play();
+		var floors = Scene.Get<EnemyFloorManager>();
+		string Step() => Text("TutorialManager/objText");
+		Assert.Contains(L.gTMP("勇者の塔"), Step());
+		floors.deadEnemyAndNotDeadMy(0, floors.GetEnemyA(0).Length - 1);// the first floor's boss
+		Program.Run("wait 0.2");
+		Assert.Equal(L.gTMP("勇者をレベルアップしよう！"), Step());
+		DataVIro7.inst.coinExp.set(100);
+		Program.Run("press MainGameUI.onClickHeroButton");
+		Program.Run("click buttonCLVUP");
+		Assert.Equal(L.gTMP("兵士を獲得しよう！"), Step());
+		Program.Run("press MainGameUI.onClickSoldierButton");
+		Program.Run("click buttonCLVUP");
+		for (int f = 1; f < 4; f++) floors.deadEnemyAndNotDeadMy(f, floors.GetEnemyA(f).Length - 1);
+		Program.Run("wait 0.2");
+		Assert.Null(Step());
+	}
+
+	[Fact]
 	public void TheBackKeyWithNothingOpenAsksWhetherToQuit()
 	{
 		TestGame.Play();
