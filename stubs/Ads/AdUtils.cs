@@ -37,11 +37,7 @@ public static class AdUtils
 
 public class NativeAdMana
 {
-	public bool on;
-	public int num;
-	public float pt;
-
-	public void SetServerInfo(int onOff, int n4Num, float n4PT) { on = onOff == 1; num = n4Num; pt = n4PT; }
+	public void SetServerInfo(int onOff, int n4Num, float n4PT) { }
 	public void adStartOn() => AdUtils.log("native ad shown");
 	public void optionOpen() => AdUtils.log("native ad in options shown");
 	public void optionClose() => AdUtils.log("native ad in options hidden");
@@ -54,15 +50,10 @@ public class AdsMana : MonoBehaviour
 
 	public NativeAdMana nativeAdManaC = new NativeAdMana();
 
-	/// <summary>The ad networks' weights from the server.</summary>
-	public int[] weights = new int[5];
-
 	private void Awake() { inst = this; }
 
-	public void SetServerInfo(int banner, int interstitial, int movie, int fiveInterstitial, int fiveReward)
-	{
-		weights = new[] { banner, interstitial, movie, fiveInterstitial, fiveReward };
-	}
+	/// <summary>The ad networks' weights from the server: no ad network here to weigh.</summary>
+	public void SetServerInfo(int banner, int interstitial, int movie, int fiveInterstitial, int fiveReward) { }
 }
 
 public static class MovieReward_GALBETIAMana

@@ -37,12 +37,9 @@ public class GetMIDMana : MonoBehaviour
 		if (reWWW == null)
 			reWWW = new ReWWW(TTKURL.url_GetMID181, 3);
 
-		if (reWWW.IsNow())
+		if (!reWWW.Begin("YOUR_MID_KEY"))
 			return;
 
-		reWWW.SendDict.Clear();
-		reWWW.SendDict.Add("s_key", "YOUR_MID_KEY");
-		reWWW.SendDict.Add("s_id", PlayerIDMana.GetID() + "");
 		reWWW.SendDict.Add("s_os", SystemData.GetOSStr());
 		reWWW.SendDict.Add("s_var", MainParameMana.currentVarInt + "");
 		reWWW.POST(Receive, 2);

@@ -49,11 +49,8 @@ public class GetNIDMana : MonoBehaviour
 	{
 		if (reWWW_Get == null)
 			reWWW_Get = new ReWWW(TTKURL.url_GetNID, 2);
-		if (reWWW_Get.IsNow())
+		if (!reWWW_Get.Begin("YOUR_NID_KEY"))
 			return;
-		reWWW_Get.SendDict.Clear();
-		reWWW_Get.SendDict.Add("s_key", "YOUR_NID_KEY");
-		reWWW_Get.SendDict.Add("s_id", PlayerIDMana.GetID() + "");
 		reWWW_Get.SendDict.Add("s_os", SystemData.GetOSStr());
 		reWWW_Get.POST(ReceiveGet, 2);
 	}
@@ -72,11 +69,8 @@ public class GetNIDMana : MonoBehaviour
 	{
 		if (reWWW_Check == null)
 			reWWW_Check = new ReWWW(TTKURL.url_GetNIDCheck, 2);
-		if (reWWW_Check.IsNow())
+		if (!reWWW_Check.Begin("YOUR_NID_KEY"))
 			return;
-		reWWW_Check.SendDict.Clear();
-		reWWW_Check.SendDict.Add("s_key", "YOUR_NID_KEY");
-		reWWW_Check.SendDict.Add("s_id", PlayerIDMana.GetID() + "");
 		reWWW_Check.SendDict.Add("s_nid", GetNIDStr());
 		reWWW_Check.POST(ReceiveCheck, 2);
 	}

@@ -51,4 +51,15 @@ public class ReWWW
 	{
 		return isNow;
 	}
+
+	//送る準備(s_keyとs_id)　通信中ならfalse
+	public bool Begin(string key)
+	{
+		if (isNow)
+			return false;
+		SendDict.Clear();
+		SendDict.Add("s_key", key);
+		SendDict.Add("s_id", PlayerIDMana.GetID() + "");
+		return true;
+	}
 }

@@ -2,7 +2,7 @@
 public class eObject
 {
 	//装備アイテム（塔のかけら）のID
-	public enum Item { ID0, ID1, ID2, ID3, ID4, ID5, ID6, ID7, ID8, ID9, ID10, ID11, ID12, ID13, ID14, ID15, ID16, ID17, ID18, ID19, ID20, ID21, ID22, ID23, ID24, ID25, ID26, ID27, ID28, ID29, ID30, ID31, ID32, ID33, ID34, ID35, ID36, ID37, ID38, ID39, ID40, ID41, ID42, ID43, ID44, ID45, ID46, ID47, ID48, ID49, ID50, ID51, ID52, ID53, ID54, ID55, ID56, ID57 }
+	public enum Item { ID1 = 1, ID2 = 2, ID21 = 21, ID22 = 22, ID29 = 29, ID32 = 32, ID36 = 36, ID46 = 46 }
 
 	//DataVIro81のpto15の番号
 	public enum PtoObj { KUNA = 12 }

@@ -1,27 +1,20 @@
 using System;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
 // エンジンの型への拡張メソッドなど
 public static class OtherExtension {
     //---色のアルファだけ変える
-    public static void setColorA(this Image image, float a) {
-        Color c = image.color;
+    public static void setColorA(this Graphic graphic, float a) {
+        Color c = graphic.color;
         c.a = a;
-        image.color = c;
+        graphic.color = c;
     }
 
     public static void setColorA(this SpriteRenderer sr, float a) {
         Color c = sr.color;
         c.a = a;
         sr.color = c;
-    }
-
-    public static void setColorA(this TextMeshProUGUI tmp, float a) {
-        Color c = tmp.color;
-        c.a = a;
-        tmp.color = c;
     }
 
     //---位置・大きさ
@@ -50,10 +43,7 @@ public static class OtherExtension {
     }
 
     public static void setLocalScale(this Transform tf, float s) {
-        Vector3 v = tf.localScale;
-        v.x = s;
-        v.y = s;
-        tf.localScale = v;
+        tf.setLocalScale(s, s);
     }
 
     public static void setLocalScale(this Transform tf, float x, float y) {
