@@ -24,7 +24,7 @@ public static class Scene
 		"CloudSaveLoadMana", "CloudSaveLoadViewMana", "GP_SavedGames_GALBETIA", "GP_SineIn_GALBETIA", "IOS_iCloud_GALBETIA",
 		"DataStrSaveLoad", "SavePHP", "LoadPHP", "SarberInfo", "AdsMana", "WWWMana", "GetTIME", "GetMIDMana", "GetNIDMana",
 		"UNM_AppUpd_AppNew_Mess", "OverloadWindowMana", "CommonPopWindow", "IcoGraMana", "ServerPlayer181", "GetKakinSerber",
-		"ScreenRate", "GameCamera", "BackAnime_Thread", "CamrraScriptExt", "ThreedSyori", "PlayService_GALBETIA",
+		"ScreenRate", "BackAnime_Thread", "ThreedSyori", "PlayService_GALBETIA",
 	};
 
 	// Prefabs the code instantiates: kept under an inactive holder, as assets are.
@@ -63,8 +63,8 @@ public static class Scene
 	{
 		"TitlePopWindow", "TitleLangeChWindow", "GameEndKakuninWindow", "CommonPopWindow", "LoadBackCanvas", "AllLoadingScreen",
 		"SelectOneWindow_HousyuKakutokuWindow", "ItemGetWindow", "GoldItemGetWindow", "DougaAdKakuninWindow", "MassageWindow",
-		"AutoHuinOpWindow", "LoguinBonusPlusWindow", "TimeRankingWindow_housyu", "TimeRankingWindow_select", "KumoTakarabako",
-		"InfoWindow", "HuguaiHoukokuNet", "OuenWindowC", "CloudSaveLoadViewMana", "BlueSuisyouAnime",
+		"AutoHuinOpWindow", "LoguinBonusPlusWindow", "TimeRankingWindow_housyu", "TimeRankingWindow_select",
+		"OuenWindowC", "CloudSaveLoadViewMana",
 	};
 
 	public static GameObject Build()
@@ -80,6 +80,8 @@ public static class Scene
 		gameCamera = Child(title, "GameCamera").AddComponent<Camera>();
 		gameCamera.orthographicSize = Screen.height / 2f;
 		Child(title, "EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+		// The camera's own scripts sit on its object: GameCamera moves it, CamrraScriptExt measures its view.
+		foreach (var t in new[] { typeof(GameCamera), typeof(CamrraScriptExt) }) unwired.Enqueue(instances[t] = gameCamera.gameObject.AddComponent(t));
 
 		// Every manager and window of the game: one object each, those the others' Awake needs first.
 		foreach (var t in new[] { typeof(InitInstMana), typeof(SaveDataVIroMana), typeof(AudioMana), typeof(L) }) Get(t);
@@ -110,11 +112,19 @@ public static class Scene
 			.Concat(new[] { "Num1_K", "Num1_M", "Num1_B", "Num1_T" }).Concat(Enumerable.Range(1, 26).Select(i => "Num1_e" + i)).Select(Blank).ToList();
 		effect.num2NList = Enumerable.Range(0, 45).Select(i => Blank("Num2_" + i)).ToList();
 		Get<SkillTounokakeraGraMan>().shopScale = Enumerable.Repeat(1f, 8).ToArray();
+		// The Info page's item cells (a normal and a small one) and their mask share one grid under the page (InfoWindow.infoSetItem).
+		var info = Get<InfoWindow>();
+		var grid = Child(info.gameObject, "items");
+		info.infoItemObj = Part(typeof(InfoItem), grid, "infoItemObj").gameObject;
+		info.infoItemMiniObj = Part(typeof(InfoItem), grid, "infoItemMiniObj").gameObject;
+		info.maskObj = Child(grid, "mask");
+		Get<OptionMana>().windowHoukoku = Get<HuguaiHoukokuNet>().gameObject;// the bug report's window is its own
+		Get<MainGame>().mainUIRT = (RectTransform)Get<MainGameUI>().transform;// the main canvas carries the game's UI
 
 		while (unwired.Count > 0) Wire(unwired.Dequeue());
 
 		// Each list shows as many rows as its window's height holds, and each row only its own parts:
-		// hero rows, soldier rows (a hero row with a spawn bar), shop rows.: hero rows, soldier rows (a hero row with a spawn bar), shop rows.
+		// hero rows, soldier rows (a hero row with a spawn bar), shop rows.
 		for (int i = 0; i < lists.Length; i++)
 		{
 			lists[i].uiScrollC.maskRT.sizeDelta = new Vector2(Screen.width, 900f);
@@ -140,7 +150,9 @@ public static class Scene
 		option.optionBack.transform.SetParent(game.transform, false);
 		option.transform.SetParent(option.optionBack.transform, false);
 		foreach (var label in option.labeTMPList) label.transform.SetParent(option.windowOption.transform, false);
-		Get<SnsFunc>().transform.SetParent(option.windowOption.transform, false);
+		Get<SnsFunc>().transform.SetParent(option.windowOuen.transform, false);
+		option.windowHoukoku.transform.SetParent(option.transform, false);
+		info.transform.SetParent(option.windowInfo.transform, false);
 		foreach (var w in new[] { option.optionBack, option.windowOption, option.windowCredit, option.windowInfo, option.windowOuen, option.windowHoukoku, option.wallBackObj, option.bottomMenuBlackWall })
 			Inactive(w, null);
 		// The main canvas spans the screen.
@@ -171,7 +183,13 @@ public static class Scene
 		Get<BackAnime_Thread>().enabled = false;
 		foreach (var name in StartInactive) instances.First(p => p.Key.Name == name).Value.gameObject.SetActive(false);
 		Get<FisrtStartSceenCamera>().backWallObj.SetActive(false);
-		Get<KuesutoMana>().kuestStartWindow.SetActive(false);
+		var kuest = Get<KuesutoMana>();
+		kuest.kuestText.transform.SetParent(kuest.kuestStartWindow.transform, false);
+		kuest.kuestStartWindow.SetActive(false);
+		Get<LeftTopButtonUIMana>().boxGreenObj.SetActive(false);
+		Get<LeftTopButtonUIMana>().timeLimitRankingObj.SetActive(false);
+		// The top bar's lower edge, 120 px under the top of the screen: a double tap above it jumps to the top floor.
+		Get<TopInfoUIMana>().jumpLineRT.position = new Vector3(Screen.width / 2f, Screen.height - 120f);
 		Get<TopFloorLogo>().logo.SetActive(false);
 
 		root.SetActive(true);

@@ -22,6 +22,18 @@ public class ShopAdTests : IDisposable
 		Assert.Equal(L.g("クリスタル獲得！"), TestGame.Screen("CommonPopWindow/titleText"));
 	}
 
+	[Fact]
+	public void TheSessionsFirstCloudBoxFloatsInAndATapOnItOpensTheVideoWindow()
+	{
+		TestGame.Play();
+		Program.Run("wait 185");
+		var box = Scene.Get<KumoTakarabako>();
+		Assert.True(box.gameObject.activeInHierarchy && box.sp.enabled);
+		var p = GameCamera.inst.gameCamera.WorldToScreenPoint(box.transform.position);
+		Program.Run($"tap {p.x} {p.y}");
+		Assert.True(Scene.Get<DougaAdKakuninWindow>().gameObject.activeInHierarchy);
+	}
+
 	static void BuyFireSword()
 	{
 		Program.Run("press MainGameUI.onClickShopButton");

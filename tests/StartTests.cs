@@ -34,7 +34,7 @@ public class StartTests
 		Program.Run("wait 1");
 		Assert.Null(Text("loadCanvas/startText"));
 		Assert.Equal("0/1", Text("TopInfoUITextMana/heroText"));
-		Program.Run("tap 360 700");
+		Program.Run("tap 360 600");
 		Assert.Equal("1/1", Text("TopInfoUITextMana/heroText"));
 	}
 
@@ -45,7 +45,7 @@ public class StartTests
 		double best = Number("bestFloorText");
 		for (int i = 0; i < 3; i++)
 		{
-			Program.Run("tap 360 700");
+			Program.Run("tap 360 600");
 			Program.Run("wait 10");
 		}
 		Assert.True(Number("coinText") > 0);
@@ -74,7 +74,7 @@ public class StartTests
 	public void QuitSavesAndTheNextStartResumesFloorAndCoins()
 	{
 		TestGame.Play(speed: 1f);
-		Program.Run("tap 360 700");
+		Program.Run("tap 360 600");
 		Program.Run("wait 12");
 		string best = Text("bestFloorText");
 		double coins = Number("coinText");

@@ -26,6 +26,17 @@ public class UITests
 	}
 
 	[Fact]
+	public void OptionsInfoShowsTheHerosHpAndAttack()
+	{
+		TestGame.Play();
+		Program.Run("press OptionMana.BUTTON_OptionOpen");
+		Program.Run("press OptionMana.BUTTON_Info");
+		var hero = Object.FindObjectOfType<MyManager>().getLvMyHeroParame();
+		Assert.Equal(L.Tani(hero.hp), TestGame.Screen("windowInfo/InfoWindow/heroHP"));
+		Assert.Equal(L.Tani(hero.atk), TestGame.Screen("windowInfo/InfoWindow/heroATK"));
+	}
+
+	[Fact]
 	public void TwoButtonPopUpRunsTheActionOfTheButtonPressedAndItsBackKeyTheEscapeOne()
 	{
 		TestGame.Play();
