@@ -10,6 +10,18 @@ public static class Program
 {
 	private const float Step = 1f / 30f;
 
+	// What the scene's buttons call, and nothing else: no command grants what a purchase would.
+	private static readonly string[] Buttons =
+	{
+		"FisrtStartSceenCamera.langeChButtonOn", "FisrtStartSceenCamera.langSelectButtonOn", "CloudSaveLoadMana.backupButtonON",
+		"CloudSaveLoadMana.backupButtonONPHP", "MainGameUI.onClickHeroButton", "MainGameUI.onClickSoldierButton",
+		"MainGameUI.onClickTounokakeraButton", "MainGameUI.onClickShopButton", "MainGameUI.onClickListClose", "OptionMana.BUTTON_OptionOpen",
+		"OptionMana.BUTTON_Info", "OptionMana.BUTTON_Ouen", "OptionMana.BUTTON_Houkoku", "OptionMana.BUTTON_Close", "HuguaiHoukokuNet.sousin",
+		"SnsFunc.tweet", "LeftTopButtonUIMana.BUTTON_BoxRed", "LeftTopButtonUIMana.BUTTON_BoxGoldLV1", "LeftTopButtonUIMana.BUTTON_BoxGoldLV2",
+		"LeftTopButtonUIMana.BUTTON_BoxGreen", "LeftTopButtonUIMana.BUTTON_HoutiKidouBonus", "LeftTopButtonUIMana.BUTTON_TimeLimitRanking",
+		"ZikkouSkillManager.skillButtonClick", "DougaAdKakuninWindow.BUTTON_Show", "MainParameMana.SkillReset", "KuesutoMana.BUTTON_KuestStart",
+	};
+
 	public static int Main(string[] args)
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -44,10 +56,22 @@ public static class Program
 				Frames(3);
 				break;
 			case "click":
-				var target = PlayerLoop.AllObjects().FirstOrDefault(g => g.activeInHierarchy && (g.name == arg || PlayerLoop.PathOf(g).EndsWith("/" + arg)))
-					?? throw new Exception("no active object named " + arg);
-				Input.Click(target);
+				Input.Click(Active(arg));
 				Frames(2);
+				break;
+			case "drag":
+				var d = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(float.Parse).ToArray();
+				// A touch on an open list is over its panel (UIScroll.canvasBSEnter) from the press to the release.
+				var panel = UnityEngine.Object.FindObjectOfType<UIScroll>()?.canvasBSEnter;
+				panel?.OnPointerEnter(null);
+				Input.Drag(new Vector2(d[0], d[1]), new Vector2(d[2], d[3]), 10);
+				Frames(13);
+				panel?.OnPointerExit(null);
+				break;
+			case "type":
+				string[] nt = arg.Split(' ', 2);
+				(Active(nt[0]).GetComponent<UnityEngine.UI.InputField>() ?? throw new Exception(nt[0] + " is no input field")).text = nt.Length > 1 ? nt[1] : "";
+				Frames(1);
 				break;
 			case "press":
 				Press(arg);
@@ -77,10 +101,15 @@ public static class Program
 		for (int i = 0; i < n && !PlayerLoop.quitting; i++) PlayerLoop.Frame(Step);
 	}
 
-	/// <summary>What a Button's onClick in the scene would do: calls a public method on the scene's instance of a class.</summary>
+	private static GameObject Active(string name) =>
+		PlayerLoop.AllObjects().FirstOrDefault(g => g.activeInHierarchy && (g.name == name || PlayerLoop.PathOf(g).EndsWith("/" + name)))
+			?? throw new Exception("no active object named " + name);
+
+	/// <summary>What a Button's onClick in the scene would do: calls one of the Buttons' methods on the scene's instance of its class.</summary>
 	private static void Press(string arg)
 	{
 		string[] p = arg.Split(' ', 2);
+		if (!Buttons.Contains(p[0])) throw new Exception(p[0] + " is no button of the scene");
 		string[] cm = p[0].Split('.');
 		var type = typeof(FirstLoad).Assembly.GetType(cm[0]) ?? throw new Exception("no class " + cm[0]);
 		var target = Scene.Get(type);

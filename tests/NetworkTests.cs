@@ -62,14 +62,17 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
-	public void ABugReportArrivesWithTheZippedSave()
+	public void ABugReportTypedInTheOptionsArrivesWithTheZippedSave()
 	{
 		TestGame.Play();
-		var net = Scene.Get<HuguaiHoukokuNet>();
-		net.inputField.text = "The tower stops at floor 12.";
+		Program.Run("press OptionMana.BUTTON_OptionOpen");
+		Program.Run("press OptionMana.BUTTON_Houkoku");
+		Program.Run("press HuguaiHoukokuNet.sousin");// an empty text is refused
+		Assert.Null(TestGame.Screen("HuguaiHoukokuNet/result"));
+		Program.Run("type inputField The tower stops at floor 12.");
 		Program.Run("press HuguaiHoukokuNet.sousin");
 		Program.Run("wait 1");
-		Assert.Equal(L.g("報告あり"), net.result.text);
+		Assert.Equal(L.g("報告あり"), TestGame.Screen("HuguaiHoukokuNet/result"));
 		string mail = Path.Combine(server.folder, "mail");
 		Assert.Contains("The tower stops at floor 12.", File.ReadAllText(Path.Combine(mail, "1.txt")));
 		using var zip = System.IO.Compression.ZipFile.OpenRead(Path.Combine(mail, "1.zip"));

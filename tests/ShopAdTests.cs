@@ -16,7 +16,7 @@ public class ShopAdTests : IDisposable
 	{
 		TestGame.Play();
 		int crystals = DataVIro81Wrapper.crystalBfo25;
-		Program.Run("press WindowUIMana.dougaWindowStart");// the tap on the cloud box
+		Object.FindObjectOfType<WindowUIMana>().dougaWindowStart();// the tap on the cloud box
 		Program.Run("press DougaAdKakuninWindow.BUTTON_Show");
 		Assert.True(DataVIro81Wrapper.crystalBfo25 > crystals);
 		Assert.Equal(L.g("クリスタル獲得！"), TestGame.Screen("CommonPopWindow/titleText"));

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 // The jobs a player runs from the start, through the start's own scene and commands.
@@ -83,6 +84,26 @@ public class StartTests
 		TestGame.Play(Application.persistentDataPath);
 		Assert.Equal(best, Text("bestFloorText"));
 		Assert.True(Number("coinText") >= coins);
+	}
+
+	[Fact]
+	public void DragsMoveTheViewAndADoubleTapAboveTheTopBarJumpsToTheTopFloor()
+	{
+		TestGame.Play();
+		Object.FindObjectOfType<EnemyFloorManager>().myKaidanOn(10);
+		DataVIro81Wrapper.bestFloor = 12;
+		var cam = Scene.Get<GameCamera>().transform;
+		Program.Run("drag 600 1000 600 400");// the tower down, beside it: the view climbs
+		Assert.True(cam.position.y > 600);
+		Program.Run("drag 600 400 600 1000");
+		Program.Run("wait 2");
+		Assert.Equal(GameCamera.cameraYMin, cam.position.y);
+		Program.Run("tap 600 1200");
+		Program.Run("tap 600 1200");
+		Program.Run("wait 3");
+		Assert.Equal(12 * 128, cam.position.y);
+		Program.Run("tap 360 600");// a hero on the floor under the tap, the top one
+		Assert.Equal(11, (int)(Object.FindObjectOfType<My>().transform.position.y / 128));
 	}
 
 	[Fact]

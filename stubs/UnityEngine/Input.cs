@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Input and the Android back key: the start (host/) queues presses,
+// Stand-in for the Unity engine's Input and the Android back key: the start (host/) queues presses, moves,
 // releases, the back key and pointer clicks, and each frame takes the next one.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -19,7 +19,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		private enum Kind { Down, Up, Key, Click }
+		private enum Kind { Down, Up, Key, Click, Move }
 
 		private static readonly Queue<(Kind kind, Vector3 pos, GameObject target)> queue = new Queue<(Kind, Vector3, GameObject)>();
 		private static bool down, pressed, released;
@@ -49,6 +49,14 @@ namespace UnityEngine
 		{
 			queue.Enqueue((Kind.Down, screenPoint, null));
 			queue.Enqueue((Kind.Up, screenPoint, null));
+		}
+
+		/// <summary>A press at one point, moves to the other over that many frames, then the release there.</summary>
+		public static void Drag(Vector2 from, Vector2 to, int moves)
+		{
+			queue.Enqueue((Kind.Down, from, null));
+			for (int i = 1; i <= moves; i++) queue.Enqueue((Kind.Move, Vector2.Lerp(from, to, (float)i / moves), null));
+			queue.Enqueue((Kind.Up, to, null));
 		}
 
 		/// <summary>The Android back key for one frame.</summary>
