@@ -16,7 +16,7 @@ public class ShopAdTests : IDisposable
 	{
 		TestGame.Play();
 		int crystals = DataVIro81Wrapper.crystalBfo25;
-		Program.Run("press WindowUIMana.dougaWindowStart");// the tap on the cloud box
+		Object.FindObjectOfType<WindowUIMana>().dougaWindowStart();// the tap on the cloud box
 		Program.Run("press DougaAdKakuninWindow.BUTTON_Show");
 		Assert.True(DataVIro81Wrapper.crystalBfo25 > crystals);
 		Assert.Equal(L.g("クリスタル獲得！"), TestGame.Screen("CommonPopWindow/titleText"));
@@ -37,6 +37,18 @@ public class ShopAdTests : IDisposable
 		Program.Run("click shopListContent/buttonCLVUP");
 		Assert.Equal(0, DataVIro81Wrapper.crystalBfo25);
 		Assert.Equal(row, L.Tani(DataVIro7.inst.coinExp.getDouble() - coins) + L.g("のコインを獲得する"));
+	}
+
+	[Fact]
+	public void TheSessionsFirstCloudBoxFloatsInAndATapOnItOpensTheVideoWindow()
+	{
+		TestGame.Play();
+		Program.Run("wait 185");
+		var box = Scene.Get<KumoTakarabako>();
+		Assert.True(box.gameObject.activeInHierarchy && box.sp.enabled);
+		var p = GameCamera.inst.gameCamera.WorldToScreenPoint(box.transform.position);
+		Program.Run($"tap {p.x} {p.y}");
+		Assert.True(Scene.Get<DougaAdKakuninWindow>().gameObject.activeInHierarchy);
 	}
 
 	static void BuyFireSword()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 // The jobs a player runs from the start, through the start's own scene and commands.
@@ -34,7 +35,7 @@ public class StartTests
 		Program.Run("wait 1");
 		Assert.Null(Text("loadCanvas/startText"));
 		Assert.Equal("0/1", Text("TopInfoUITextMana/heroText"));
-		Program.Run("tap 360 700");
+		Program.Run("tap 360 600");
 		Assert.Equal("1/1", Text("TopInfoUITextMana/heroText"));
 	}
 
@@ -45,7 +46,7 @@ public class StartTests
 		double best = Number("bestFloorText");
 		for (int i = 0; i < 3; i++)
 		{
-			Program.Run("tap 360 700");
+			Program.Run("tap 360 600");
 			Program.Run("wait 10");
 		}
 		Assert.True(Number("coinText") > 0);
@@ -77,7 +78,7 @@ public class StartTests
 	public void QuitSavesAndTheNextStartResumesFloorAndCoins()
 	{
 		TestGame.Play(speed: 1f);
-		Program.Run("tap 360 700");
+		Program.Run("tap 360 600");
 		Program.Run("wait 12");
 		string best = Text("bestFloorText");
 		double coins = Number("coinText");
@@ -141,6 +142,26 @@ public class StartTests
 		for (int f = 1; f < 4; f++) floors.deadEnemyAndNotDeadMy(f, floors.GetEnemyA(f).Length - 1);
 		Program.Run("wait 0.2");
 		Assert.Null(Step());
+	}
+
+	[Fact]
+	public void DragsMoveTheViewAndADoubleTapAboveTheTopBarJumpsToTheTopFloor()
+	{
+		TestGame.Play();
+		Object.FindObjectOfType<EnemyFloorManager>().myKaidanOn(10);
+		DataVIro81Wrapper.bestFloor = 12;
+		var cam = Scene.Get<GameCamera>().transform;
+		Program.Run("drag 600 1000 600 400");// the tower down, beside it: the view climbs
+		Assert.True(cam.position.y > 600);
+		Program.Run("drag 600 400 600 1000");
+		Program.Run("wait 2");
+		Assert.Equal(GameCamera.cameraYMin, cam.position.y);
+		Program.Run("tap 600 1200");
+		Program.Run("tap 600 1200");
+		Program.Run("wait 3");
+		Assert.Equal(12 * 128, cam.position.y);
+		Program.Run("tap 360 600");// a hero on the floor under the tap, the top one
+		Assert.Equal(11, (int)(Object.FindObjectOfType<My>().transform.position.y / 128));
 	}
 
 	[Fact]
