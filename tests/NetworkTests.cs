@@ -39,6 +39,43 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
+	public void AGooglePlayBackupComesBackOnANewDeviceWithAnEmptySaveFolder()
+	{
+		Environment.SetEnvironmentVariable("GAME_GOOGLEPLAY_PATH", Path.Combine(server.folder, "googleplay"));
+		try
+		{
+			TestGame.Start();
+			DataVIro81.inst.bfo25[0] = 321;
+			Program.Run("press CloudSaveLoadMana.backupButtonON");// through Google Play
+			Program.Run("wait 1");
+			Program.Run("click b1");// バックアップ
+			Program.Run("click b1");// バックアップ (sure)
+			Program.Run("wait 2");
+			Assert.Equal(L.g("バックアップが完了しました。"), Setumei());
+
+			TestGame.Start();// a new device: an empty save folder
+			Program.Run("press CloudSaveLoadMana.backupButtonON");
+			Program.Run("wait 1");
+			Program.Run("click b2");// 復元
+			Program.Run("click b1");// 復元 (sure)
+			Program.Run("wait 2");
+			Program.Run("click b1");// 復元する
+			Assert.Equal(L.g("復元に成功"), Setumei());
+			Assert.Equal(321, DataVIro81Wrapper.bestFloorSum);
+		}
+		finally { Environment.SetEnvironmentVariable("GAME_GOOGLEPLAY_PATH", null); }
+	}
+
+	[Fact]
+	public void WithNewAppSetAloneTheLaunchInfoShowsTheNoticeAndReadsOn()
+	{
+		using var launch = new TestGame.Server("newApp=1\n");
+		TestGame.Start();
+		Assert.Equal(L.g("新作アプリだしました！"), Setumei());
+		Assert.True(ES2.Exists("fsHeTi"));// fsRe, read after the notice
+	}
+
+	[Fact]
 	public void ABetterFloorFromAnotherPlayerMovesTheRankDown()
 	{
 		TestGame.Play();

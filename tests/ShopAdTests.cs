@@ -30,6 +30,7 @@ public class ShopAdTests : IDisposable
 		int listID = Enumerable.Range(0, 6).First(i => rows.getContentIDFromListID(i) == 3);// the first fire sword pack
 		Input.Click(PlayerLoop.AllObjects().First(g => g.activeInHierarchy && g.name == "buttonCKounyu2" && g.GetComponent<ButtonScriptUpDownClick>().buttonId == listID));
 		Program.Run("wait 3");
+		Assert.Equal("$0.99", TestGame.Screen("CommonPopWindow/button1/buttonText").Trim());// the store's price: the purchase goes on to Buy
 		Program.Run("click button1");
 		Program.Run("wait 1");
 	}
@@ -38,8 +39,10 @@ public class ShopAdTests : IDisposable
 	public void TheRealMoneyButtonGrantsNothingUnpaidAndThePackOnceAPurchaseCompletes()
 	{
 		TestGame.Play();
-		BuyFireSword();
+		int crystals = DataVIro81Wrapper.crystalBfo25;
+		BuyFireSword();// Buy answers unpaid
 		Assert.DoesNotContain(46, DataVIro73.inst.itemID);
+		Assert.Equal(crystals, DataVIro81Wrapper.crystalBfo25);
 		UnityIAP_Mediator.inst.CompletePurchasesForTest();
 		BuyFireSword();
 		Assert.Contains(46, DataVIro73.inst.itemID);

@@ -80,20 +80,21 @@ public static class TestGame
 		Program.Run("wait 1");
 	}
 
-	/// <summary>The server stand-in on a free loopback port, with GAME_SERVER pointing the game at it until disposed.</summary>
+	/// <summary>The server stand-in on a free loopback port (with its settings.txt, if given), with GAME_SERVER pointing the game at it until disposed.</summary>
 	public sealed class Server : IDisposable
 	{
 		private readonly string old = Environment.GetEnvironmentVariable("GAME_SERVER");
 		public readonly GameServer server;
 		public readonly string folder = Path.Combine(Path.GetTempPath(), "towergame-tests", Guid.NewGuid().ToString("N") + "-server");
 
-		public Server()
+		public Server(string settings = null)
 		{
 			var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
 			l.Start();
 			int port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
 			l.Stop();
 			server = new GameServer(folder);
+			if (settings != null) { Directory.CreateDirectory(folder); File.WriteAllText(Path.Combine(folder, "settings.txt"), settings); }
 			server.Start(port);
 			Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
 		}

@@ -30,12 +30,13 @@ public class GameServer
 	{
 		Directory.CreateDirectory(folder);
 		settings = new Table(Path.Combine(folder, "settings.txt"), "the Info.php answer; massage, newApp and kupdtime/kupdvar other than 0 send a message, a new-app notice, an update notice");
-		if (settings.rows.Count == 0)
-		{
-			foreach (var k in new[] { "baGogl", "baApbn", "baNend", "dougaADF", "dougaAdm" }) settings.rows[k] = "10";
-			foreach (var k in new[] { "massage", "newApp", "kupdtime", "kupdvar", "rebyuOn", "fsRe", "reBugHoukoku" }) settings.rows[k] = "0";
-			settings.Save();
-		}
+		bool made = settings.rows.Count == 0;
+		// Every key SarberInfo reads; what settings.txt leaves out is sent with its empty or 0 value, as a server's row would.
+		foreach (var k in new[] { "baGogl", "baApbn", "baNend", "dougaADF", "dougaAdm" }) settings.rows.TryAdd(k, "10");
+		foreach (var k in new[] { "massage", "massageButton", "massageButtonNO", "messageID", "messageHyouziTImes", "newApp", "kupdtime", "kupdvar",
+			"nativeAdOn", "nAdOnNA", "nAdNAPT", "rebyuOn", "netK1", "netK2", "netK3", "fsRe", "reBugHoukoku" }) settings.rows.TryAdd(k, "0");
+		foreach (var k in new[] { "massageURL", "newAppURL" }) settings.rows.TryAdd(k, "");
+		if (made) settings.Save();
 		mids = new Table(Path.Combine(folder, "mid.txt"), "the MID made for each player id");
 		nids = new Table(Path.Combine(folder, "nid.txt"), "the NID made for each player id");
 		clouds = new Table(Path.Combine(folder, "cloud.txt"), "the cloud save of each player (gmail/gid/id)");
@@ -112,7 +113,7 @@ public class GameServer
 			case "GetNID.php":
 				return Join(("nid", MakeOnce(nids, F("s_id"), 500001)));
 			case "GetNIDCheck.php":
-				return Join(("check", nids.rows.ContainsValue(F("s_nid")) ? 1 : 0));
+				return Join(("check", nids.rows.GetValueOrDefault(F("s_id")) == F("s_nid") ? 1 : 0));
 			case "DebugTest.php":
 				return string.Join("&", f.Select(p => p.Key + "=" + p.Value).Append("time=" + Now()));
 			case "CloudSave.php":

@@ -1,5 +1,6 @@
 // Stand-in for the Google Play services plug-in (sign-in and saved games): the sign-in always
-// connects, and saved games are kept by name as files in a folder under the persistent data path.
+// connects, and saved games are kept by name as files in a folder of their own, as a cloud would keep them:
+// the setting GAME_GOOGLEPLAY_PATH, else googleplay_saves beside the save folder (one for every save folder there).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -76,7 +77,7 @@ public class GooglePlaySavedGamesManager
 
 	private static string Folder
 	{
-		get { string d = Path.Combine(Application.persistentDataPath, "googleplay_saves"); Directory.CreateDirectory(d); return d; }
+		get { string d = Environment.GetEnvironmentVariable("GAME_GOOGLEPLAY_PATH") ?? Path.Combine(Path.GetDirectoryName(Application.persistentDataPath.TrimEnd('/', '\\')), "googleplay_saves"); Directory.CreateDirectory(d); return d; }
 	}
 
 	private static string FileOf(string name) => Path.Combine(Folder, Uri.EscapeDataString(name));
