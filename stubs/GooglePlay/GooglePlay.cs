@@ -25,8 +25,6 @@ public class GooglePlayResult
 public class GP_SnapshotMeta
 {
 	public string Title;
-	public string Description;
-	public long LastModifiedTimestamp;
 }
 
 public class GP_Snapshot
@@ -56,12 +54,6 @@ public class GooglePlayConnection
 		ActionPlayerConnected?.Invoke();
 		ActionConnectionResultReceived?.Invoke(new GooglePlayConnectionResult { code = GP_ConnectionResultCode.RESULT_SUCCESS });
 	}
-
-	public void Disconnect()
-	{
-		State = GPConnectionState.STATE_DISCONNECTED;
-		ActionPlayerDisconnected?.Invoke();
-	}
 }
 
 public class GooglePlaySavedGamesManager
@@ -87,7 +79,7 @@ public class GooglePlaySavedGamesManager
 		AvailableGameSaves.Clear();
 		AvailableGameSaves.AddRange(Directory.GetFiles(Folder)
 			.OrderByDescending(File.GetLastWriteTimeUtc)
-			.Select(f => new GP_SnapshotMeta { Title = Uri.UnescapeDataString(Path.GetFileName(f)), LastModifiedTimestamp = new DateTimeOffset(File.GetLastWriteTimeUtc(f)).ToUnixTimeMilliseconds() }));
+			.Select(f => new GP_SnapshotMeta { Title = Uri.UnescapeDataString(Path.GetFileName(f)) }));
 		ActionAvailableGameSavesLoaded?.Invoke(new GooglePlayResult { IsSucceeded = true, Message = "OK" });
 	}
 
@@ -111,7 +103,7 @@ public class GooglePlaySavedGamesManager
 		{
 			IsSucceeded = true,
 			Message = "OK",
-			Snapshot = new GP_Snapshot { meta = new GP_SnapshotMeta { Title = name, Description = description }, stringData = data }
+			Snapshot = new GP_Snapshot { meta = new GP_SnapshotMeta { Title = name }, stringData = data }
 		});
 	}
 

@@ -62,13 +62,7 @@ namespace UnityEngine
 
 		public static string identifier => "com.galbetia.tower";
 
-		public static string version => "1.0";
-
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-
-		public static bool isPlaying => true;
-
-		public static bool isEditor => false;
 
 		public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
 
@@ -92,17 +86,10 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; }
 	}
 
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
-	}
-
 	public static class SystemInfo
 	{
 		public static string deviceModel => "Host";
 		public static string operatingSystem => Environment.OSVersion.ToString();
-		public static string deviceUniqueIdentifier => Environment.MachineName;
 	}
 
 	public static class Time
@@ -110,7 +97,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
-		public static float timeScale { get; set; } = 1f;
 		public static int frameCount => PlayerLoop.frameCount;
 	}
 
@@ -128,9 +114,6 @@ namespace UnityEngine
 
 		public static ILogger logger { get; } = new Logger();
 
-		/// <summary>Errors logged so far (the tests read it).</summary>
-		public static int errorCount;
-
 		private static void Write(string kind, object message)
 		{
 			if (logger.logEnabled) Console.Error.WriteLine(kind + message);
@@ -138,11 +121,9 @@ namespace UnityEngine
 
 		public static void Log(object message) => Write("", message);
 		public static void Log(object message, Object context) => Write("", message);
-		public static void LogWarning(object message) => Write("warning: ", message);
-		public static void LogError(object message) { errorCount++; Write("error: ", message); }
+		public static void LogError(object message) => Write("error: ", message);
 		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogException(Exception ex) { errorCount++; Console.Error.WriteLine("exception: " + ex); }
-		public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
+		public static void LogException(Exception ex) => Console.Error.WriteLine("exception: " + ex);
 	}
 
 	public static class Resources
@@ -270,32 +251,21 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
-		public AudioClip clip;
-		public bool loop;
-		public bool mute;
-		public float pitch = 1f;
 
-		public bool isPlaying { get; private set; }
-
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
-		public void Pause() => isPlaying = false;
+		public void Play() { }
 		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 	}
 
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 
 		public Bounds bounds
 		{
@@ -317,16 +287,11 @@ namespace UnityEngine
 
 	public class Rigidbody2D : Component
 	{
-		public Vector2 velocity;
-		public float gravityScale = 1f;
-		public bool isKinematic;
 	}
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public Color backgroundColor = Color.black;
 
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;
@@ -351,8 +316,6 @@ namespace UnityEngine
 			var v = WorldToViewportPoint(w);
 			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
 		}
-
-		public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z);
 	}
 
 	/// <summary>There is no Java VM here: as off Android, these throw.</summary>

@@ -13,7 +13,6 @@ namespace UnityEngine
 	{
 		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 	}
 
@@ -41,8 +40,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) => button == 0 && released;
 
 		public static bool GetKeyDown(KeyCode key) => key == keyDown;
-
-		public static bool GetKey(KeyCode key) => key == keyDown;
 
 		/// <summary>A press at a screen point, then its release a frame later.</summary>
 		public static void Tap(Vector2 screenPoint)

@@ -37,7 +37,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t) => PlayerLoop.Destroy(obj, t);
 
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static T FindObjectOfType<T>() where T : Object =>
 			PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
@@ -236,19 +235,11 @@ namespace UnityEngine
 			}
 		}
 
-		public Quaternion rotation { get => localRotation; set => localRotation = value; }
-
 		public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
 		public Vector3 up => Vector3.up;
 
 		public Vector3 right => Vector3.right;
-
-		public void Translate(Vector3 v) => localPosition += v;
-
-		public void Translate(float x, float y, float z) => localPosition += new Vector3(x, y, z);
 
 		public Transform Find(string n)
 		{
@@ -263,39 +254,19 @@ namespace UnityEngine
 
 		public int GetSiblingIndex() => parentValue is null ? 0 : parentValue.children.IndexOf(this);
 
-		public void SetSiblingIndex(int i)
+		public void SetAsLastSibling()
 		{
 			if (parentValue is null) return;
 			parentValue.children.Remove(this);
-			parentValue.children.Insert(Math.Max(0, Math.Min(i, parentValue.children.Count)), this);
+			parentValue.children.Add(this);
 		}
-
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
 	}
 
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
-		public Vector2 pivot = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 
-		public Vector2 anchoredPosition
-		{
-			get => new Vector2(localPosition.x, localPosition.y);
-			set => localPosition = new Vector3(value.x, value.y, localPosition.z);
-		}
-
-		public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-
-		public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-		{
-			if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size;
-		}
-
-		public enum Axis { Horizontal, Vertical }
+		public Rect rect => new Rect(-0.5f * sizeDelta.x, -0.5f * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 	}
 
 	public class Behaviour : Component
@@ -323,8 +294,6 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 		internal readonly int order = PlayerLoop.NextOrder();
-
-		public bool useGUILayout { get; set; }
 
 		public Coroutine StartCoroutine(IEnumerator routine) => PlayerLoop.StartCoroutine(this, routine);
 

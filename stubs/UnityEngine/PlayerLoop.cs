@@ -52,8 +52,6 @@ namespace UnityEngine
 
 		internal static int NextOrder() => orderCounter++;
 
-		public static IEnumerable<GameObject> Roots => roots.ToArray();
-
 		public static IEnumerable<GameObject> Subtree(GameObject go)
 		{
 			yield return go;

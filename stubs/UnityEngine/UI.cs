@@ -15,8 +15,6 @@ namespace UnityEngine.Events
 	{
 		private readonly List<UnityAction> calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) => calls.Add(call);
-		public void RemoveListener(UnityAction call) => calls.Remove(call);
-		public void RemoveAllListeners() => calls.Clear();
 		public void Invoke() { foreach (var c in calls.ToArray()) c(); }
 	}
 
@@ -24,8 +22,6 @@ namespace UnityEngine.Events
 	{
 		private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) => calls.Add(call);
-		public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-		public void RemoveAllListeners() => calls.Clear();
 		public void Invoke(T0 arg) { foreach (var c in calls.ToArray()) c(arg); }
 	}
 }
