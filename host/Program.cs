@@ -22,7 +22,7 @@ public static class Program
 		"ZikkouSkillManager.skillButtonClick", "DougaAdKakuninWindow.BUTTON_Show", "MainParameMana.SkillReset", "KuesutoMana.BUTTON_KuestStart",
 		"OptionMana.BUTTON_BGM", "OptionMana.BUTTON_SE", "OptionMana.BUTTON_LVUPButtonTypeCH", "BottomMainListWindowMana.BUTTON_onListSoubiItemHatena",
 		"WindowUIMana.onZitouHuinOption", "AutoHuinOpWindow.BUTTON_Close", "OuenWindowC.win1YES", "OuenWindowC.winYES_rebyu",
-		"ListShopContentMane.buttonClick2",
+		"ListShopContentMane.buttonClick2", "GoldItemGetWindow.BUTTON_Open",
 	};
 
 	public static int Main(string[] args)

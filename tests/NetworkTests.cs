@@ -139,6 +139,19 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
+	public void TheIdleBonusKeptAtALaunchWithoutTheNetworkIsPaidFromItsButton()
+	{
+		TestGame.Play();
+		DataVIro81.inst.kidouBonusCoin.set(500);// as a launch without the network keeps it
+		double coins = DataVIro7.inst.coinExp.getDouble();
+		Program.Run("press LeftTopButtonUIMana.BUTTON_HoutiKidouBonus");
+		Program.Run("wait 1");
+		Assert.Equal(L.g("[0]コインを獲得しました！").Replace("[0]", "500"), TestGame.Screen("CommonPopWindow/mainText"));
+		Program.Run("click button1");
+		Assert.Equal(coins + 500, DataVIro7.inst.coinExp.getDouble());
+	}
+
+	[Fact]
 	public void ThePlayerDataTheServerKeepsCarriesTheSavesValues()
 	{
 		TestGame.Play();

@@ -94,7 +94,9 @@ public class StartTests
 	{
 		TestGame.Play();
 		DataVIro81.inst.bfo25[0] = 30;// best floor
-		DataVIro81Wrapper.autoHuinNum = 10;// as the auto-seal window saves it
+		Program.Run("press WindowUIMana.onZitouHuinOption");
+		Scene.Get<AutoHuinOpWindow>().slider.value = -10;// ten floors below the best sealed
+		Program.Run("press AutoHuinOpWindow.BUTTON_Close");
 		Program.Run("wait 5");
 		Program.Run("quit");
 		TestGame.Play(Application.persistentDataPath);

@@ -54,6 +54,27 @@ public class UITests
 		kakera.LVUPITEM_GetItemFromItemID(44);
 		Program.Run("wait 1");
 		Assert.Equal(3, Rows().Length);
+		Program.Run("press BottomMainListWindowMana.BUTTON_onListSoubiItemHatena");// the list's ?: it closes for the explanation
+		Assert.Empty(Rows());
+		Assert.Equal(L.g("装備アイテム"), TestGame.Screen("CommonPopWindow/titleText"));
+	}
+
+	/// <summary>What the commands print to standard output (the URLs the game opens).</summary>
+	static string Printed(params string[] commands)
+	{
+		var output = new System.IO.StringWriter();
+		var stdout = System.Console.Out;
+		System.Console.SetOut(output);
+		foreach (var c in commands) Program.Run(c);
+		System.Console.SetOut(stdout);
+		return output.ToString();
+	}
+
+	[Fact]
+	public void OptionsCheerTweetOpensItsUrl()
+	{
+		TestGame.Play();
+		Assert.Contains("OpenURL twitter://post?message=", Printed("press OptionMana.BUTTON_OptionOpen", "press OptionMana.BUTTON_Ouen", "press SnsFunc.tweet", "wait 1"));
 	}
 
 	[Fact]
@@ -71,12 +92,6 @@ public class UITests
 			Program.Run("press MainGameUI.onClickListClose");
 		}
 		Assert.True(ouen.win1.activeInHierarchy);
-		var output = new System.IO.StringWriter();
-		var stdout = System.Console.Out;
-		System.Console.SetOut(output);
-		ouen.win1YES();
-		ouen.winYES_rebyu();
-		System.Console.SetOut(stdout);
-		Assert.Contains("OpenURL market://details?id=", output.ToString());
+		Assert.Contains("OpenURL market://details?id=", Printed("press OuenWindowC.win1YES", "press OuenWindowC.winYES_rebyu"));
 	}
 }
