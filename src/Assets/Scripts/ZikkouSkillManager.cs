@@ -163,14 +163,15 @@ public class ZikkouSkillManager : MonoBehaviour
         {
             return;//回復中
         }
-        if (mainC.parameMane.getSkillParame(skillParameID[id], 0, false).lv == 0)
+        SkillParame sp = mainC.parameMane.getSkillParame(skillParameID[id], 0, false);
+        if (sp.lv == 0)
         {
             return;//未習得
         }
         AudioMana.ok();
         skillOn[id] = true;
         //スキルの秒数(i1)+アイテム　スキル3とアイテム9の%でのばす
-        skillTime[id] = (mainC.parameMane.getSkillParame(skillParameID[id], 0, false).i1 + itemSkillTime[id]) * (1 + (mainC.parameMane.getSkillParame(3, 0, false).i1 + itemSkillTimeP) * 0.01f);
+        skillTime[id] = (sp.i1 + itemSkillTime[id]) * (1 + (mainC.parameMane.getSkillParame(3, 0, false).i1 + itemSkillTimeP) * 0.01f);
         skillOnFunc(id);
         skillDataSyori();
         DataVIro81.inst.DelaySAVE();
