@@ -10,19 +10,45 @@ public static class Program
 {
 	private const float Step = 1f / 30f;
 
-	// What the scene's buttons call, and nothing else: no command grants what a purchase would.
-	private static readonly string[] Buttons =
+	// What the scene's buttons call, each with the object its button sits on (null: its class's own object, a window
+	// or the main screen during play), and nothing else: no command grants what a purchase would, nor presses a hidden button.
+	private static readonly (Func<GameObject> shownOn, string[] methods)[] Buttons =
 	{
-		"FisrtStartSceenCamera.langeChButtonOn", "FisrtStartSceenCamera.langSelectButtonOn", "CloudSaveLoadMana.backupButtonON",
-		"CloudSaveLoadMana.backupButtonONPHP", "MainGameUI.onClickHeroButton", "MainGameUI.onClickSoldierButton",
-		"MainGameUI.onClickTounokakeraButton", "MainGameUI.onClickShopButton", "MainGameUI.onClickListClose", "OptionMana.BUTTON_OptionOpen",
-		"OptionMana.BUTTON_Info", "OptionMana.BUTTON_Ouen", "OptionMana.BUTTON_Houkoku", "OptionMana.BUTTON_Close", "HuguaiHoukokuNet.sousin",
-		"SnsFunc.tweet", "LeftTopButtonUIMana.BUTTON_BoxRed", "LeftTopButtonUIMana.BUTTON_BoxGoldLV1", "LeftTopButtonUIMana.BUTTON_BoxGoldLV2",
-		"LeftTopButtonUIMana.BUTTON_BoxGreen", "LeftTopButtonUIMana.BUTTON_HoutiKidouBonus", "LeftTopButtonUIMana.BUTTON_TimeLimitRanking",
-		"ZikkouSkillManager.skillButtonClick", "DougaAdKakuninWindow.BUTTON_Show", "MainParameMana.SkillReset", "KuesutoMana.BUTTON_KuestStart",
-		"OptionMana.BUTTON_BGM", "OptionMana.BUTTON_SE", "OptionMana.BUTTON_LVUPButtonTypeCH", "BottomMainListWindowMana.BUTTON_onListSoubiItemHatena",
-		"WindowUIMana.onZitouHuinOption", "AutoHuinOpWindow.BUTTON_Close", "OuenWindowC.win1YES", "OuenWindowC.winYES_rebyu",
-		"ListShopContentMane.buttonClick2", "GoldItemGetWindow.BUTTON_Open",
+		(null, new[] { "DougaAdKakuninWindow.BUTTON_Show", "DougaAdKakuninWindow.BUTTON_Close", "GoldItemGetWindow.BUTTON_Open", "ItemGetWindow.BUTTON_Close",
+			"GameEndKakuninWindow.BUTTON_endKakuninYES", "GameEndKakuninWindow.BUTTON_endKakuninNO", "AutoHuinOpWindow.BUTTON_Close", "TimeRankingWindow_select.BUTTON_10min", "TimeRankingWindow_select.BUTTON_20min",
+			"TimeRankingWindow_select.BUTTON_close", "TimeRankingWindow_housyu.BUTTON_close", "SelectOneWindow_HousyuKakutokuWindow.BUTTON_close",
+			"LoguinBonusPlusWindow.BUTTON_Close", "LoguinBonusPlusWindow.BUTTON_Setume", "TitleLangeChWindow.BUTTON_Close", "HuguaiHoukokuNet.sousin",
+			"SnsFunc.tweet", "SnsFunc.facebook", "InfoWindow.kougekiryokuSetumeiButtonON",
+			"ListShopContentMane.buttonClick2", "MainGameUI.onClickHeroButton", "MainGameUI.onClickSoldierButton", "MainGameUI.onClickTounokakeraButton",
+			"MainGameUI.onClickShopButton", "ZikkouSkillManager.skillButtonClick", "MainParameMana.SkillReset" }),
+		(() => Scene.Get<OuenWindowC>().win1, new[] { "OuenWindowC.win1YES", "OuenWindowC.win1NO" }),// the review request's three pages
+		(() => Scene.Get<OuenWindowC>().winYES, new[] { "OuenWindowC.winYES_rebyu", "OuenWindowC.winYES_atode", "OuenWindowC.winYES_houkoku" }),
+		(() => Scene.Get<OuenWindowC>().winNO, new[] { "OuenWindowC.winNO_houkoku", "OuenWindowC.winNO_close" }),
+		(() => Scene.Get<SnsFunc>().lineButton, new[] { "SnsFunc.line" }),
+		(() => Scene.Get<SnsFunc>().lineSelectWindowBackObj, new[] { "SnsFunc.lineURL", "SnsFunc.lineSS" }),
+		(() => Scene.Get<FisrtStartSceenCamera>().langSelectButton, new[] { "FisrtStartSceenCamera.langeChButtonOn" }),
+		(() => Scene.Get<TitleLangeChWindow>().gameObject, new[] { "FisrtStartSceenCamera.langSelectButtonOn", "FisrtStartSceenCamera.langWindowCloseButtonOn" }),
+		(() => Scene.Get<FisrtStartSceenCamera>().backUpButtonImage.gameObject, new[] { "CloudSaveLoadMana.backupButtonON", "CloudSaveLoadMana.backupButtonONPHP" }),
+		(() => Scene.Get<MainGameUI>().mainList, new[] { "MainGameUI.onClickListClose" }),
+		(() => Scene.Get<MainGameUI>().gameObject, new[] { "OptionMana.BUTTON_OptionOpen" }),
+		(() => Scene.Get<OptionMana>().windowOption, new[] { "OptionMana.BUTTON_Info", "OptionMana.BUTTON_Ouen", "OptionMana.BUTTON_Houkoku", "OptionMana.BUTTON_BGM",
+			"OptionMana.BUTTON_SE", "OptionMana.BUTTON_LVUPButtonTypeCH", "OptionMana.BUTTON_Credit", "OptionMana.BUTTON_PrivacyPolicy" }),
+		(() => Scene.Get<OptionMana>().optionBack, new[] { "OptionMana.BUTTON_Close" }),
+		(() => Scene.Get<LeftTopButtonUIMana>().boxRedObj, new[] { "LeftTopButtonUIMana.BUTTON_BoxRed" }),
+		(() => Scene.Get<LeftTopButtonUIMana>().boxGoldLV1Obj, new[] { "LeftTopButtonUIMana.BUTTON_BoxGoldLV1" }),
+		(() => Scene.Get<LeftTopButtonUIMana>().boxGoldLV2Obj, new[] { "LeftTopButtonUIMana.BUTTON_BoxGoldLV2" }),
+		(() => Scene.Get<LeftTopButtonUIMana>().boxGreenObj, new[] { "LeftTopButtonUIMana.BUTTON_BoxGreen" }),
+		(() => Scene.Get<LeftTopButtonUIMana>().houtiKidouBonusObj, new[] { "LeftTopButtonUIMana.BUTTON_HoutiKidouBonus" }),
+		(() => Scene.Get<LeftTopButtonUIMana>().timeLimitRankingObj, new[] { "LeftTopButtonUIMana.BUTTON_TimeLimitRanking" }),
+		(() => Scene.Get<BottomMainListWindowMana>().itemHatenaBUttonW.gameObject, new[] { "BottomMainListWindowMana.BUTTON_onListSoubiItemHatena" }),
+		(() => Scene.Get<BottomMainListWindowMana>().lvupbairituButtonW.gameObject, new[] { "BottomMainListWindowMana.BUTTON_lvupbairitu" }),
+		(() => Scene.Get<KuesutoMana>().kuestStartWindow, new[] { "KuesutoMana.BUTTON_KuestStart" }),
+		(() => Scene.Get<TopInfoUITextMana>().huinText.gameObject, new[] { "WindowUIMana.onZitouHuinOption" }),
+		(() => Scene.Get<MassageWindow>().gameObject, new[] { "WindowUIMana.messegeWindowClose" }),
+		(() => Scene.Get<MassageWindow>().noButtonObj, new[] { "WindowUIMana.messegeWindowNo" }),
+		(() => Scene.Get<GoldItemGetWindow>().gameObject, new[] { "WindowUIMana.goldTakarabakoWindowClose" }),
+		(() => Scene.Get<CommonPopWindow>().gameObject, new[] { "WindowUIMana.houtiCoinWindowKyouseiClose" }),
+		(() => Scene.Get<AutoHuinOpWindow>().gameObject, new[] { "WindowUIMana.autoHuinOptionClose" }),
 	};
 
 	public static int Main(string[] args)
@@ -35,7 +61,7 @@ public static class Program
 		string line;
 		while (!PlayerLoop.quitting && (line = Console.ReadLine()) != null)
 		{
-			line = line.Trim();
+			line = line.Split(" #")[0].Trim();// a comment may follow a command
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			Console.WriteLine("> " + line);
 			try { Run(line); }
@@ -59,7 +85,8 @@ public static class Program
 				Frames(3);
 				break;
 			case "click":
-				Input.Click(Active(arg));
+				string[] cn = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				Input.Click(Active(cn[0], cn.Length > 1 ? int.Parse(cn[1]) : 0));
 				Frames(2);
 				break;
 			case "drag":
@@ -104,18 +131,21 @@ public static class Program
 		for (int i = 0; i < n && !PlayerLoop.quitting; i++) PlayerLoop.Frame(Step);
 	}
 
-	private static GameObject Active(string name) =>
-		PlayerLoop.AllObjects().FirstOrDefault(g => g.activeInHierarchy && (g.name == name || PlayerLoop.PathOf(g).EndsWith("/" + name)))
-			?? throw new Exception("no active object named " + name);
+	/// <summary>The n-th active object named name (or ending in that path), in the order the screen command lists them: a list's n-th row.</summary>
+	private static GameObject Active(string name, int n = 0) =>
+		PlayerLoop.AllObjects().Where(g => g.activeInHierarchy && (g.name == name || PlayerLoop.PathOf(g).EndsWith("/" + name))).ElementAtOrDefault(n)
+			?? throw new Exception("no active object named " + name + (n > 0 ? " " + n : ""));
 
-	/// <summary>What a Button's onClick in the scene would do: calls one of the Buttons' methods on the scene's instance of its class.</summary>
+	/// <summary>What a Button's onClick in the scene would do: calls one of the Buttons' methods on the scene's instance of its class, while its button is shown.</summary>
 	private static void Press(string arg)
 	{
 		string[] p = arg.Split(' ', 2);
-		if (!Buttons.Contains(p[0])) throw new Exception(p[0] + " is no button of the scene");
+		var button = Buttons.FirstOrDefault(b => b.methods.Contains(p[0]));
+		if (button.methods == null) throw new Exception(p[0] + " is no button of the scene");
 		string[] cm = p[0].Split('.');
 		var type = typeof(FirstLoad).Assembly.GetType(cm[0]) ?? throw new Exception("no class " + cm[0]);
 		var target = Scene.Get(type);
+		if (!(button.shownOn?.Invoke() ?? target.gameObject).activeInHierarchy) throw new Exception(p[0] + "'s button is not shown");
 		var m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == cm[1] && x.GetParameters().Length == (p.Length > 1 ? 1 : 0))
 			?? throw new Exception("no method " + p[0]);
 		m.Invoke(target, p.Length > 1 ? new[] { Convert.ChangeType(p[1], m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) } : null);

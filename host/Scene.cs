@@ -147,6 +147,8 @@ public static class Scene
 		Get<ListShopContentMane>().transform.SetParent(ui.shopList.transform, false);
 		Get<ListKakeraContentMane>().transform.SetParent(ui.kakeraList.transform, false);
 		Inactive(ui.mainList, null);
+		var bottom = Get<BottomMainListWindowMana>();// the list's ? and its level-up multiplier sit on the list window
+		foreach (var button in new[] { bottom.itemHatenaBUttonW, bottom.lvupbairituButtonW }) button.transform.SetParent(ui.mainList.transform, false);
 		var option = Get<OptionMana>();
 		option.optionBack.transform.SetParent(game.transform, false);
 		option.transform.SetParent(option.optionBack.transform, false);
@@ -184,6 +186,7 @@ public static class Scene
 		Get<BackAnime_Thread>().enabled = false;
 		foreach (var name in StartInactive) instances.First(p => p.Key.Name == name).Value.gameObject.SetActive(false);
 		Get<FisrtStartSceenCamera>().backWallObj.SetActive(false);
+		Get<SnsFunc>().lineSelectWindowBackObj.SetActive(false);// LINE's choice of URL or screenshot, opened by its button
 		var kuest = Get<KuesutoMana>();
 		kuest.kuestText.transform.SetParent(kuest.kuestStartWindow.transform, false);
 		kuest.kuestStartWindow.SetActive(false);

@@ -69,11 +69,16 @@ public class BattleTests
 	{
 		var floors = Floors();
 		var skills = floors.mainC.zikkouSkillManeC;
-		DataVIro7.inst.heroSkillLV[9] = 1;
+		floors.mainC.parameMane.lvUP(0, 99);// hero LV 100: golden coins (skill 9) can be learned, soul collection (10) not yet
 		DataVIro7.inst.heroSkillLV[11] = 5;// the recharge 10% shorter
+		floors.mainParaMana.addCoinP(1e12);
 		Program.Run("press MainGameUI.onClickHeroButton");
 		Assert.Contains(Program.ScreenTexts(), t => t.path.EndsWith("textName") && t.text == "勇者召喚");
 		Assert.Contains(Program.ScreenTexts(), t => t.path.EndsWith("textSetumei") && t.text == "同時に召喚できる勇者 1人");
+		Program.Run("drag 360 60 360 340");// the last rows come up: the tenth is golden coins, the first soul collection
+		Program.Run("click buttonCLVUP 9");
+		Program.Run("click buttonCLVUP 0");
+		Assert.Equal(new[] { 1, 0 }, DataVIro7.inst.heroSkillLV[9..11]);
 		Program.Run("press MainGameUI.onClickListClose");
 		SkillParame sp = floors.mainC.parameMane.getSkillParame(9, 0, true);
 		double coin = floors.getCoin(20, 0).getDouble();
@@ -89,6 +94,23 @@ public class BattleTests
 		Assert.Equal(coin, floors.getCoin(20, 0).getDouble());
 		Assert.Equal(0, DataVIro81.inst.gei[9]);
 		Assert.InRange(DataVIro81.inst.gei[13], 539, 540);
+	}
+
+	[Fact]
+	public void SkillTimeAndTheEffectItemLengthenAndRaiseTheGoldenCoinsByWhatTheirTextsSay()
+	{
+		var floors = Floors();
+		var pm = floors.mainC.parameMane;
+		DataVIro7.inst.heroSkillLV[9] = 1;
+		DataVIro7.inst.heroSkillLV[3] = 10;
+		for (int i = 0; i < 20; i++) pm.kakeraParaMana.LVUPITEM_GetItemFromItemID(17, false);// the golden coins' effect
+		static double Percent(string text) => double.Parse(System.Text.RegularExpressions.Regex.Match(text, @"(\d+)%").Groups[1].Value) / 100;
+		double longer = Percent(pm.getSkillParame(3, 0, true).setumei), larger = Percent(pm.kakeraParaMana.GetDataFromIID(17).paraStr);
+		SkillParame sp = pm.getSkillParame(9, 0, true);
+		double coin = floors.getCoin(20, 0).getDouble();
+		Program.Run("press ZikkouSkillManager.skillButtonClick 3");
+		Assert.Equal(sp.i2 * (1 + larger), floors.getCoin(20, 0).getDouble() / coin, 4);
+		Assert.Equal(sp.i1 * (1 + longer), DataVIro81.inst.gei[13], 1);
 	}
 
 	[Fact]

@@ -99,11 +99,50 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
+	public void TheRankingsBestIsTheHighestPlaceOfTheDaysResults()
+	{
+		TestGame.Play();
+		var mana = Scene.Get<TimeRankingMana>();
+		int day = TRankTool.getDayID(GALBETIATime.getNowTime());
+		string Result(int floor, int rank)// the next day's result, as the server answers it: rank of 100 players
+		{
+			mana.lastEndBattleDayID = day++;
+			mana.resOkDayID = day;
+			mana.timeRankingResultMana.rankUPDATE_GetResult(day, floor, 100, rank);
+			return mana.housyuWindow.bestText.text;
+		}
+		string best(int floor, int zyuni) => L.g("ベスト") + " : " + floor + " (" + L.g("上位[0]%").Replace("[0]", zyuni + "") + ")";
+		Assert.Equal(best(5, 34), Result(5, 34));// the first result is the best so far
+		Assert.Equal(best(9, 1), Result(9, 1));
+		Assert.Equal(best(9, 1), Result(20, 50));
+	}
+
+	[Fact]
+	public void AfterANewDungeonsYesTheTenMinuteRankingIsJoinedFromItsSelectWindow()
+	{
+		TestGame.Play();
+		DataVIro81Wrapper.resetTimes = 1;
+		DataVIro81.inst.gei[6] = 200;// the best floor of all dungeons: 170 are needed
+		Program.Run("press MainParameMana.SkillReset");
+		Program.Run("click button1");// はい
+		Program.Run("click button1");// 時間制限バトルに参加しますか: はい
+		Program.Run("wait 3");
+		Program.Run("press TimeRankingWindow_select.BUTTON_10min");
+		Program.Run("wait 3");
+		Assert.True(Scene.Get<TimeRankingMana>().getPlayNowTimeRanking());
+		Assert.False(Scene.Get<TimeRankingWindow_select>().gameObject.activeSelf);
+		Assert.Equal(2, DataVIro81Wrapper.resetTimes);// the new dungeon began as the window closed
+		Assert.Throws<Exception>(() => Program.Run("press TimeRankingWindow_select.BUTTON_10min"));
+	}
+
+	[Fact]
 	public void TheLoginBonusPaysOnceADayAndOnDayTwoWhatDayOneAnnounced()
 	{
 		TestGame.Play();
+		DataVIro81Wrapper.resetTimes = 1;// past the tutorial, the login bonus is looked for
 		string Bonus()
 		{
+			Program.Run("wait 5");// the check for a new day, soon after the launch, shows the green box
 			Program.Run("press LeftTopButtonUIMana.BUTTON_BoxGreen");
 			Program.Run("wait 1");
 			string text = TestGame.Screen("CommonPopWindow/mainText");
@@ -114,9 +153,10 @@ public class NetworkTests : IDisposable
 		Assert.StartsWith("  <sprite=\"GALBETIAEmoji\" index=4>x8 ", day1);
 		Assert.Contains("index=4>x10", day1);// tomorrow's
 		Assert.Equal(8, DataVIro81Wrapper.crystalBfo25);
-		Assert.StartsWith(L.g("今日のデイリーボーナスは"), Bonus());
-		Assert.Equal(8, DataVIro81Wrapper.crystalBfo25);
-		DataVIro81.inst.pto15[14] -= 1;// the last day a day back
+		Assert.Throws<Exception>(() => Bonus());// the same day: no box
+		DataVIro81.inst.pto15[14] -= 1;// the last day a day back, at the next launch
+		Program.Run("quit");
+		TestGame.Play(Application.persistentDataPath);
 		Assert.StartsWith("  <sprite=\"GALBETIAEmoji\" index=4>x10 ", Bonus());
 		Assert.Equal(18, DataVIro81Wrapper.crystalBfo25);
 	}
@@ -142,7 +182,11 @@ public class NetworkTests : IDisposable
 	public void TheIdleBonusKeptAtALaunchWithoutTheNetworkIsPaidFromItsButton()
 	{
 		TestGame.Play();
+		DataVIro81Wrapper.bestFloor = 10;
 		DataVIro81.inst.kidouBonusCoin.set(500);// as a launch without the network keeps it
+		Program.Run("wait 5");
+		Program.Run("quit");
+		TestGame.Play(Application.persistentDataPath);// the next launch shows its icon
 		double coins = DataVIro7.inst.coinExp.getDouble();
 		Program.Run("press LeftTopButtonUIMana.BUTTON_HoutiKidouBonus");
 		Program.Run("wait 1");

@@ -69,6 +69,7 @@ public class StartTests
 		Program.Run("click buttonCLVUP");
 		Assert.Equal(1, DataVIro7.inst.lvMy[0]);
 		Assert.Equal("82", Text("coinText"));
+		Assert.Equal("0/1", Text("heroText"));// a click on a list's button is no tap on the tower
 		Program.Run("press MainGameUI.onClickListClose");
 		Program.Run("wait 6");
 		Assert.True(Number("soldierText") > 0);

@@ -71,8 +71,6 @@ namespace DG.Tweening
 			running.Remove(this);
 			if (complete) { apply?.Invoke(1f); onComplete?.Invoke(); }
 		}
-
-		public bool IsActive() => active;
 	}
 
 	public class Tweener : Tween { }

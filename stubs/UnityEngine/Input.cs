@@ -59,13 +59,12 @@ namespace UnityEngine
 		/// <summary>The Android back key for one frame.</summary>
 		public static void Back() => queue.Enqueue((Kind.Key, default, null));
 
-		/// <summary>A pointer click on a UI object: its handlers run, and the pointer is over UI for that frame.</summary>
+		/// <summary>A pointer click on a UI object: its handlers run, and the pointer is over UI for that frame,
+		/// at the screen's bottom edge (the bottom menu's), so the game takes it for no press on the tower.</summary>
 		public static void Click(GameObject target)
 		{
-			queue.Enqueue((Kind.Click, new Vector3(Screen.width / 2f, Screen.height / 2f, 0f), target));
+			queue.Enqueue((Kind.Click, new Vector3(Screen.width / 2f, 0f, 0f), target));
 		}
-
-		public static bool pending => queue.Count > 0;
 
 		internal static void Reset()
 		{

@@ -49,8 +49,6 @@ namespace UnityEngine
 
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
-		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
@@ -143,9 +141,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		private static System.Random rng = new System.Random();
-
-		/// <summary>Seeds the generator (tests).</summary>
-		public static void InitState(int seed) => rng = new System.Random(seed);
 
 		public static float value => (float)rng.NextDouble();
 

@@ -252,8 +252,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int GetSiblingIndex() => parentValue is null ? 0 : parentValue.children.IndexOf(this);
-
 		public void SetAsLastSibling()
 		{
 			if (parentValue is null) return;

@@ -124,14 +124,12 @@ namespace UnityEngine
 	public class Canvas : Behaviour
 	{
 		public int sortingOrder;
-		public Camera worldCamera;
 	}
 
 	public class CanvasGroup : Component
 	{
 		public float alpha = 1f;
 		public bool interactable = true;
-		public bool blocksRaycasts = true;
 	}
 }
 
@@ -140,19 +138,14 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 		public RectTransform rectTransform => (RectTransform)transform;
 	}
 
 	public class MaskableGraphic : Graphic { }
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
-		public TextAnchor alignment;
 	}
 
 	public class Image : MaskableGraphic
@@ -185,16 +178,10 @@ namespace UnityEngine.UI
 		public float minValue, maxValue = 1f;
 		private float v;
 		public float value { get => v; set => v = Mathf.Clamp(value, minValue, maxValue); }
-		public Events.UnityEvent<float> onValueChanged = new Events.UnityEvent<float>();
 	}
 
 	public class InputField : Selectable
 	{
 		public string text = "";
-	}
-
-	public class Toggle : Selectable
-	{
-		public bool isOn;
 	}
 }

@@ -99,8 +99,6 @@ namespace UnityEngine
 			done = true;
 		}
 
-		public bool isDone => done;
-
 		public override bool keepWaiting => !done;
 
 		public string error => done ? err : null;
@@ -109,8 +107,6 @@ namespace UnityEngine
 
 		/// <summary>The body as UTF-8; a leading byte order mark stays in the text.</summary>
 		public string text => done ? Encoding.UTF8.GetString(body) : "";
-
-		public float progress => done ? 1f : 0f;
 
 		public void Dispose() { }
 

@@ -55,7 +55,7 @@ public class TimeRankingResultMana : MonoBehaviour {
 
             //最初の順位がbestだったら…
             int zyuni = TRankTool.getZyuni(rank, sumPlayer);
-            if (zyuni >= mana.best10Rank) {
+            if (mana.best10Rank == 0 || zyuni <= mana.best10Rank) {
                 mana.best10Rank = zyuni;
                 mana.best10Floor = sendZumiFloor;
             }
