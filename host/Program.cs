@@ -11,16 +11,18 @@ public static class Program
 	private const float Step = 1f / 30f;
 
 	// What the scene's buttons call, each with the object its button sits on (null: its class's own object, a window
-	// or the main screen during play), and nothing else: no command grants what a purchase would, nor presses a hidden button.
+	// or the main screen during play), and nothing else: no command grants what a purchase would, nor presses a hidden or switched-off button.
 	private static readonly (Func<GameObject> shownOn, string[] methods)[] Buttons =
 	{
 		(null, new[] { "DougaAdKakuninWindow.BUTTON_Show", "DougaAdKakuninWindow.BUTTON_Close", "GoldItemGetWindow.BUTTON_Open", "ItemGetWindow.BUTTON_Close",
 			"GameEndKakuninWindow.BUTTON_endKakuninYES", "GameEndKakuninWindow.BUTTON_endKakuninNO", "AutoHuinOpWindow.BUTTON_Close", "TimeRankingWindow_select.BUTTON_10min", "TimeRankingWindow_select.BUTTON_20min",
 			"TimeRankingWindow_select.BUTTON_close", "TimeRankingWindow_housyu.BUTTON_close", "SelectOneWindow_HousyuKakutokuWindow.BUTTON_close",
-			"LoguinBonusPlusWindow.BUTTON_Close", "LoguinBonusPlusWindow.BUTTON_Setume", "TitleLangeChWindow.BUTTON_Close", "HuguaiHoukokuNet.sousin",
+			"LoguinBonusPlusWindow.BUTTON_Close", "LoguinBonusPlusWindow.BUTTON_Setume", "TitleLangeChWindow.BUTTON_Close",
 			"SnsFunc.tweet", "SnsFunc.facebook", "InfoWindow.kougekiryokuSetumeiButtonON",
-			"ListShopContentMane.buttonClick2", "MainGameUI.onClickHeroButton", "MainGameUI.onClickSoldierButton", "MainGameUI.onClickTounokakeraButton",
-			"MainGameUI.onClickShopButton", "ZikkouSkillManager.skillButtonClick", "MainParameMana.SkillReset" }),
+			"MainGameUI.onClickHeroButton", "MainGameUI.onClickSoldierButton", "ZikkouSkillManager.skillButtonClick", "MainParameMana.SkillReset" }),
+		(() => Scene.Get<HuguaiHoukokuNet>().sousinButton.gameObject, new[] { "HuguaiHoukokuNet.sousin" }),
+		(() => Scene.Get<MainGameUI>().bottomButton3.gameObject, new[] { "MainGameUI.onClickTounokakeraButton" }),
+		(() => Scene.Get<MainGameUI>().bottomButton4.gameObject, new[] { "MainGameUI.onClickShopButton" }),
 		(() => Scene.Get<OuenWindowC>().win1, new[] { "OuenWindowC.win1YES", "OuenWindowC.win1NO" }),// the review request's three pages
 		(() => Scene.Get<OuenWindowC>().winYES, new[] { "OuenWindowC.winYES_rebyu", "OuenWindowC.winYES_atode", "OuenWindowC.winYES_houkoku" }),
 		(() => Scene.Get<OuenWindowC>().winNO, new[] { "OuenWindowC.winNO_houkoku", "OuenWindowC.winNO_close" }),
@@ -136,7 +138,7 @@ public static class Program
 		PlayerLoop.AllObjects().Where(g => g.activeInHierarchy && (g.name == name || PlayerLoop.PathOf(g).EndsWith("/" + name))).ElementAtOrDefault(n)
 			?? throw new Exception("no active object named " + name + (n > 0 ? " " + n : ""));
 
-	/// <summary>What a Button's onClick in the scene would do: calls one of the Buttons' methods on the scene's instance of its class, while its button is shown.</summary>
+	/// <summary>What a Button's onClick in the scene would do: calls one of the Buttons' methods on the scene's instance of its class, while its button is shown and on.</summary>
 	private static void Press(string arg)
 	{
 		string[] p = arg.Split(' ', 2);
@@ -145,7 +147,9 @@ public static class Program
 		string[] cm = p[0].Split('.');
 		var type = typeof(FirstLoad).Assembly.GetType(cm[0]) ?? throw new Exception("no class " + cm[0]);
 		var target = Scene.Get(type);
-		if (!(button.shownOn?.Invoke() ?? target.gameObject).activeInHierarchy) throw new Exception(p[0] + "'s button is not shown");
+		var shown = button.shownOn?.Invoke() ?? target.gameObject;
+		if (!shown.activeInHierarchy) throw new Exception(p[0] + "'s button is not shown");
+		if (shown.GetComponent<UnityEngine.UI.Selectable>() is { interactable: false }) throw new Exception(p[0] + "'s button is off");
 		var m = type.GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == cm[1] && x.GetParameters().Length == (p.Length > 1 ? 1 : 0))
 			?? throw new Exception("no method " + p[0]);
 		m.Invoke(target, p.Length > 1 ? new[] { Convert.ChangeType(p[1], m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) } : null);

@@ -133,6 +133,13 @@ public static class Scene
 			row.soldierListContent.gameObject.SetActive(i == 1);
 			row.shopListContent.gameObject.SetActive(i == 2);
 			row.itemListContent.gameObject.SetActive(i == 3);
+			var h = row.heroListContent;// a hero row's parts and its +10/+100 sit in its hero group, a skill row's in its skill group
+			foreach (var part in new Component[] { h.textHP, h.textATK, h.textSPEED, h.textPHP, h.textPATK, h.textPSPEED, h.buttonLVUP10, h.buttonLVUP100 }) part.transform.SetParent(h.hero.transform, false);
+			foreach (var part in new Component[] { h.textSetumei, h.textZyouken, h.textGenzai }) part.transform.SetParent(h.skill.transform, false);
+			foreach (var (part, button) in new (Component, Component)[] { (h.buttonCLVUP10, h.buttonLVUP10), (h.textLVUP10, h.buttonLVUP10), (h.buttonCLVUP100, h.buttonLVUP100), (h.textLVUP100, h.buttonLVUP100) })
+				part.transform.SetParent(button.transform, false);
+			var s = row.shopListContent;// the real-money button, which the game hides
+			foreach (var part in new Component[] { s.buttonCKounyu2, s.textKounyu2Cost, s.textKounyu2Title }) part.transform.SetParent(s.buttonKounyuu2Obj.transform, false);
 		}
 		// The floor prefab's walls, which the first floor loses (EnemyFloorManager.gameStart).
 		var floor = Get<FloorMana>().PFloor.gameObject;
@@ -179,14 +186,24 @@ public static class Scene
 		// The title's texts and buttons are on the loading canvas, which goes when the game starts.
 		var titleCam = Get<FisrtStartSceenCamera>();
 		foreach (var part in new Component[] { titleCam.startText, titleCam.startLoadImage, titleCam.imageA, titleCam.imageB, titleCam.backUpButtonImage, titleCam.backUpButtonText,
-			titleCam.langeChButtonImage, titleCam.langeChButtonText, titleCam.loadCanvasGroup, titleCam.langSelectButton.transform })
+			titleCam.loadCanvasGroup, titleCam.langSelectButton.transform })
 			part.transform.SetParent(firstLoad.loadCanmpas.transform, false);
+		foreach (var part in new Component[] { titleCam.langeChButtonImage, titleCam.langeChButtonText }) part.transform.SetParent(titleCam.langSelectButton.transform, false);
+		Get<TitleLangeChWindow>().transform.SetParent(titleCam.backWallObj.transform, false);// the language window shows over its backdrop
 		Get<DebugFPS>().transform.SetParent(Get<DebugMana>().transform.Find("FPSObj"), false);
 		Get<GameCamera>().enabled = false;
 		Get<BackAnime_Thread>().enabled = false;
 		foreach (var name in StartInactive) instances.First(p => p.Key.Name == name).Value.gameObject.SetActive(false);
 		Get<FisrtStartSceenCamera>().backWallObj.SetActive(false);
-		Get<SnsFunc>().lineSelectWindowBackObj.SetActive(false);// LINE's choice of URL or screenshot, opened by its button
+		var sns = Get<SnsFunc>();
+		foreach (var part in new[] { sns.lineSelectWindowText1, sns.lineSelectWindowText2 }) part.transform.SetParent(sns.lineSelectWindowBackObj.transform, false);
+		sns.lineSelectWindowBackObj.SetActive(false);// LINE's choice of URL or screenshot, opened by its button
+		// The pages of the video window and the review request, each with its own texts.
+		var douga = Get<DougaAdKakuninWindow>();
+		foreach (var part in new[] { douga.textList[4].transform, douga.textList[5].transform, douga.AoiSuisyouHousyuIco.transform }) part.SetParent(douga.aoiSuisyouObj.transform, false);
+		var ouen = Get<OuenWindowC>();
+		foreach (var (page, parts) in new[] { (ouen.win1, ouen.textLabelList1), (ouen.winYES, ouen.textLabelList2.Append(ouen.yesSetumei).Append(ouen.atodeText).ToArray()), (ouen.winNO, ouen.textLabelList3) })
+			foreach (var part in parts) part.transform.SetParent(page.transform, false);
 		var kuest = Get<KuesutoMana>();
 		kuest.kuestText.transform.SetParent(kuest.kuestStartWindow.transform, false);
 		kuest.kuestStartWindow.SetActive(false);

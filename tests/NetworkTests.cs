@@ -125,8 +125,15 @@ public class NetworkTests : IDisposable
 		DataVIro81.inst.gei[6] = 200;// the best floor of all dungeons: 170 are needed
 		Program.Run("press MainParameMana.SkillReset");
 		Program.Run("click button1");// はい
+		long time = DateTimeOffset.UtcNow.ToUnixTimeSeconds() % 86400;
 		Program.Run("click button1");// 時間制限バトルに参加しますか: はい
 		Program.Run("wait 3");
+		if (time > 84600 || time < 300)// from 23:30 to 00:05 UTC the game refuses to join
+		{
+			Assert.StartsWith(L.g("以下の時間は参加できません"), TestGame.Screen("CommonPopWindow/mainText"));
+			Assert.False(Scene.Get<TimeRankingWindow_select>().gameObject.activeSelf);
+			return;
+		}
 		Program.Run("press TimeRankingWindow_select.BUTTON_10min");
 		Program.Run("wait 3");
 		Assert.True(Scene.Get<TimeRankingMana>().getPlayNowTimeRanking());
@@ -223,6 +230,7 @@ public class NetworkTests : IDisposable
 		Assert.Contains("The tower stops at floor 12.", File.ReadAllText(Path.Combine(mail, "1.txt")));
 		using var zip = System.IO.Compression.ZipFile.OpenRead(Path.Combine(mail, "1.zip"));
 		Assert.Contains(zip.Entries, e => e.Name.StartsWith("viroD81"));
+		Assert.Throws<Exception>(() => Program.Run("press HuguaiHoukokuNet.sousin"));// the sent report's button is off
 	}
 
 	[Fact]

@@ -27,6 +27,8 @@ public class ShopAdTests : IDisposable
 	{
 		TestGame.Play();
 		DataVIro81Wrapper.crystalBfo25 = 9;
+		DataVIro81Wrapper.resetTimes = 1;// past the tutorial, which holds the shop
+		Program.Run("wait 0.1");
 		Program.Run("press MainGameUI.onClickShopButton");
 		string row = TestGame.Screen("shopListContent/textSetumei");// the first row's: the ultimate coins
 		double coins = DataVIro7.inst.coinExp.getDouble();
@@ -57,7 +59,8 @@ public class ShopAdTests : IDisposable
 		Program.Run("wait 5");// the open shop shows its prices, and lets a purchase start 4 seconds after the last
 		var rows = Object.FindObjectOfType<ListShopContentMane>().uiScrollC;
 		int listID = Enumerable.Range(0, 6).First(i => rows.getContentIDFromListID(i) == 3);// the first fire sword pack
-		Input.Click(PlayerLoop.AllObjects().First(g => g.activeInHierarchy && g.name == "buttonCKounyu2" && g.GetComponent<ButtonScriptUpDownClick>().buttonId == listID));
+		Assert.DoesNotContain(PlayerLoop.AllObjects(), g => g.activeInHierarchy && g.name == "buttonCKounyu2");// the game offers no real-money button
+		Object.FindObjectOfType<ListShopContentMane>().buttonClick2(listID);
 		Program.Run("wait 3");
 		Assert.Equal("$0.99", TestGame.Screen("CommonPopWindow/button1/buttonText").Trim());// the store's price: the purchase goes on to Buy
 		Program.Run("click button1");
@@ -68,6 +71,8 @@ public class ShopAdTests : IDisposable
 	public void TheRealMoneyButtonGrantsNothingUnpaidAndThePackOnceAPurchaseCompletes()
 	{
 		TestGame.Play();
+		DataVIro81Wrapper.resetTimes = 1;// past the tutorial, which holds the shop
+		Program.Run("wait 0.1");
 		int crystals = DataVIro81Wrapper.crystalBfo25;
 		BuyFireSword();// Buy answers unpaid
 		Assert.DoesNotContain(46, DataVIro73.inst.itemID);

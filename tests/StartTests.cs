@@ -65,6 +65,7 @@ public class StartTests
 		Program.Run("click buttonCLVUP");
 		Assert.Equal("LV 2", Text("heroListContent/textLV"));
 		Assert.Equal("97", Text("coinText"));
+		Assert.Throws<System.Exception>(() => Program.Run("click buttonCLVUP10"));// the +10 shows only in the direct level-up type
 		Program.Run("press MainGameUI.onClickSoldierButton");
 		Program.Run("click buttonCLVUP");
 		Assert.Equal(1, DataVIro7.inst.lvMy[0]);

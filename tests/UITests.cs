@@ -47,6 +47,8 @@ public class UITests
 		var kakera = Object.FindObjectOfType<KakeraParameMane>();
 		kakera.LVUPITEM_GetItemFromItemID(2);
 		kakera.LVUPITEM_GetItemFromItemID(5);
+		DataVIro81Wrapper.resetTimes = 1;// past the tutorial, which holds the item list and the shop
+		Program.Run("wait 0.1");
 		Program.Run("press MainGameUI.onClickTounokakeraButton");
 		string[] Rows() => Program.ScreenTexts().Where(t => t.path.EndsWith("itemListContent/textName")).Select(t => t.text).ToArray();
 		Assert.Equal(new[] { "con2name 1LV", "con5name 1LV" }, Rows());
@@ -84,6 +86,7 @@ public class UITests
 		DataVIro81Wrapper.resetTimes = 2;
 		DataVIro81.inst.bfo25[0] = 8;// best floor
 		Scene.Get<SnsFunc>().SetServerInfo_Rebyu(1);// the launch info: ask from the first start on
+		Program.Run("wait 0.1");// the tutorial ends
 		var ouen = Scene.Get<OuenWindowC>();
 		for (int i = 0; i < 3; i++)
 		{
