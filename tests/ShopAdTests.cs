@@ -57,10 +57,10 @@ public class ShopAdTests : IDisposable
 	{
 		Program.Run("press MainGameUI.onClickShopButton");
 		Program.Run("wait 5");// the open shop shows its prices, and lets a purchase start 4 seconds after the last
-		var rows = Object.FindObjectOfType<ListShopContentMane>().uiScrollC;
-		int listID = Enumerable.Range(0, 6).First(i => rows.getContentIDFromListID(i) == 3);// the first fire sword pack
+		var shop = Object.FindObjectOfType<ListShopContentMane>();
+		int listID = Enumerable.Range(0, 6).First(i => shop.uiScrollC.getContentIDFromListID(i) == 3);// the first fire sword pack
 		Assert.DoesNotContain(PlayerLoop.AllObjects(), g => g.activeInHierarchy && g.name == "buttonCKounyu2");// the game offers no real-money button
-		Object.FindObjectOfType<ListShopContentMane>().buttonClick2(listID);
+		shop.buttonClick2(listID);
 		Program.Run("wait 3");
 		Assert.Equal("$0.99", TestGame.Screen("CommonPopWindow/button1/buttonText").Trim());// the store's price: the purchase goes on to Buy
 		Program.Run("click button1");
