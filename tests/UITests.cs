@@ -15,6 +15,9 @@ public class UITests
 		var hero = Object.FindObjectOfType<MyManager>().getLvMyHeroParame();
 		Assert.Equal(L.Tani(hero.hp), TestGame.Screen("windowInfo/InfoWindow/heroHP"));
 		Assert.Equal(L.Tani(hero.atk), TestGame.Screen("windowInfo/InfoWindow/heroATK"));
+		Program.Run("press OptionMana.BUTTON_Close");// back to the option page, Info gone
+		Assert.Equal(L.gTMP("プライバシーポリシー"), TestGame.Screen("windowOption/labeTMPList11"));
+		Assert.Null(TestGame.Screen("windowInfo/InfoWindow/heroHP"));
 	}
 
 	[Fact]

@@ -57,12 +57,6 @@ public class OptionMana : MonoBehaviour
 			this.infoWindowC.infoUpdFunc();
 			this.infoUpdateTime = 0.0f;
 		}
-
-		windowOption.SetActive(true);
-		for (int i = 3; i < windowOption.transform.childCount; i++)
-		{
-			windowOption.gameObject.transform.GetChild(i).gameObject.SetActive(false);
-		}
 	}
 	public void BUTTON_OptionOpen()
 	{
@@ -82,6 +76,7 @@ public class OptionMana : MonoBehaviour
 		this.my_id.text = PlayerIDMana.GetOutID();
 		this.my_id.gameObject.SetActive(true);
 		optionBack.SetActive(true);
+		windowOption.SetActive(true);
 		this.bottomMenuBlackWall.SetActive(optionBack.activeInHierarchy);
 
 		MainGameUI.CloseBotMainListWindow();
