@@ -23,6 +23,7 @@ public static class Program
 		(() => Scene.Get<HuguaiHoukokuNet>().sousinButton.gameObject, new[] { "HuguaiHoukokuNet.sousin" }),
 		(() => Scene.Get<MainGameUI>().bottomButton3.gameObject, new[] { "MainGameUI.onClickTounokakeraButton" }),
 		(() => Scene.Get<MainGameUI>().bottomButton4.gameObject, new[] { "MainGameUI.onClickShopButton" }),
+		(() => Scene.Get<MainGameUI>().shopList, new[] { "OptionMana.optionOuenFromShop" }),
 		(() => Scene.Get<OuenWindowC>().win1, new[] { "OuenWindowC.win1YES", "OuenWindowC.win1NO" }),// the review request's three pages
 		(() => Scene.Get<OuenWindowC>().winYES, new[] { "OuenWindowC.winYES_rebyu", "OuenWindowC.winYES_atode", "OuenWindowC.winYES_houkoku" }),
 		(() => Scene.Get<OuenWindowC>().winNO, new[] { "OuenWindowC.winNO_houkoku", "OuenWindowC.winNO_close" }),

@@ -159,7 +159,7 @@ public static class Scene
 		var option = Get<OptionMana>();
 		option.optionBack.transform.SetParent(game.transform, false);
 		option.transform.SetParent(option.optionBack.transform, false);
-		foreach (var label in option.labeTMPList) label.transform.SetParent(option.windowOption.transform, false);
+		foreach (var label in option.labeTMPList.Append(option.lvupButtonText)) label.transform.SetParent(option.windowOption.transform, false);
 		Get<SnsFunc>().transform.SetParent(option.windowOuen.transform, false);
 		option.windowHoukoku.transform.SetParent(option.transform, false);
 		info.transform.SetParent(option.windowInfo.transform, false);

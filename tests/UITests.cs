@@ -83,6 +83,22 @@ public class UITests
 	}
 
 	[Fact]
+	public void TheShopsCheerPageClosesTheWholeOptionsWindow()
+	{
+		TestGame.Play();
+		DataVIro81Wrapper.resetTimes = 1;// past the tutorial, which holds the shop
+		Program.Run("wait 0.1");
+		Program.Run("press MainGameUI.onClickShopButton");
+		Program.Run("press OptionMana.optionOuenFromShop");
+		var option = Scene.Get<OptionMana>();
+		Assert.True(option.windowOuen.activeInHierarchy);
+		Assert.False(Scene.Get<MainGameUI>().shopList.activeInHierarchy);
+		Program.Run("press OptionMana.BUTTON_Close");
+		Assert.False(option.optionBack.activeInHierarchy);
+		Assert.False(option.windowOption.activeSelf);
+	}
+
+	[Fact]
 	public void TheReviewRequestOpensAtTheThirdCloseOfTheItemListAndItsYesOpensTheStore()
 	{
 		TestGame.Play();
