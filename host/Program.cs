@@ -97,9 +97,8 @@ public static class Program
 				// A touch on an open list is over its panel (UIScroll.canvasBSEnter) from the press to the release.
 				var panel = UnityEngine.Object.FindObjectOfType<UIScroll>()?.canvasBSEnter;
 				panel?.OnPointerEnter(null);
-				Input.Drag(new Vector2(d[0], d[1]), new Vector2(d[2], d[3]), 10);
-				Frames(13);
-				panel?.OnPointerExit(null);
+				try { Input.Drag(new Vector2(d[0], d[1]), new Vector2(d[2], d[3]), 10); Frames(13); }
+				finally { panel?.OnPointerExit(null); }
 				break;
 			case "type":
 				string[] nt = arg.Split(' ', 2);
