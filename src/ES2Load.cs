@@ -667,11 +667,11 @@ public class ES2VarIro {
     /// </summary>
     public static double[] LoadDoubleArrayTag(int len, int fileID, string key) {
         var k = headname + fileID + "?tag=" + key;
-        var re = LoadDoubleArray(len, k);
+        var re = LoadDoubleArray(0, k);
         if(re == null || re.Length == 0) {
             return LoadDoubleArray(len, getBackUpName(fileID) + "?tag=" + key);
         }
-
+        if(len > 0) { System.Array.Resize(ref re, len); }
         return re;
     }
     /// <summary>
@@ -682,11 +682,11 @@ public class ES2VarIro {
         if(addHeadName != null) {
             k = addHeadName + k;
         }
-        var re = LoadIntArray(len, k);
+        var re = LoadIntArray(0, k);
         if(re == null || re.Length == 0) {
             return LoadIntArray(len, getBackUpName(fileID) + "?tag=" + key);
         }
-
+        if(len > 0) { System.Array.Resize(ref re, len); }
         return re;
     }
 
@@ -695,11 +695,11 @@ public class ES2VarIro {
     /// </summary>
     public static string[] LoadStringArrayTag(int len, int fileID, string key) {
         var k = headname + fileID + "?tag=" + key;
-        var re = LoadStringArray(len, k);
+        var re = LoadStringArray(0, k);
         if(re == null || re.Length == 0) {
             return LoadStringArray(len, getBackUpName(fileID) + "?tag=" + key);
         }
-
+        if(len > 0) { System.Array.Resize(ref re, len); }
         return re;
     }
     /// <summary>

@@ -40,7 +40,7 @@ public class ItemDataVarChange {
 
         if (GMgMECCheck == 1) {
             for (int i = 0; i < stt; i++) {
-                itemIDLV[stt + i] = itemIDLV[i];
+                itemIDLV[itemCheck + i] = itemIDLV[i];
                 itemIDLV[i] = 0;
             }
             ES2Load.Save(itemIDLV, "itemIDLV");
@@ -70,7 +70,7 @@ public class ItemDataVarChange {
 
         if (P47gMECCheck == 1) {
             for (int i = 0; i < stt; i++) {
-                itemIDLV_P47[stt + i] = itemIDLV_P47[i];
+                itemIDLV_P47[itemCheck + i] = itemIDLV_P47[i];
                 itemIDLV_P47[i] = 0;
             }
             ES2Load.Save(itemIDLV_P47, "itemIDLVB");

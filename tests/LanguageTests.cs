@@ -42,6 +42,7 @@ public class LanguageTests
 		Assert.Equal("12K005", L.Tani(12005));
 		Assert.Equal("1a", L.Tani(1e15));
 		Assert.Equal(new[] { 4, 3, 2, 10, 1 }, L.TaniA(new BigDoubleGALBETIA(1234)));
+		Assert.Equal(new[] { 5, 0, 0, 10, 2, 1 }, L.TaniA(new BigDoubleGALBETIA(12005)));
 		var z = new BigDoubleGALBETIA().set(new double[] { 1, 90, 91 });
 		Assert.Equal("1z", L.Tani(z));
 		Assert.Equal(new[] { 39, 1 }, L.TaniASprit(L.TaniA(z)));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -16,26 +17,35 @@ public class NetworkTests : IDisposable
 	[Fact]
 	public void TheTitlesBackupThenRestoreBringsTheSavedValuesBack()
 	{
-		TestGame.Start();
-		DataVIro81.inst.bfo25[0] = 321;
-		DataVIro73.inst.itemLV[1] = 7;
-		Program.Run("press CloudSaveLoadMana.backupButtonONPHP");
-		Program.Run("click b1");// バックアップ
-		Program.Run("click b1");// バックアップ (sure)
-		Program.Run("wait 2");
-		Assert.Equal(L.g("バックアップが完了しました。"), Setumei());
-		Program.Run("click c1");
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");// a device that writes 1234,5
+		try
+		{
+			TestGame.Start();
+			DataVIro81.inst.bfo25[0] = 321;
+			DataVIro73.inst.itemLV[1] = 7;
+			DataVIro7.inst.coinRuikeiExp.set(1234.5);
+			Program.Run("press CloudSaveLoadMana.backupButtonONPHP");
+			Program.Run("click b1");// バックアップ
+			Program.Run("click b1");// バックアップ (sure)
+			Program.Run("wait 2");
+			Assert.Equal(L.g("バックアップが完了しました。"), Setumei());
+			Program.Run("click c1");
 
-		DataVIro81.inst.bfo25[0] = 1;
-		DataVIro73.inst.itemLV[1] = 0;
-		Program.Run("press CloudSaveLoadMana.backupButtonONPHP");
-		Program.Run("click b2");// 復元
-		Program.Run("click b1");// 復元 (sure)
-		Program.Run("wait 2");
-		Program.Run("click b1");// 復元する, after the backup's contents are shown
-		Assert.Equal(L.g("復元に成功"), Setumei());
-		Assert.Equal(321, DataVIro81Wrapper.bestFloorSum);// the restored run's best floor, which a restore then starts anew
-		Assert.Equal(7, DataVIro73.inst.itemLV[1]);
+			DataVIro81.inst.bfo25[0] = 1;
+			DataVIro73.inst.itemLV[1] = 0;
+			DataVIro7.inst.coinRuikeiExp.set(1);
+			Program.Run("press CloudSaveLoadMana.backupButtonONPHP");
+			Program.Run("click b2");// 復元
+			Program.Run("click b1");// 復元 (sure)
+			Program.Run("wait 2");
+			Program.Run("click b1");// 復元する, after the backup's contents are shown
+			Assert.Equal(L.g("復元に成功"), Setumei());
+			Assert.Equal(321, DataVIro81Wrapper.bestFloorSum);// the restored run's best floor, which a restore then starts anew
+			Assert.Equal(7, DataVIro73.inst.itemLV[1]);
+			Assert.Equal(1234.5, DataVIro7.inst.coinRuikeiSumExp.getDouble());// the restored run's coins, which a restore adds to the sum
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
@@ -166,6 +176,11 @@ public class NetworkTests : IDisposable
 		TestGame.Play(Application.persistentDataPath);
 		Assert.StartsWith("  <sprite=\"GALBETIAEmoji\" index=4>x10 ", Bonus());
 		Assert.Equal(18, DataVIro81Wrapper.crystalBfo25);
+		DataVIro81.inst.pto15[14] -= 1;
+		DataVIro81.inst.pto15[15] = 30;// the thirtieth day's bonus, not the tenth's
+		Program.Run("quit");
+		TestGame.Play(Application.persistentDataPath);
+		Assert.StartsWith("  <sprite=\"GALBETIAEmoji\" index=4>x20 ", Bonus());
 	}
 
 	[Fact]

@@ -53,9 +53,15 @@ public class SaveTests
 		Start();
 		DataVIro7.inst.coinExp.set(1.5e20);
 		DataVIro7.inst.DelaySAVE();
+		DataVIro13.inst.volumeA[0] = 2;
+		DataVIro13.inst.DelaySAVE();
 		Play(1f);
 		Start();
 		Play(4f); // a good file loaded is copied to bb/ a few seconds later
+
+		ES2.Delete("viroD13?tag=volumeA");// one value lost from its file: read from the backup
+		Start();
+		Assert.Equal(2, DataVIro13.inst.volumeA[0]);
 
 		File.WriteAllText(file, File.ReadAllText(file).Substring(0, 40));
 		Start();
@@ -64,6 +70,20 @@ public class SaveTests
 		File.Delete(file);
 		Start();
 		Assert.Equal(1.5e20, DataVIro7.inst.coinExp.getDouble());
+	}
+
+	[Fact]
+	public void OldItemLevelsComeToTheirItemsAtTheFirstStart()
+	{
+		string dir = TestGame.Fresh();
+		var lv = new int[300];// the oldest layout: item n's level at n
+		lv[10] = 3;
+		lv[60] = 2;
+		ES2Load.Save(lv, "itemIDLV");
+		ES2Load.Save(new[] { 10, 60, -1 }, "getItemID");
+		TestGame.Play(dir);
+		Assert.Equal(3, ItemFuncExtends.inst.getItemLV(10));
+		Assert.Equal(2, ItemFuncExtends.inst.getItemLV(60));
 	}
 
 	[Fact]

@@ -39,6 +39,10 @@ public class ShopAdTests : IDisposable
 		Program.Run("click shopListContent/buttonCLVUP");
 		Assert.Equal(0, DataVIro81Wrapper.crystalBfo25);
 		Assert.Equal(row, L.Tani(DataVIro7.inst.coinExp.getDouble() - coins) + L.g("のコインを獲得する"));
+		DataVIro81Wrapper.crystalBfo25 = 20;// twice more at once: the coins that fly stop at the effect's limit
+		Program.Run("click shopListContent/buttonCLVUP");
+		Program.Run("click shopListContent/buttonCLVUP");
+		Assert.InRange(PoolObjMana<GetCoin>.GetPoolCount(), 1, 35);
 	}
 
 	[Fact]

@@ -21,12 +21,12 @@ public class FloorMana : MonoBehaviour {
     {
         max += 20;//20で割って多めに取得
         int oa = max / 20;//20ずつ生成
-        int a = makedFloor20;
+        int a = 0;//キュー済みでまだ作っていない床も作る（作った床は飛ばす）
         for (int n=a;n<oa;n++)
         {
             MakeFloor(n);
         }
-        makedFloor20 = oa;
+        if (makedFloor20 < oa) makedFloor20 = oa;
     }
     
     public void SetFloor(int max) {

@@ -197,7 +197,9 @@ public class L : MonoBehaviour
 			{
 				temp[len++] = taniSp(t - 1);
 			}
+			int sitaStart = len;
 			len = setSpNum(sita, len);
+			while (len - sitaStart < taniKeta()) temp[len++] = 0;//下の桁を0で埋める
 		}
 		if (t > 0)
 		{

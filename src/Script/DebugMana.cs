@@ -98,6 +98,7 @@ public class DebugMana : MonoBehaviour
         isDebugDisabledSyutugen = false;
         isDebugFPS = false;
         isDebugShortcutButton = false;
+        isDebugScreenShotFunc = false;
 
         isDebugDisabledNet = false;
     }

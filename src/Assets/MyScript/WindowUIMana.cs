@@ -401,7 +401,7 @@ public class WindowUIMana : MonoBehaviour
     /// url : 空でなければ、決定ボタンでURLを開く
     /// </summary>
     public void onMessegeWindow(
-        int id, int hyouziTimes, string setimeiStr, string yesStr, string noStr, string url = "0"
+        int id, int hyouziTimes, string setimeiStr, string yesStr, string noStr, string url = ""
     )
     {
         if(this.neMeTimes == null){

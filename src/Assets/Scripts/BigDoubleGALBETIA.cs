@@ -239,6 +239,7 @@ public class BigDoubleGALBETIA {
         if (mOld > 0) {
             if (p.zeroKETA - zeroKETA > keisanLimit) {
                 set(p);
+                num = -num;
                 return this;
             } else {
                 m = p.num * pow10[mOld];

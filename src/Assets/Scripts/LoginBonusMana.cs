@@ -153,7 +153,7 @@ public class LoginBonusMana : MonoBehaviour
             iRetz +=2 ;
         }
 
-        if (c % 10 == 0)
+        if (c % 10 == 0 && c % 30 != 0)
         {
             iRetz += 7;
         }

@@ -58,7 +58,7 @@ public class MainGame : MonoBehaviour
 
     void Start()
     {
-        Screen.sleepTimeout = 1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         allSaveTimer = 5;
 

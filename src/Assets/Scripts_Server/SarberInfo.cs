@@ -61,7 +61,7 @@ public class SarberInfo : MonoBehaviour
                     {
                         string yesbutton = "0";
                         string nobutton = "0";
-                        string URL = "0";
+                        string URL = string.Empty;
                         int messID = 0;
                         int hyouziTimes = 1;
 
@@ -95,7 +95,7 @@ public class SarberInfo : MonoBehaviour
             {
                 int serONOFF = int.Parse(dict["nativeAdOn"]);
                 int serN4Num = int.Parse(dict["nAdOnNA"]);
-                float serN4PT = float.Parse(dict["nAdNAPT"]);
+                float serN4PT = float.Parse(dict["nAdNAPT"], System.Globalization.CultureInfo.InvariantCulture);
                 adsMana.nativeAdManaC.SetServerInfo(serONOFF, serN4Num, serN4PT);
             }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public static class StringMakeData
@@ -8,11 +9,11 @@ public static class StringMakeData
 		string text = "[";
 		if (0 < data.Length)
 		{
-			text += data[0];
+			text += data[0].ToString(CultureInfo.InvariantCulture);
 		}
 		for (int i = 1; i < data.Length; i++)
 		{
-			text = text + "," + data[i];
+			text = text + "," + data[i].ToString(CultureInfo.InvariantCulture);
 		}
 		source = source + id + ":" + text + "],";
 		return source;
@@ -59,7 +60,7 @@ public static class StringMakeData
 		double[] array2 = new double[array.Length];
 		for (int i = 0; i < array2.Length; i++)
 		{
-			array2[i] = double.Parse(array[i]);
+			array2[i] = double.Parse(array[i], CultureInfo.InvariantCulture);
 		}
 		return array2;
 	}

@@ -296,10 +296,10 @@ public class EnemyFloorManager : MonoBehaviour {
 		if(enemyDropItemInfo == null){
 			mainParaMana.errorCheckStr169  += "A";
 		}
-		if(enemyDropItemInfo.Length == 0){
+		if(enemyDropItemInfo != null && enemyDropItemInfo.Length == 0){
 			mainParaMana.errorCheckStr169  += "B";
 		}
-		if(enemyDropItemInfo.Length != floorMaxTimes){
+		if(enemyDropItemInfo != null && enemyDropItemInfo.Length != floorMaxTimes){
 			mainParaMana.errorCheckStr169 += "C";
 			mainParaMana.errorCheckStr174 += "fMT:"+floorMaxTimes;
 			mainParaMana.errorCheckStr174 += "eDIILen:"+enemyDropItemInfo.Length;
@@ -307,7 +307,7 @@ public class EnemyFloorManager : MonoBehaviour {
 
 
 
-		if(enemyDropItemInfo.Length == 0 || enemyDropItemInfo == null){
+		if(enemyDropItemInfo == null || enemyDropItemInfo.Length != floorMaxTimes){
 			DataVIro13.inst.enemyDropItemInfo = new int[floorMaxTimes];
 			enemyDropItemInfo = DataVIro13.inst.enemyDropItemInfo;
 		}

@@ -34,9 +34,9 @@ public class HuguaiHoukokuNet : MonoBehaviour
 		var time1 = GetTIME.inst.GetNetTimeSec();
 		if( time1 > 0 ) {
 			string str = string.Empty;
-			str += "NET TIME\t" + GALBETIATime.GetTimeFromtDataTime(System.DateTime.Now);
 			System.DateTime dateTime = GALBETIATime.FromUnixTime(time1 + GALBETIATime.GetTimeZoneOffSetSec());
-			str += "\n<size=19>LOCAL TIME</size>\t" + GALBETIATime.GetTimeFromtDataTime(dateTime);
+			str += "NET TIME\t" + GALBETIATime.GetTimeFromtDataTime(dateTime);
+			str += "\n<size=19>LOCAL TIME</size>\t" + GALBETIATime.GetTimeFromtDataTime(System.DateTime.Now);
 			timeCheckText.text = str;
 		} else {
 			timeCheckText.text = string.Empty;

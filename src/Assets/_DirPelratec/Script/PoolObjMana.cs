@@ -23,7 +23,7 @@ public abstract class PoolObjMana<T> : UnityEngine.MonoBehaviour {
         return obj;
     }
     public static PoolObjMana<T> GetObj(PoolObjMana<T> c, UnityEngine.Transform parentTF, int max) {
-        if (PoolObjMana<T>.poolNum <= -max) {
+        if (PoolObjMana<T>.poolList.Count - PoolObjMana<T>.poolNum >= max) {
             return null;
         }
         int i;

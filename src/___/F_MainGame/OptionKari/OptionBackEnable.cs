@@ -24,6 +24,7 @@ public class OptionBackEnable : MonoBehaviour
         tex.Apply(false);
         //EncodeToPNGでバイナリに変換して保存
         File.WriteAllBytes(saveFileName, tex.EncodeToPNG());
+        Destroy(tex);
         snsFuncC.optionBackObj.SetActive(true);
         yield return new WaitForEndOfFrame();
     }

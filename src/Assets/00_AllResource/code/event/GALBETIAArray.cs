@@ -14,7 +14,7 @@ public class GALBETIAArray {
 		foreach(KeyValuePair<int ,List<int>> p in d) {
             int count = p.Key;
 			if (len<count)len=count;
-			tempFastString.Append(",").Append(len);
+			tempFastString.Append(",").Append(count);
 			List <int>list = p.Value;
             tempFastString.Append("[").Append(list[0]);
 			for (int j=1; j<list.Count; j++) {
@@ -28,10 +28,10 @@ public class GALBETIAArray {
     public static Dictionary<int ,List<int>> DictIntLInt_FromStr(string s) {
         Dictionary<int ,List<int>> d = new Dictionary<int ,List<int>>();
         if (s==string.Empty)return d;
-        int length = int.Parse(s.Substring(0, s.IndexOf(',')));
+        int length = int.Parse(s.IndexOf(',') < 0 ? s : s.Substring(0, s.IndexOf(',')));
         for (int i=0; i<length; i++) {
 
-            string str = tempFastString.Clear().Append(i).Append("[").ToString();
+            string str = tempFastString.Clear().Append(",").Append(i).Append("[").ToString();
 			int index = s.IndexOf(str);
 			if (index>0) {
 				string chara = s.Substring(index);

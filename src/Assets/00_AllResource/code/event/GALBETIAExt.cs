@@ -49,7 +49,7 @@ public class GALBETIAExt {
         if (num < 0) {
             num *= -1;
         } else {
-            GetCharA_Num(num);
+            return GetCharA_Num(num);
         }
 
         int deta;

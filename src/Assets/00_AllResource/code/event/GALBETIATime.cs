@@ -9,7 +9,7 @@ public class GALBETIATime {
     }
     public static string getTimeZoneOffSet() {
         TimeSpan offset = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
-        return UnixEpoch.Add(offset).ToString("HH:mm:ss");
+        return (offset.Ticks < 0 ? "-" : "") + UnixEpoch.Add(offset.Duration()).ToString("HH:mm:ss");
     }
 
     static double toUnixTime(DateTime dateTime) {

@@ -48,7 +48,7 @@ public class GALBETIALog {
         string cc = string.Empty;
         string BOMStr = GetBOMStr();
         foreach (KeyValuePair<string, T2> p in d) {
-            if (p.Key.IndexOf(BOMStr)>=0)continue;
+            if (p.Key.IndexOf(BOMStr, StringComparison.Ordinal)>=0)continue;
                 cc += p.Key + ":" + p.Value + ",";
         }
         return cc;
@@ -61,7 +61,7 @@ public class GALBETIALog {
         string cc = str+"\n";
         string BOMStr = GetBOMStr();
         foreach (KeyValuePair<string, T2> p in d) {
-            if (p.Key.IndexOf(BOMStr)>=0)continue;
+            if (p.Key.IndexOf(BOMStr, StringComparison.Ordinal)>=0)continue;
                 cc += p.Key + ":" + p.Value + "\n";
         }
         return cc;

@@ -34,7 +34,7 @@ public class TTKURL {
     static public readonly string url_buyand181 = url_aws + "/tower/var181/BuyCheckMID_and_Write.php";
     static public readonly string url_buyios181 = url_aws + "/tower/var181/BuyCheckMID_ios_Write.php";
 
-    static public readonly string url_appserver20 = "https://appserver20.example/";
+    static public readonly string url_appserver20 = "https://appserver20.example";
     static public readonly string url_Info181 = url_appserver20 + "/app_game/tower/var181/Info.php";
     static public readonly string url_GetTimeAndVar181 = url_appserver20 + "/app_game/tower/var181/GetTimeAndVar.php";
     static public readonly string url_GetTime = url_appserver20 + "/app_game/common/GetTIME.php";

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Text;
 using System;
+using System.Globalization;
 
 public class DataStrSaveLoad : MonoBehaviour
 {
@@ -32,7 +33,7 @@ public class DataStrSaveLoad : MonoBehaviour
         data = setDoubleA(data, "nidA", DataVIro13.inst.nidA);
 
         //最後に!!!必ずセーブデータの長さを取得して挿入
-        int num = ("dataL:" + data.Length + ",").Length;
+        int num = data.Length + ("dataL:" + data.Length + ",").Length;
         data = setInt(data, "dataL", num);
 
         //圧縮
@@ -91,10 +92,10 @@ public class DataStrSaveLoad : MonoBehaviour
     public string setDoubleA(string source, string id, double[] data)
     {
         string data2 = "[";
-        if (data.Length >= 1) data2 += data[0];
+        if (data.Length >= 1) data2 += data[0].ToString(CultureInfo.InvariantCulture);
         for (int i = 1; i < data.Length; i++)
         {
-            data2 += "," + data[i];
+            data2 += "," + data[i].ToString(CultureInfo.InvariantCulture);
         }
         source = source + id + ":" + data2 + "],";
         return source;
@@ -137,7 +138,7 @@ public class DataStrSaveLoad : MonoBehaviour
         double[] out1 = new double[data2.Length];
         for (int i = 0; i < out1.Length; i++)
         {
-            out1[i] = double.Parse(data2[i]);
+            out1[i] = double.Parse(data2[i], CultureInfo.InvariantCulture);
         }
         return out1;
     }
@@ -145,6 +146,7 @@ public class DataStrSaveLoad : MonoBehaviour
     public int[] getIntA(string source, string id)
     {
         string data = getH(source, id);
+        if (data == string.Empty) return new int[0];
         string[] data2 = data.Split(',');
         int[] out1 = new int[data2.Length];
         for (int i = 0; i < out1.Length; i++)

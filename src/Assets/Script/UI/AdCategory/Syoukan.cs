@@ -20,7 +20,7 @@ public class Syoukan:MonoBehaviour
                 nowSpNum = now;
             }
         }else{
-            if (now <= 20){
+            if (time < 10000){
                 this.transform.position = outPos;
                 time += 10000;
             }

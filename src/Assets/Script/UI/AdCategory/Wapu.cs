@@ -25,7 +25,7 @@ public class Wapu:MonoBehaviour
                 nowSpNum = now;
             }
         }else{
-            if (now <= 19){
+            if (time < 10000){
                 this.transform.position = outPos;
                 time += 10000;
             }

@@ -644,7 +644,7 @@ public class KakeraParameMane : MonoBehaviour
 				if (lv >= 10) {
 					hyvmaxup = 150 + lv * 8;
 				}
-				if (lv >= 5) {
+				if (lv >= 5 && lv < 10) {
 					hyvmaxup = 60 + (lv - 5) * 8;
 				}
 				if (floor < (180 + lv * 36 + hyvmaxup)) {

@@ -210,7 +210,7 @@ public class OptionMana : MonoBehaviour
 	{
 		if (this.windowOption.activeInHierarchy)
 		{
-			AndroidEscapeFunc.RemoveEscapeFunc(windowOption);
+			AndroidEscapeFunc.RemoveEscapeFunc(gameObject);
 			AudioMana.ok();
 			this.var_id.gameObject.SetActive(false);
 			this.my_id.gameObject.SetActive(false);
