@@ -18,6 +18,7 @@ public class LoadBackCanvas : MonoBehaviour
     public void Open(float time, UnityAction func)
     {
         base.gameObject.SetActive(value: true);
+        openTween?.Kill();
         openTween = DOVirtual.DelayedCall(time, () => func());
     }
 

@@ -25,7 +25,7 @@ public class SystemData
 		float result;
 		try
 		{
-			AndroidJavaObject statFs = new AndroidJavaObject("android.os.StatFs", new object[]
+			using AndroidJavaObject statFs = new AndroidJavaObject("android.os.StatFs", new object[]
 			{
 				Application.temporaryCachePath
 			});

@@ -157,12 +157,12 @@ public class Effect : MonoBehaviour {
 
             if (wapu1Floor == floor) {
                 wapuC.set(pos);
-            } else if (wapu2Floor != floor) {
+            } else if (wapu2Floor == floor || wapu2Floor <= wapu1Floor) {
                 wapu2Floor = floor;
                 wapu2C.set(pos);
             } else {
                 wapu1Floor = floor;
-                wapu2C.set(pos);
+                wapuC.set(pos);
             }
         
     }
@@ -187,12 +187,12 @@ public class Effect : MonoBehaviour {
             pos.y += 16f;
             if (syoukan1Floor == floor) {
                 syoukanC.set(pos);
-            } else if (syoukan2Floor != floor) {
+            } else if (syoukan2Floor == floor || syoukan2Floor <= syoukan1Floor) {
                 syoukan2Floor = floor;
                 syoukan2C.set(pos);
             } else {
                 syoukan1Floor = floor;
-                syoukan2C.set(pos);
+                syoukanC.set(pos);
             }
         
     }
