@@ -304,11 +304,11 @@ public class My : MonoBehaviour
         }
         else if (animeMode == 1)
         {
-            imgNum = (int)3 + (int)animeTime % 3;
+            imgNum = 3 + (int)animeTime % 3;
         }
         else if (animeMode == 2)
         {
-            imgNum = (int)6 + (int)animeTime % 3;
+            imgNum = 6 + (int)animeTime % 3;
         }
         else
         {
