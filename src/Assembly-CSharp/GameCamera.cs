@@ -279,12 +279,12 @@ public class GameCamera : MonoBehaviour {
 					{
 						backSoraSR.gameObject.SetActive(true);
 					}
-					float ffff = 1f - yy / 100000f;
+					float akarusa = 1f - yy / 100000f;
 					Color c = backSoraSR.color;
-					ffff *= 1.4f;
-					if (ffff < 0.25f) ffff = 0.25f;
-					c.r = ffff;
-					c.g = ffff * 0.5f + 0.5f;
+					akarusa *= 1.4f;
+					if (akarusa < 0.25f) akarusa = 0.25f;
+					c.r = akarusa;
+					c.g = akarusa * 0.5f + 0.5f;
 					backSoraSR.color = c;
 				}
 			}
@@ -322,13 +322,13 @@ public class GameCamera : MonoBehaviour {
 					bottomY = wib.y;
 				}
 
-				float ddddy = TopInfoUIMana.inst.GetTopJumpLine(gameCamera) - bottomY;
-				Vector3 xxdxctouch = daburuKurikku1;
-				xxdxctouch.z = 1f;
-				xxdxctouch = gameCamera.ScreenToWorldPoint(xxdxctouch);
+				float topLineDY = TopInfoUIMana.inst.GetTopJumpLine(gameCamera) - bottomY;
+				Vector3 touchPos = daburuKurikku1;
+				touchPos.z = 1f;
+				touchPos = gameCamera.ScreenToWorldPoint(touchPos);
 
-				float ttttty = xxdxctouch.y - bottomY;
-				if (ddddy < ttttty)
+				float touchDY = touchPos.y - bottomY;
+				if (topLineDY < touchDY)
 				{
 					globalDY = 0f;
 					topOn = true;
