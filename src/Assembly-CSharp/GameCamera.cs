@@ -92,8 +92,7 @@ public class GameCamera : MonoBehaviour {
 		iosandroidDevice = true;
 
 		{
-			float tttty = nm - yuugataY1;
-			AudioMana.inst.bgmHeni(tttty / 2500f);
+			AudioMana.inst.bgmHeni((nm - yuugataY1) / 2500f);
 			backAnime_Thread.init();
 		}
 	}
@@ -366,14 +365,13 @@ public class GameCamera : MonoBehaviour {
 			ykx = ijl / vv.y;
 		}
 		float by = gameCamera.ViewportToWorldPoint(Vector3.zero).y;
-		float aga1 = ykx;
 		{
-			float cs = 21f * (aga1 * 3.524f - 2.524f) + by;
+			float cs = 21f * (ykx * 3.524f - 2.524f) + by;
 			if (cs > mPos.y)
 			{
 				return false;
 			}
-			float aga2 = 361f * (aga1 * 1.140f - 0.140f) + by;
+			float aga2 = 361f * (ykx * 1.140f - 0.140f) + by;
 			if (aga2 < mPos.y || !mainUIC.mainList.activeInHierarchy)
 			{
 				return true;

@@ -90,11 +90,9 @@ public class GameCamera_ResetAnime : MonoBehaviour {
         mahouRanpuMode = 0;
         mahouRanpuTime = 0f;
 
-        float ma1 = UnityEngine.Random.Range(-185f, -170f);
-        float ma2 = item_mahounoRanpu_y1();
         Vector3 v = TF.position;
-        v.x = ma1;
-        v.y = ma2;
+        v.x = UnityEngine.Random.Range(-185f, -170f);
+        v.y = item_mahounoRanpu_y1();
         v.z = 0f;
         mahouRanpuObj.transform.position = v;
         Color c = mahouRanpuSR.color;
