@@ -132,25 +132,25 @@ public class AutoHuinOpWindow : ExtWindow {
         visibleTextBestFloor = topInfoUITextMana.GetVisibleTextBestFloor();
         visibleTextHuinTimes = topInfoUITextMana.GetVisibleTextHuinTimes();
 
-		bool uur = false;
+		bool textUpd = false;
 		if (bestFloorNum != visibleTextBestFloor)
 		{
-			uur = true;
+			textUpd = true;
 			bestFloorNum = visibleTextBestFloor;
 		}
 		if (currentHuiin != visibleTextHuinTimes)
 		{
-			uur = true;
+			textUpd = true;
 			currentHuiin = visibleTextHuinTimes;
 		}
 		if (getHuiinNum != (int)slider.value)
 		{
 			getHuiinNum = (int)slider.value;
 			redTime = 1.1f;
-			uur = true;
+			textUpd = true;
 		}
 
-		if (uur || redTime != 0)
+		if (textUpd || redTime != 0)
 		{
 			bestFloor.text = "" + bestFloorNum;
 			int totyakuH = bestFloorNum + getHuiinNum;
