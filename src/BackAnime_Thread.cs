@@ -158,14 +158,14 @@ public class BackAnime_Thread : MonoBehaviour
 
             if (y4 > offKumoTimesOnTimes && offKumoTimesOnTimes < offKumoTimes)
             {
-                int asas = kumo.Length - offKumoTimes + offKumoTimesOnTimes;
+                int kumoID = kumo.Length - offKumoTimes + offKumoTimesOnTimes;
 
 
-                kumo[asas].gameObject.SetActive(true);
+                kumo[kumoID].gameObject.SetActive(true);
 
-                Vector3 pos = kumo[asas].position;
+                Vector3 pos = kumo[kumoID].position;
                 pos.y = 0;
-                kumo[asas].position = pos;
+                kumo[kumoID].position = pos;
 
                 offKumoTimesOnTimes++;
             }
