@@ -138,7 +138,7 @@ public class ParameHeroMyMana : MonoBehaviour
                 num2C = 999 + num2E * 1000;
                 num2D = 1998 + num2E * 1000;
             }
-            DDその３ = num2A + (ddLV1 - num2C) / ((double)(num2D - num2C)) * (num2B - num2A);
+            DDその３ = num2A + (ddLV1 - num2C) / (num2D - num2C) * (num2B - num2A);
         }
 
 
@@ -387,7 +387,7 @@ public class ParameHeroMyMana : MonoBehaviour
                 num2D = 1998 + num2E * 1000;
             }
 
-            num = num2A + (ddLevel - num2C) / ((double)(num2D - num2C)) * (num2B - num2A);
+            num = num2A + (ddLevel - num2C) / (num2D - num2C) * (num2B - num2A);
         }
 
         // コイン消費量の計算式
