@@ -5,7 +5,7 @@ public class DataVIroIranai {
     private const int FileNum = 284;
     const string AddFileName = "irana/";
 
-    private readonly string FileName = "irana/viroD" + 284;
+    private readonly string FileName = AddFileName + "viroD" + FileNum;
     public static bool LoadOn;
 
     static DataVIroIranai tInst;
