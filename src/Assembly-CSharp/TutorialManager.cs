@@ -59,8 +59,7 @@ public class TutorialManager : MonoBehaviour
 				objRT.sizeDelta = new Vector2(380f, 170f);
 				Manager.Client.SendEventHit("Tutorial", "Start", string.Empty, -1, forceAsync: false);
 			}
-			Vector3 candidate = new Vector3(135f, 130f, 0f);
-			objRT.position = gameCamera.WorldToScreenPoint(candidate);
+			objRT.position = gameCamera.WorldToScreenPoint(new Vector3(135f, 130f, 0f));
 		}
 		else if (mainC.parameMane.GetHeroLVStat().lv == 1)
 		{
@@ -70,8 +69,7 @@ public class TutorialManager : MonoBehaviour
 				objText.text = L.gTMP("勇者をレベルアップしよう！");
 				objRT.sizeDelta = new Vector2(340f, 90f);
 				Vector3 localScale = mainUIRT.localScale;
-				Vector3 candidate2 = new Vector3(screenGALBETIA.marginW + 240f, 110f + MainGameUI.DownMenuZureY, 0f);
-				objRT.position = candidate2 * localScale.x;
+				objRT.position = new Vector3(screenGALBETIA.marginW + 240f, 110f + MainGameUI.DownMenuZureY, 0f) * localScale.x;
 			}
 		}
 		else if (mainC.parameMane.GetMyLVStat(0).lv == 0 && mainC.mainParaMana.coinIsUP(15.0))
@@ -82,20 +80,17 @@ public class TutorialManager : MonoBehaviour
 				objText.text = L.gTMP("兵士を獲得しよう！");
 				objRT.sizeDelta = new Vector2(310f, 90f);
 				Vector3 localScale2 = mainUIRT.localScale;
-				Vector3 candidate3 = new Vector3(screenGALBETIA.marginW + 400f, 110f + MainGameUI.DownMenuZureY, 0f);
-				objRT.position = candidate3 * localScale2.x;
+				objRT.position = new Vector3(screenGALBETIA.marginW + 400f, 110f + MainGameUI.DownMenuZureY, 0f) * localScale2.x;
 			}
 		}
 		else if (mainC.parameMane.GetMyLVStat(0).lv >= 1)
 		{
-			Vector3 candidate4 = new Vector3(-9999f, 110f, 0f);
-			objRT.position = candidate4;
+			objRT.position = new Vector3(-9999f, 110f, 0f);
 			num++;
 		}
 		else
 		{
-			Vector3 candidate5 = new Vector3(-9999f, 110f, 0f);
-			objRT.position = candidate5;
+			objRT.position = new Vector3(-9999f, 110f, 0f);
 		}
 		if (num == 2)
 		{
