@@ -109,7 +109,7 @@ public class FloorMana : MonoBehaviour {
                 fn.a1.sprite = numSp[num / 100];
                 fn.a2.sprite = numSp[(num % 100) / 10];
                 fn.a3.sprite = numSp[(num % 10)];
-                GameObject.Destroy((UnityEngine.Object)fn.a4);
+                GameObject.Destroy(fn.a4);
             }
             else if (num >= 10)
             {
@@ -120,8 +120,8 @@ public class FloorMana : MonoBehaviour {
                 itemG = fn.gameObject;
                 fn.a1.sprite = numSp[num / 10];
                 fn.a2.sprite = numSp[(num % 10)];
-                GameObject.Destroy((UnityEngine.Object)fn.a3);
-                GameObject.Destroy((UnityEngine.Object)fn.a4);
+                GameObject.Destroy(fn.a3);
+                GameObject.Destroy(fn.a4);
             }
             else
             {
@@ -131,9 +131,9 @@ public class FloorMana : MonoBehaviour {
                 fn.transform.position = v2;
                 itemG = fn.gameObject;
                 fn.a1.sprite = numSp[num % 10];
-                GameObject.Destroy((UnityEngine.Object)fn.a2);
-                GameObject.Destroy((UnityEngine.Object)fn.a3);
-                GameObject.Destroy((UnityEngine.Object)fn.a4);
+                GameObject.Destroy(fn.a2);
+                GameObject.Destroy(fn.a3);
+                GameObject.Destroy(fn.a4);
             }
             itemG.transform.parent = floorNumberObjLayerTF;
             eneFloorMana.floorNumA[n] = itemG;
