@@ -84,8 +84,7 @@ public class ES2VarIroTest {
     public static string LoadString(string init, string key) {
         try {
             if (ES2.Exists(key) && loadOn) {
-                string tt = ES2.Load<string>(key);
-                return tt;
+                return ES2.Load<string>(key);
             }
         } catch { return init; }
         return init;
@@ -94,8 +93,7 @@ public class ES2VarIroTest {
     public static int LoadInt(int init, string key) {
         try {
             if (ES2.Exists(key) && loadOn) {
-                int tt = ES2.Load<int>(key);
-                return tt;
+                return ES2.Load<int>(key);
             }
         } catch { return init; }
         return init;
@@ -103,8 +101,7 @@ public class ES2VarIroTest {
     public static float LoadFloat(float init, string key) {
         try {
             if (ES2.Exists(key) && loadOn) {
-                float tt = ES2.Load<float>(key);
-                return tt;
+                return ES2.Load<float>(key);
             }
         } catch { return init; }
         return init;
@@ -112,8 +109,7 @@ public class ES2VarIroTest {
     public static double LoadDouble(double init, string key, bool errorOn = false, double errorInit = 0) {
         try {
             if (ES2.Exists(key) && loadOn) {
-                double tt = ES2.Load<double>(key);
-                return tt;
+                return ES2.Load<double>(key);
             }
         } catch {
             if (errorOn) return errorInit;
@@ -125,8 +121,7 @@ public class ES2VarIroTest {
     public static bool LoadBool(bool init, string key) {
         try {
             if (ES2.Exists(key) && loadOn) {
-                bool tt = ES2.Load<bool>(key);
-                return tt;
+                return ES2.Load<bool>(key);
             }
         } catch { return init; }
         return init;
@@ -135,8 +130,7 @@ public class ES2VarIroTest {
     public static List<int> LoadListInt(string key) {
         try {
             if (ES2.Exists(key) && loadOn) {
-                List<int> tt = ES2.LoadList<int>(key);
-                return tt;
+                return ES2.LoadList<int>(key);
             }
         } catch { return new List<int>(); }
         return new List<int>();
