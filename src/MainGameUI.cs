@@ -232,16 +232,16 @@ public class MainGameUI : MonoBehaviour
         if (keikokuOn)
         {
             keikokuTime += Time.deltaTime;
-            float ckU = ((1f - keikokuTime * 0.15f - keikokuTime * keikokuTime * keikokuTime * keikokuTime * keikokuTime * 0.25f) * 0.5f + 0.5f);
-            if (ckU > 0.08f)
+            float fade = ((1f - keikokuTime * 0.15f - keikokuTime * keikokuTime * keikokuTime * keikokuTime * keikokuTime * 0.25f) * 0.5f + 0.5f);
+            if (fade > 0.08f)
             {
                 Vector3 v3 = keikokuBaseV3;
-                v3.y += (1.0f - ckU) * 50 + keikokuTime * 30;
+                v3.y += (1.0f - fade) * 50 + keikokuTime * 30;
                 keikokuText.transform.localPosition = v3;
-                if (ckU < 0.9f)
+                if (fade < 0.9f)
                 {
                     Color c = keikokuText.color;
-                    c.a = ckU;
+                    c.a = fade;
                     keikokuText.color = c;
                 }
             }
