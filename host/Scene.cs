@@ -104,8 +104,8 @@ public static class Scene
 			list.uiScrollC = scroll;
 			unwired.Enqueue(scroll);
 		}
-		var kumo = Get<FisrtStartSceenCamera>();
-		kumo.kumo = Enumerable.Range(0, 12).Select(i => Make(typeof(SpriteRenderer), kumo, "kumo" + i, false)).Cast<SpriteRenderer>().Select(r => r.transform).ToArray();
+		var titleCam = Get<FisrtStartSceenCamera>();
+		titleCam.kumo = Enumerable.Range(0, 12).Select(i => Make(typeof(SpriteRenderer), titleCam, "kumo" + i, false)).Cast<SpriteRenderer>().Select(r => r.transform).ToArray();
 		// The glyphs of the damage numbers, looked up by name (Effect.firstInit2).
 		var effect = Get<Effect>();
 		effect.num1List = Enumerable.Range(0, 10).Select(i => "Num1_" + i).Concat(Enumerable.Range(1, 4).Select(i => "Num1_j" + i))
@@ -184,7 +184,6 @@ public static class Scene
 		OnClick(titlePop, "b2", titlePop.b2ButtonON);
 		OnClick(titlePop, "c1", titlePop.c1ButtonON);
 		// The title's texts and buttons are on the loading canvas, which goes when the game starts.
-		var titleCam = Get<FisrtStartSceenCamera>();
 		foreach (var part in new Component[] { titleCam.startText, titleCam.startLoadImage, titleCam.imageA, titleCam.imageB, titleCam.backUpButtonImage, titleCam.backUpButtonText,
 			titleCam.loadCanvasGroup, titleCam.langSelectButton.transform })
 			part.transform.SetParent(firstLoad.loadCanmpas.transform, false);
