@@ -13,8 +13,6 @@ public class LanguageTests
 		return TestGame.Make<L>();
 	}
 
-	static T New<T>() where T : Component => new GameObject(typeof(T).Name).AddComponent<T>();
-
 	static void Back()
 	{
 		Input.Back();
@@ -58,7 +56,7 @@ public class LanguageTests
 		SaveTests.Start();
 		StartL(SystemLanguage.Japanese);
 		((IList)typeof(AndroidEscapeFunc).GetField("funcList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		TestGame.Make<AudioMana>().sound = New<AudioSource>();
+		TestGame.Make<AudioMana>().sound = TestGame.Make<AudioSource>();
 		TestGame.Make<AndroidEscapeFunc>();
 		var log = new List<string>();
 		GameObject a = new GameObject("a"), b = new GameObject("b"), c = new GameObject("c");
