@@ -218,7 +218,7 @@ namespace UnityEngine
 			var png = new MemoryStream();
 			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
 			var ihdr = new byte[13];
-			BE(ihdr, 0, (uint)width); BE(ihdr, 4, (uint)height);
+			WriteBigEndian(ihdr, 0, (uint)width); WriteBigEndian(ihdr, 4, (uint)height);
 			ihdr[8] = 8; ihdr[9] = 2;
 			Chunk(png, "IHDR", ihdr);
 			Chunk(png, "IDAT", z.ToArray());
@@ -226,12 +226,12 @@ namespace UnityEngine
 			return png.ToArray();
 		}
 
-		private static void BE(byte[] b, int at, uint v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
+		private static void WriteBigEndian(byte[] b, int at, uint v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
 
 		private static void Chunk(Stream s, string type, byte[] data)
 		{
 			var head = new byte[8];
-			BE(head, 0, (uint)data.Length);
+			WriteBigEndian(head, 0, (uint)data.Length);
 			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
 			s.Write(head, 0, 8);
 			s.Write(data, 0, data.Length);
@@ -239,7 +239,7 @@ namespace UnityEngine
 			foreach (byte b in new ArraySegment<byte>(head, 4, 4)) crc = Crc(crc, b);
 			foreach (byte b in data) crc = Crc(crc, b);
 			var tail = new byte[4];
-			BE(tail, 0, ~crc);
+			WriteBigEndian(tail, 0, ~crc);
 			s.Write(tail, 0, 4);
 		}
 
