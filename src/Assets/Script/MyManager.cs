@@ -966,8 +966,8 @@ public class MyManager : MonoBehaviour
                         for (int i = 0; i < tMonsuu; i++)
                         {
                             IntValue[i] += (int)ob[i + 1 + tMonsuu * 0];
-                            DoubleValue[i] += (double)ob[i + 1 + tMonsuu];
-                            DoubleValue1[i] += (double)ob[i + 1 + tMonsuu * 2];
+                            DoubleValue[i] += ob[i + 1 + tMonsuu];
+                            DoubleValue1[i] += ob[i + 1 + tMonsuu * 2];
                             XValue[i] += (float)ob[i + 1 + tMonsuu * 3];
                             YValue[i] += (float)ob[i + 1 + tMonsuu * 4];
                         }

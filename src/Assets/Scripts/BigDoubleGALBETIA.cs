@@ -124,9 +124,9 @@ public class BigDoubleGALBETIA {
         } else if (double.IsInfinity(p)) {
             Debug.Log("エラー");
             if (double.IsPositiveInfinity(p)) {
-                num = (double)double.MaxValue;
+                num = double.MaxValue;
             } else if (double.IsNegativeInfinity(p)) {
-                num = (double)double.MinValue;
+                num = double.MinValue;
             }
         }
 
