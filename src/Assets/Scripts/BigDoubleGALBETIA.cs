@@ -175,7 +175,7 @@ public class BigDoubleGALBETIA {
                 m = p.num * pow10[mOld];
             }
         } else if (mOld < 0) {
-            if (mOld < -290) {
+            if (mOld < -keisanLimit) {
                 return this;
             }
             m = p.num / pow10[-mOld];
@@ -245,7 +245,7 @@ public class BigDoubleGALBETIA {
                 m = p.num * pow10[mOld];
             }
         } else if (mOld < 0) {
-            if (mOld < -290) {
+            if (mOld < -keisanLimit) {
                 return this;
             }
             m = p.num / pow10[-mOld];
