@@ -577,8 +577,7 @@ public class MainGame : MonoBehaviour
         mPos = gameCamera.ScreenToWorldPoint(mPos);
 
         float baseH = 1260f;
-        float local = 0f;
-        local = baseH / mainUIRT.sizeDelta.y;
+        float local = baseH / mainUIRT.sizeDelta.y;
         float btm = gameCamera.ViewportToWorldPoint(Vector3.zero).y;
         float size1 = 21f * (local * 3.524f - 2.524f) + btm;
         if (size1 > mPos.y)
@@ -602,8 +601,7 @@ public class MainGame : MonoBehaviour
         mPos = gameCamera.ScreenToWorldPoint(mPos);
 
         float baseH = 1260f;
-        float local = 0f;
-        local = baseH / mainUIRT.sizeDelta.y;
+        float local = baseH / mainUIRT.sizeDelta.y;
         float btm = gameCamera.ViewportToWorldPoint(Vector3.zero).y;
         float size1 = 21f * (local * 3.524f - 2.524f) + btm;
         if (size1 > mPos.y)

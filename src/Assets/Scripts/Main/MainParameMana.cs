@@ -184,14 +184,12 @@ public class MainParameMana : MonoBehaviour
 
     public bool coinIsUP(double t)
     {
-        var r = DataVIro7.inst.coinExp.isMyBig(t) < 0 ? false : true;
-        return r;
+        return DataVIro7.inst.coinExp.isMyBig(t) >= 0;
     }
 
     public bool coinIsUP(BigDoubleGALBETIA t)
     {
-        var r = DataVIro7.inst.coinExp.isMyBig(t) < 0 ? false : true;
-        return r;
+        return DataVIro7.inst.coinExp.isMyBig(t) >= 0;
     }
 
     //ブロンズボックス
@@ -359,8 +357,7 @@ public class MainParameMana : MonoBehaviour
 
     public bool isCrUP(int t)
     {
-        var r = DataVIro81Wrapper.crystalBfo25 < t ? false : true;
-        return r;
+        return DataVIro81Wrapper.crystalBfo25 >= t;
     }
 
     public string getInfoTitle()
