@@ -48,16 +48,16 @@ public class LoginBonusMana : MonoBehaviour
     public void PlusLoginBonusWinStart(int currentNetDay)
     {
         int game0Day = (int)DataVIro81Wrapper.inst.getPto15(14);
-        int iNakunaraUpNum = (int)DataVIro81Wrapper.inst.GetSin50(0);
-        int iEnsyuLocalNokoriUpNum;
-        if (iNakunaraUpNum == -1)
+        int parentRenzoku = (int)DataVIro81Wrapper.inst.GetSin50(0);
+        int renzoku;
+        if (parentRenzoku == -1)
         {
-            iNakunaraUpNum = 0;
-            iEnsyuLocalNokoriUpNum = 0;
+            parentRenzoku = 0;
+            renzoku = 0;
         }
         else
         {
-            iEnsyuLocalNokoriUpNum = iNakunaraUpNum + 1;
+            renzoku = parentRenzoku + 1;
         }
 
         if (game0Day == currentNetDay)
@@ -71,7 +71,7 @@ public class LoginBonusMana : MonoBehaviour
             ItemParame plusbonusitemPara;
 
             plusbonusitemPara = this.mainC.mainParaMana.kakeraParaMana.GetDataFromIID(57);
-            loguinBonusPlusWindow.Open(iNakunaraUpNum, iEnsyuLocalNokoriUpNum, plusbonusitemPara.lv);
+            loguinBonusPlusWindow.Open(parentRenzoku, renzoku, plusbonusitemPara.lv);
         }
         else
         {
@@ -81,9 +81,9 @@ public class LoginBonusMana : MonoBehaviour
             //中止
             if(plusbonusitemPara.lv <= 2)
             {
-                iEnsyuLocalNokoriUpNum = 0;
+                renzoku = 0;
             }
-            loguinBonusPlusWindow.Open(iNakunaraUpNum, iEnsyuLocalNokoriUpNum, plusbonusitemPara.lv);
+            loguinBonusPlusWindow.Open(parentRenzoku, renzoku, plusbonusitemPara.lv);
         }
 
         LoguinBonusPlusDayPanalOne dto = this.loguinBonusPlusWindow.GetCurrentPanel();
@@ -104,8 +104,8 @@ public class LoginBonusMana : MonoBehaviour
             }
         }
 
-        iNakunaraUpNum = iEnsyuLocalNokoriUpNum;
-        DataVIro81Wrapper.inst.SetSin50_NotSave(0, iNakunaraUpNum);
+        parentRenzoku = renzoku;
+        DataVIro81Wrapper.inst.SetSin50_NotSave(0, parentRenzoku);
         UpdateLastDay(currentNetDay);
     }
     public void LoguinBonusOpenCheckStart()
@@ -143,52 +143,52 @@ public class LoginBonusMana : MonoBehaviour
 
     int getRoguinBounasNum(int c)
     {
-        int iRetz = 8;
+        int iRet = 8;
         if (c == 0)
         {
-            return iRetz;
+            return iRet;
         }
         if (c == 1)
         {
-            iRetz +=2 ;
+            iRet +=2 ;
         }
 
         if (c % 10 == 0 && c % 30 != 0)
         {
-            iRetz += 7;
+            iRet += 7;
         }
         else if (c % 30 == 0)
         {
-            iRetz += 12;
+            iRet += 12;
         }
         else if (c % 5 == 0)
         {
-            iRetz += 2;
+            iRet += 2;
         }
 
-        return iRetz;
+        return iRet;
     }
 
     int getRoguinBounasKyou()
     {
-        int iLoginBonasuSyuutokusuArectsyeck = (int)DataVIro81Wrapper.inst.getPto15(15);
-        if (iLoginBonasuSyuutokusuArectsyeck == -1)
+        int iLoginBonasuSyuutokusu = (int)DataVIro81Wrapper.inst.getPto15(15);
+        if (iLoginBonasuSyuutokusu == -1)
         {
-            iLoginBonasuSyuutokusuArectsyeck = 0;
+            iLoginBonasuSyuutokusu = 0;
         }
-       return getRoguinBounasNum(iLoginBonasuSyuutokusuArectsyeck);
+       return getRoguinBounasNum(iLoginBonasuSyuutokusu);
 
     }
 
     int getRoguinBounasAsita()
     {
-        int iLoginBonasuSyuutokusuArectsyeck = (int)DataVIro81Wrapper.inst.getPto15(15);
-        if (iLoginBonasuSyuutokusuArectsyeck == -1)
+        int iLoginBonasuSyuutokusu = (int)DataVIro81Wrapper.inst.getPto15(15);
+        if (iLoginBonasuSyuutokusu == -1)
         {
-            iLoginBonasuSyuutokusuArectsyeck = 0;
+            iLoginBonasuSyuutokusu = 0;
         }
-        iLoginBonasuSyuutokusuArectsyeck++;
-        return getRoguinBounasNum(iLoginBonasuSyuutokusuArectsyeck);
+        iLoginBonasuSyuutokusu++;
+        return getRoguinBounasNum(iLoginBonasuSyuutokusu);
 
     }
     void UpdateLastDay(int currentNetDay)
