@@ -111,7 +111,7 @@ public class WWWMana : MonoBehaviour
 						for (var i = 0; i < arr.Length; ++i)
 						{
 							var result = arr[i].Split('=');
-							tempDict[result[0]] = GetEqualStr123(result);
+							tempDict[result[0]] = GetValueStr(result);
 						}
 					}
 					else if (bomIssue == 1)
@@ -119,10 +119,10 @@ public class WWWMana : MonoBehaviour
 						for (var i = 0; i < arr.Length; ++i)
 						{
 							string[] result = arr[i].Split('=');
-                            tempDict[result[0]] = GetEqualStr123(result);
+                            tempDict[result[0]] = GetValueStr(result);
                             if (i == 0)
                             {
-                                tempDict[BomFunc(result[0])] = GetEqualStr123(result);
+                                tempDict[BomFunc(result[0])] = GetValueStr(result);
                             }
 						}
 					}
@@ -131,8 +131,8 @@ public class WWWMana : MonoBehaviour
 						for (var i = 0; i < arr.Length; ++i)
 						{
 							string[] result = arr[i].Split('=');
-                            tempDict[result[0]] = GetEqualStr123(result);
-							tempDict[BomFunc(result[0])] = GetEqualStr123(result);
+                            tempDict[result[0]] = GetValueStr(result);
+							tempDict[BomFunc(result[0])] = GetValueStr(result);
 						}
 					}
 				}
@@ -141,13 +141,13 @@ public class WWWMana : MonoBehaviour
 					if (bomIssue == 0)
 					{
 						var result = text.Split('=');
-						tempDict[result[0]] = GetEqualStr123(result);
+						tempDict[result[0]] = GetValueStr(result);
 					}
 					else
 					{
 						string[] result = text.Split('=');
-						tempDict[result[0]] = GetEqualStr123(result);
-						tempDict[BomFunc(result[0])] = GetEqualStr123(result);
+						tempDict[result[0]] = GetValueStr(result);
+						tempDict[BomFunc(result[0])] = GetValueStr(result);
 					}
 				}
 			}
@@ -163,7 +163,7 @@ public class WWWMana : MonoBehaviour
         www.Dispose();
     }
 
-	string GetEqualStr123(string[] a)
+	string GetValueStr(string[] a)
 	{
         string result = a[1];
         if (a.Length >= 3)
