@@ -91,7 +91,7 @@ public class MyManager : MonoBehaviour
 
         heroTimes = 0;
 
-        myFloorTiems = new int[2405];
+        myFloorTiems = new int[EnemyFloorManager.floorMaxTimes];
         poolMyC = new My[Max];
 
         PMyC = Instantiate(PMyC);
