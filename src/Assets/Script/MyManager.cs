@@ -499,17 +499,17 @@ public class MyManager : MonoBehaviour
             poss.y = (DataVIro81Wrapper.bestFloor - 1) * 128;
             tKai = (int)(poss.y / 128f);
 
-            int tValue2 = 1;
+            int tMuki = 1;
             if (tKai % 2 != 0)
             {
-                tValue2 = 1;
+                tMuki = 1;
             }
             else
             {
-                tValue2 = -1;
+                tMuki = -1;
             }
 
-            poss.x = (115 + Random.Range(-19.5f, 19.5f)) * -tValue2;
+            poss.x = (115 + Random.Range(-19.5f, 19.5f)) * -tMuki;
 
             effectC.OnWapu(poss);
 
@@ -522,17 +522,17 @@ public class MyManager : MonoBehaviour
             poss.y = tSBFloor * 128;
             tKai = (int)(poss.y / 128f);
 
-            int tValue2 = 1;
+            int tMuki = 1;
             if (tKai % 2 != 0)
             {
-                tValue2 = 1;
+                tMuki = 1;
             }
             else
             {
-                tValue2 = -1;
+                tMuki = -1;
             }
 
-            poss.x = (115 + Random.Range(-19.5f, 19.5f)) * -tValue2;
+            poss.x = (115 + Random.Range(-19.5f, 19.5f)) * -tMuki;
 
             effectC.OnWapu(poss);
 
@@ -676,33 +676,33 @@ public class MyManager : MonoBehaviour
                 mPos.y = ((tKai + 1) * 128) - 1;
             }
 
-            int tValue2 = 1;
+            int tMuki = 1;
             if (tKai % 2 != 0)
             {
-                tValue2 = 1;     
+                tMuki = 1;     
             }
             else
             {
-                tValue2 = -1;
+                tMuki = -1;
             }
 
-            bool tBool1 = false;
+            bool tYusyanoTeOn = false;
             if(Random.value < item53YuusyanoTe)
             {
-                tBool1 = true;
+                tYusyanoTeOn = true;
             }
 
-            if(tBool1)
+            if(tYusyanoTeOn)
             {
-                bool[] tBool3List = enemyFloorManager.enemyObjOn[tKai];
+                bool[] tEnemyObjOn = enemyFloorManager.enemyObjOn[tKai];
                 bool tOKFloor = false;
-                for (int q = 0; q < tBool3List.Length; q++)
+                for (int q = 0; q < tEnemyObjOn.Length; q++)
                 {
-                    if(tBool3List[q])
+                    if(tEnemyObjOn[q])
                     {
                         Vector3 tPos3 = enemyFloorManager.enemyObjC[tKai][q].transform.localPosition;
                         float tPosX = tPos3.x;
-                        mPos.x = tPosX - Random.Range(5f, 30f) * tValue2;
+                        mPos.x = tPosX - Random.Range(5f, 30f) * tMuki;
                         effectC.OnSyoukan_YusyanoTe(mPos);
                         tOKFloor = true;
                         break;
@@ -710,13 +710,13 @@ public class MyManager : MonoBehaviour
                 }
                 if(!tOKFloor)
                 {
-                    tBool1 = false;
+                    tYusyanoTeOn = false;
                 }
             }
 
-            if (!tBool1)
+            if (!tYusyanoTeOn)
             {
-                mPos.x = (115 + Random.Range(-15, 15)) * -tValue2;
+                mPos.x = (115 + Random.Range(-15, 15)) * -tMuki;
                 effectC.OnSyoukan(mPos);
             }
         }
@@ -810,17 +810,17 @@ public class MyManager : MonoBehaviour
             mPos.y = (tKai * 128) + 1;
         }
 
-        int tValue2 = 1;
+        int tMuki = 1;
         if (tKai % 2 != 0)
         {
-            tValue2 = 1;
+            tMuki = 1;
         }
         else
         {
-            tValue2 = -1;
+            tMuki = -1;
         }
 
-        mPos.x = (115 - 11.5f + Random.Range(-15, 15)) * -tValue2;
+        mPos.x = (115 - 11.5f + Random.Range(-15, 15)) * -tMuki;
 
         effectC.OnMiniSyoukan(mPos);
 
