@@ -22,7 +22,7 @@ public class Effect : MonoBehaviour {
     Transform effectObjLayerTF;
     bool eneWapuChange;
 
-    Color damageTextColorSyu0 = new Color(1f,0.3f,0.35f);
+    Color damageTextColorSyu1 = new Color(1f,0.3f,0.35f);
     Vector2 textVtS0, textVtS1;
 
     public void firstInit2() {
@@ -310,7 +310,7 @@ public class Effect : MonoBehaviour {
                 if (syu == 0) {
                 dt.SetCount(i,num1, GALBETIAColor.c1111, v, fontNum01ZureX,1f);
                 } else if(syu == 1) {
-                dt.SetCount(i,num1, damageTextColorSyu0, v, fontNum01ZureX,  1f);
+                dt.SetCount(i,num1, damageTextColorSyu1, v, fontNum01ZureX,  1f);
                 } else {
                 dt.SetCount(i,num2,  GALBETIAColor.c1111, v, fontNum2ZureX, 0.9f,1,0.55f);
                 }
