@@ -268,7 +268,7 @@ public class CloudSaveLoadMana : MonoBehaviour
     void loadComp(string data)
     {
         bool isError = false;
-        bool isVarrror = false;
+        bool isVarError = false;
         string text = string.Empty;
         try
         {
@@ -296,22 +296,22 @@ public class CloudSaveLoadMana : MonoBehaviour
             string varStr = dataStrSaveLoad.getStr(data, "varStr");
             List<string> hantei = VerasionMana.inst.getList(varStr);
 
-            string varStr2 = string.Empty;
-            int varStr3 = 0;
+            string maxVarStr = string.Empty;
+            int maxVarInt = 0;
 
             for (int i = 0; i < hantei.Count; i++)
             {
                 int hantei2 = int.Parse(hantei[i].Replace(".", string.Empty));
-                if (varStr3 < hantei2)
+                if (maxVarInt < hantei2)
                 {
-                    varStr3 = hantei2;
-                    varStr2 = hantei[i];
+                    maxVarInt = hantei2;
+                    maxVarStr = hantei[i];
                 }
             }
 
-            if (varStr3 > VerasionMana.currentVarInt)
+            if (maxVarInt > VerasionMana.currentVarInt)
             {
-                isVarrror = true;
+                isVarError = true;
             }
             else
             {
@@ -330,7 +330,7 @@ public class CloudSaveLoadMana : MonoBehaviour
                 string newLine = "\n";
                 text += "--- " + L.g("保存したバックアップ") + " ---" + newLine;
                 text += L.g("日時") + separator + backUpTime + newLine;
-                text += L.g("ゲームのバージョン") + separator + varStr2 + newLine;
+                text += L.g("ゲームのバージョン") + separator + maxVarStr + newLine;
                 text += L.g("装備アイテム") + separator + backupItemCount + newLine;
                 text += L.g("プレイ時間") + separator + GALBETIATime.timeStringFromSec((int)myPlayTime) + newLine;
                 text += L.g("最上階") + separator + best2 + newLine;
@@ -349,7 +349,7 @@ public class CloudSaveLoadMana : MonoBehaviour
             isError = true;
         }
 
-        if (isVarrror)
+        if (isVarError)
         {
             cloudSaveLoadViewMana.loadState(20);
         }
