@@ -57,13 +57,12 @@ public class MainTuchCheck : MonoBehaviour
 
     public bool IsMenuTouch()
     {
-        var result = MainGame.inst.gameStartOn
+        return MainGame.inst.gameStartOn
                      && !MainGame.inst.windowUIMana.optionMana.optionBack.activeInHierarchy
                      && !OverloadWindowMana.inst.IsActiveComPopWindow()
                      && !MainGame.inst.windowUIMana.wallBackObj.activeInHierarchy
                      && !MainGame.inst.kuestMana.kuestuStartMati
                      && !LoadBackCanvas.inst.gameObject.activeInHierarchy;
-        return result;
     }
 
     public bool IsGameTouch()
@@ -76,14 +75,12 @@ public class MainTuchCheck : MonoBehaviour
             otherList.Clear();
         }
 
-        var result2 = true
-                      && !OverloadWindowMana.inst.IsActiveComPopWindow()
+        return !OverloadWindowMana.inst.IsActiveComPopWindow()
                       && !optionWindow.activeInHierarchy
                       && !uiWallBackObj.activeInHierarchy
                       && !kuestMana.kuestuStartMati
                       && !kakinLoadBackObj.activeInHierarchy
                       && !AllLoadingScreen.inst.isON;
-        return result2;
     }
 
     public bool IsSkillButtonTouch()
