@@ -19,11 +19,11 @@ public class MassageWindow : MonoBehaviour
         noButtonObj.SetActive(false);
     }
 
-    public void setStart(string setimeiStr, string yesStr, string npStr, yesFunc yes)
+    public void setStart(string setimeiStr, string yesStr, string noStr, yesFunc yes)
     {
         setumeiText.text = setimeiStr;
         yesText.text = yesStr;
-        noText.text = npStr;
+        noText.text = noStr;
         this.yes = yes;
         gameObject.SetActive(true);
 
