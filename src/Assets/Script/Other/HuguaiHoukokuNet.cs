@@ -79,10 +79,10 @@ public class HuguaiHoukokuNet : MonoBehaviour
 			return;
 		}
 
-		int instanceNum = 0;
+		int itemGetCount = 0;
 		for (int i = 0; i < DataVIro73.inst.itemID.Length; i++) {
 			if( DataVIro73.inst.itemID[i] >=0 ) {
-				instanceNum++;
+				itemGetCount++;
             }
 		}
 		string[] langName = {  "ja"
@@ -93,7 +93,7 @@ public class HuguaiHoukokuNet : MonoBehaviour
 							 , "sp"
 							 , "id"
                             };
-		string subject = "勇者の塔不具合報告:" + (os == 1 ? "I" : "A") + "," + langName[L.getContry()] + "," + instanceNum;
+		string subject = "勇者の塔不具合報告:" + (os == 1 ? "I" : "A") + "," + langName[L.getContry()] + "," + itemGetCount;
 
 		string m = string.Empty;
 		m += "ID : " + PlayerIDMana.GetID() + "\n";
@@ -112,7 +112,7 @@ public class HuguaiHoukokuNet : MonoBehaviour
 		m += "CBF: "+ DataVIro81Wrapper.bestFloor+"\n";
 		m += "SBF: " + DataVIro81Wrapper.bestFloorSum + "\n";
 
-		m += "Ite: " + instanceNum + "\n";
+		m += "Ite: " + itemGetCount + "\n";
 
 		if (os == 2) {
 			m += "API: " + SystemData.GetAndroidAPI() + "\n";
