@@ -132,9 +132,9 @@ public class UIScroll : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = false;
-		float num = 0f;
-		float num2 = 0f;
+		bool isDrag = false;
+		float dyUp = 0f;
+		float dyDown = 0f;
 		if (MainTuchCheck.inst.IsGameTouch())
 		{
 			for (int i = 0; i < AppTouchUtil.TouchCount(); i++)
@@ -171,44 +171,44 @@ public class UIScroll : MonoBehaviour
 					}
 					if (tTouchOn[fingerID] == 1)
 					{
-						float num3 = -(vec.y - tMouseFirstPos[fingerID].y);
-						if (((num3 >= 0f) ? num3 : (0f - num3)) > 6f)
+						float dy = -(vec.y - tMouseFirstPos[fingerID].y);
+						if (((dy >= 0f) ? dy : (0f - dy)) > 6f)
 						{
 							tTouchOn[fingerID] = 2;
 						}
 					}
 					if (tTouchOn[fingerID] >= 2)
 					{
-						float num3 = -(vec.y - tMousePos[fingerID].y);
-						if (num3 > num)
+						float dy = -(vec.y - tMousePos[fingerID].y);
+						if (dy > dyUp)
 						{
-							num = num3;
-							if (num > contentH)
+							dyUp = dy;
+							if (dyUp > contentH)
 							{
-								num = contentH;
+								dyUp = contentH;
 							}
 						}
-						if (num3 < num2)
+						if (dy < dyDown)
 						{
-							num2 = num3;
-							if (num2 < 0f - contentH)
+							dyDown = dy;
+							if (dyDown < 0f - contentH)
 							{
-								num2 = 0f - contentH;
+								dyDown = 0f - contentH;
 							}
 						}
-						flag = true;
+						isDrag = true;
 					}
 					tMousePos[fingerID] = vec;
 				}
 			}
 		}
-		float num4 = num + num2;
-		if (flag)
+		float dySum = dyUp + dyDown;
+		if (isDrag)
 		{
 			Vector3 position = contentViewRT.position;
-			position.y -= num4;
+			position.y -= dySum;
 			contentViewRT.position = position;
-			globalDY = num4;
+			globalDY = dySum;
 		}
 		else
 		{
@@ -222,7 +222,7 @@ public class UIScroll : MonoBehaviour
 		{
 			return;
 		}
-		int num5 = 0;
+		int muki = 0;
 		if (localPosition.y > contentSpaceH * (float)seigenTimes - maskH + contentH + 20f)
 		{
 			localPosition.y = contentSpaceH * (float)seigenTimes - maskH + contentH + 20f;
@@ -235,7 +235,7 @@ public class UIScroll : MonoBehaviour
 		}
 		if (tempCSRTLPosY < localPosition.y)
 		{
-			num5 = 1;
+			muki = 1;
 			if (tempCSRTLPosY + contentSpaceH * 0.99f < localPosition.y)
 			{
 				localPosition.y = tempCSRTLPosY + contentSpaceH * 0.99f;
@@ -244,7 +244,7 @@ public class UIScroll : MonoBehaviour
 		}
 		else if (tempCSRTLPosY > localPosition.y)
 		{
-			num5 = -1;
+			muki = -1;
 			if (tempCSRTLPosY - contentSpaceH * 0.99f > localPosition.y)
 			{
 				localPosition.y = tempCSRTLPosY - contentSpaceH * 0.99f;
@@ -252,20 +252,20 @@ public class UIScroll : MonoBehaviour
 			}
 		}
 		tempCSRTLPosY = localPosition.y;
-		if (num5 == 0)
+		if (muki == 0)
 		{
 			return;
 		}
 		for (int j = 0; j < makeListTimes; j++)
 		{
 			Vector3 vector = contentList[j].transform.localPosition + localPosition;
-			if (num5 == 1 && vector.y > contentH + 40f)
+			if (muki == 1 && vector.y > contentH + 40f)
 			{
 				contentList[j].transform.localPosition -= Vector3.up * contentSpaceH * (float)makeListTimes;
 				contentUpdMax(contentList[j].gameObject, j);
 				scrollNum++;
 			}
-			else if (num5 == -1 && vector.y < (0f - contentSpaceH) * ((float)makeListTimes - 1.1f))
+			else if (muki == -1 && vector.y < (0f - contentSpaceH) * ((float)makeListTimes - 1.1f))
 			{
 				contentList[j].transform.localPosition += Vector3.up * contentSpaceH * (float)makeListTimes;
 				scrollNum--;
