@@ -36,9 +36,9 @@ public class LoginBonusMana : MonoBehaviour
     }
     public bool IsPlusBonus()
     {
-        float iHeroKyukenNum;
-        iHeroKyukenNum = this.mainC.mainParaMana.kakeraParaMana.getPara(57, 0);
-        if (iHeroKyukenNum >= 1f)
+        float plusbonusPara;
+        plusbonusPara = this.mainC.mainParaMana.kakeraParaMana.getPara(57, 0);
+        if (plusbonusPara >= 1f)
         {
             return true;
         }
