@@ -237,7 +237,7 @@ public class BigDoubleGALBETIA {
         int mOld = p.zeroKETA - zeroKETA;
         int ketaN;
         if (mOld > 0) {
-            if (p.zeroKETA - zeroKETA > keisanLimit) {
+            if (mOld > keisanLimit) {
                 set(p);
                 num = -num;
                 return this;
