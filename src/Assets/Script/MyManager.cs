@@ -248,7 +248,6 @@ public class MyManager : MonoBehaviour
 
         listSoldierContentManeC.myTimeUpdate(timeMy, myTimeMax);
 
-        int haveHeroOKTimes = GetHeroOKTimes();
         MainUIC.setSoldierTimes(myObjLayer.transform.childCount - heroTimes);
 
         mainC.mainParaMana.errorCheckStr169 += "f";

@@ -117,7 +117,6 @@ public class LoginBonusMana : MonoBehaviour
     void RoguinBounasGetCheck(int mode, double time)
     {
         WindowUIMana wmana = this.mainC.windowUIMana;
-        MainParameMana mmana = this.mainC.mainParaMana;
 
         if (mode == 1)
         {
