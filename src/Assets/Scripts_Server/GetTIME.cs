@@ -72,11 +72,11 @@ public class GetTIME : MonoBehaviour
 	}
 
 	//"0"はそのまま
-	public void SetServerInfo_TimeServer(string k1, string k2, string k3)
+	public void SetServerInfo_TimeServer(string url, string key, string resKey)
 	{
-		if (k1 != "0") timeURL = k1;
-		if (k2 != "0") timeKey = k2;
-		if (k3 != "0") timeResKey = k3;
+		if (url != "0") timeURL = url;
+		if (key != "0") timeKey = key;
+		if (resKey != "0") timeResKey = resKey;
 	}
 
 	//アプデのお知らせ
