@@ -124,9 +124,9 @@ public class BigDoubleGALBETIA {
         } else if (double.IsInfinity(p)) {
             Debug.Log("エラー");
             if (double.IsPositiveInfinity(p)) {
-                num = (double)double.MaxValue;
+                num = double.MaxValue;
             } else if (double.IsNegativeInfinity(p)) {
-                num = (double)double.MinValue;
+                num = double.MinValue;
             }
         }
 
@@ -175,7 +175,7 @@ public class BigDoubleGALBETIA {
                 m = p.num * pow10[mOld];
             }
         } else if (mOld < 0) {
-            if (mOld < -290) {
+            if (mOld < -keisanLimit) {
                 return this;
             }
             m = p.num / pow10[-mOld];
@@ -237,7 +237,7 @@ public class BigDoubleGALBETIA {
         int mOld = p.zeroKETA - zeroKETA;
         int ketaN;
         if (mOld > 0) {
-            if (p.zeroKETA - zeroKETA > keisanLimit) {
+            if (mOld > keisanLimit) {
                 set(p);
                 num = -num;
                 return this;
@@ -245,7 +245,7 @@ public class BigDoubleGALBETIA {
                 m = p.num * pow10[mOld];
             }
         } else if (mOld < 0) {
-            if (mOld < -290) {
+            if (mOld < -keisanLimit) {
                 return this;
             }
             m = p.num / pow10[-mOld];
