@@ -150,7 +150,7 @@ public class BattleTests
 		Program.Run("tap 360 600");
 		Assert.Equal("1/1", TestGame.Screen("heroText"));
 		kuest.saveAllSaveFunc();
-		Assert.Equal(new double[] { 1, 40 }, DataVIro7.inst.keO12[..2]);
+		Assert.Equal(new double[] { 1, 40 }, DataVIro7.inst.kuesutoOn[..2]);
 	}
 
 	[Fact]

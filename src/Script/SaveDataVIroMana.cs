@@ -127,7 +127,7 @@ public class SaveDataVIroMana : MonoBehaviour
         }
         DataVIro81Wrapper.notGetItemTimes = 0;
 
-        DataVIro7.inst.keO12[3] = 0;
+        DataVIro7.inst.kuesutoOn[3] = 0;
 
         DataVIro13.inst.enemyDropItemInfo = new int[2405];
 

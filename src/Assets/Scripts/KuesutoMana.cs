@@ -4,7 +4,7 @@ using UnityEngine;
 // ギルドのクエスト
 // 新しいダンジョンに移動したとき（ギルド帽子のアニメの後）にクエスト開始ウインドウを出す
 // ウインドウが開いている間は kuestuStartMati（タッチ・召喚・時間制限を止める）
-// keO12[0]:受けたクエスト数 keO12[1]:目標の階
+// kuesutoOn[0]:受けたクエスト数 kuesutoOn[1]:目標の階
 public class KuesutoMana : MonoBehaviour
 {
     public GameObject kuestStartWindow;//クエスト開始ウインドウ
@@ -18,14 +18,14 @@ public class KuesutoMana : MonoBehaviour
 
     public void dataLoad_dataRefactoring()
     {
-        kuestTimes = (int)DataVIro7.inst.keO12[0];
-        kuestFloor = (int)DataVIro7.inst.keO12[1];
+        kuestTimes = (int)DataVIro7.inst.kuesutoOn[0];
+        kuestFloor = (int)DataVIro7.inst.kuesutoOn[1];
     }
 
     public void saveAllSaveFunc()
     {
-        DataVIro7.inst.keO12[0] = kuestTimes;
-        DataVIro7.inst.keO12[1] = kuestFloor;
+        DataVIro7.inst.kuesutoOn[0] = kuestTimes;
+        DataVIro7.inst.kuesutoOn[1] = kuestFloor;
     }
 
     //リセットの最初（階がリセットされる前）に呼ばれる 今のダンジョンで10階以上ならクエストを受ける

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class DataVIro7
 {
-    public double[] keO12;
+    public double[] kuesutoOn;
     public BigDoubleGALBETIA coinExp;
     public BigDoubleGALBETIA coinRuikeiExp;
     public BigDoubleGALBETIA coinRuikeiSumExp;
@@ -91,7 +91,7 @@ public class DataVIro7
         coinRuikeiExp = new BigDoubleGALBETIA(0);
         coinRuikeiSumExp = new BigDoubleGALBETIA(0);
 
-        keO12 = ES2VarIro.LoadDoubleArrayTag(12, fileNum, "kuesutoOn");		//回数制セーブバックアップ非対応
+        kuesutoOn = ES2VarIro.LoadDoubleArrayTag(12, fileNum, "kuesutoOn");		//回数制セーブバックアップ非対応
         coinExp.loadTag(fileNum, "coinExp");
         coinRuikeiExp.loadTag(fileNum, "coinRuikeiExp");
         coinRuikeiSumExp.loadTag(fileNum, "coinRuikeiSumExp");
@@ -118,7 +118,7 @@ public class DataVIro7
         {
             using (ES2Writer writer = ES2Writer.Create(fileName))
             {
-                writer.Write(keO12, "kuesutoOn");
+                writer.Write(kuesutoOn, "kuesutoOn");
                 writer.Write(coinExpSaveDouble, "coinExp");
                 writer.Write(coinRuikeiExpSaveDouble, "coinRuikeiExp");
                 writer.Write(coinRuikeiSumExpSaveDouble, "coinRuikeiSumExp");
@@ -136,7 +136,7 @@ public class DataVIro7
 
             using (ES2Writer writer = ES2Writer.Create(fileName))
             {
-                writer.Write(keO12, "kuesutoOn");
+                writer.Write(kuesutoOn, "kuesutoOn");
                 writer.Write(coinExpSaveDouble, "coinExp");
                 writer.Write(coinRuikeiExpSaveDouble, "coinRuikeiExp");
                 writer.Write(coinRuikeiSumExpSaveDouble, "coinRuikeiSumExp");
