@@ -100,7 +100,7 @@ public class SaveDataVIroMana : MonoBehaviour
         DataVIro7.inst.heroSkillLV = new int[13];
         DataVIro7.inst.heroSkillLV[0] = 1;
         DataVIro7.inst.lvMy = new int[DataVIro7.inst.lvMy.Length];
-        DataVIro7.inst.m5ob = new double[0];
+        DataVIro7.inst.myObjData = new double[0];
 
         if (DataVIro81Wrapper.bestFloor > DataVIro81Wrapper.bestFloorSum)
         {

@@ -208,7 +208,7 @@ public class MyManager : MonoBehaviour
             }
         }
 
-        DataVIro7.inst.m5ob = ob;
+        DataVIro7.inst.myObjData = ob;
     }
 
     public void gameReset()
@@ -228,7 +228,7 @@ public class MyManager : MonoBehaviour
             }
         }
 
-        DataVIro7.inst.m5ob = new double[0];
+        DataVIro7.inst.myObjData = new double[0];
         mainC.mainParaMana.errorCheckStr169 += "1";
 
         if (DataVIro81Wrapper.bestFloor > DataVIro81Wrapper.bestFloorSum)
@@ -945,10 +945,10 @@ public class MyManager : MonoBehaviour
 
             if (startDelay <= 0f)
             {
-                double[] ob = DataVIro7.inst.m5ob;
+                double[] ob = DataVIro7.inst.myObjData;
                 if (ob == null)
                 {
-                    ob = DataVIro7.inst.m5ob = ES2VarIro.LoadDoubleArray(0, "m5ob");
+                    ob = DataVIro7.inst.myObjData = ES2VarIro.LoadDoubleArray(0, "m5ob");
                     ES2Sousa.Delete("m5ob");
                 }
                 if (ob != null)

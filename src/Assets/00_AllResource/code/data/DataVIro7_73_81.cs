@@ -9,7 +9,7 @@ public class DataVIro7
     public BigDoubleGALBETIA coinRuikeiSumExp;
     public int[] heroSkillLV;
     public int[] lvMy;
-    public double[] m5ob;
+    public double[] myObjData;
     public string solSkillLVStr;
     float dlaySaveTimer = 0;    //セーブディレイ用タイマー
     float dlayBackUpTimer = 0;
@@ -98,7 +98,7 @@ public class DataVIro7
 
         heroSkillLV = ES2VarIro.LoadIntArrayTag(0, fileNum, "heroSkillLV");
         lvMy = ES2VarIro.LoadIntArrayTag(0, fileNum, "lvMy");	//回数制セーブバックアップ非対応
-        m5ob = ES2VarIro.LoadDoubleArrayTag(0, fileNum, "m5ob");	//回数制セーブバックアップ非対応
+        myObjData = ES2VarIro.LoadDoubleArrayTag(0, fileNum, "m5ob");	//回数制セーブバックアップ非対応
         solSkillLVStr = ES2VarIro.LoadStringTag("", fileNum, "solSkillStr");
 
         moniCoin = coinExp.getMonitorData();
@@ -124,8 +124,8 @@ public class DataVIro7
                 writer.Write(coinRuikeiSumExpSaveDouble, "coinRuikeiSumExp");
                 writer.Write(heroSkillLV, "heroSkillLV");
                 writer.Write(lvMy, "lvMy");
-                if (m5ob != null)
-                    writer.Write(m5ob, "m5ob");
+                if (myObjData != null)
+                    writer.Write(myObjData, "m5ob");
 
                 writer.Save();
             }
@@ -142,8 +142,8 @@ public class DataVIro7
                 writer.Write(coinRuikeiSumExpSaveDouble, "coinRuikeiSumExp");
                 writer.Write(heroSkillLV, "heroSkillLV");
                 writer.Write(lvMy, "lvMy");
-                if (m5ob != null)
-                    writer.Write(m5ob, "m5ob");
+                if (myObjData != null)
+                    writer.Write(myObjData, "m5ob");
 
                 writer.Save();
             }
