@@ -539,14 +539,14 @@ public class DataVIro81
         dlaySaveTimer = -1;
         Log("DataVIro" + fileNum + "_Save");
 
-        double[] sorerutatimeOneLvPrice = kidouBonusCoin.getSaveArray();
+        double[] kidouBonusCoinSaveDouble = kidouBonusCoin.getSaveArray();
 
         try
         {
             using (ES2Writer writer = ES2Writer.Create(fileName))
             {
                 writer.Write(pto15, "pto15");
-                writer.Write(sorerutatimeOneLvPrice, "GEI20");
+                writer.Write(kidouBonusCoinSaveDouble, "GEI20");
                 writer.Write(gei, "gei");
                 writer.Write(bfo25, "bfo25");
                 writer.Write(versionStr, "versionStr");
@@ -563,7 +563,7 @@ public class DataVIro81
             using (ES2Writer writer = ES2Writer.Create(fileName))
             {
                 writer.Write(pto15, "pto15");
-                writer.Write(sorerutatimeOneLvPrice, "GEI20");
+                writer.Write(kidouBonusCoinSaveDouble, "GEI20");
                 writer.Write(gei, "gei");
                 writer.Write(bfo25, "bfo25");
                 writer.Write(versionStr, "versionStr");
