@@ -227,14 +227,14 @@ public class EnemyFloorManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		bool equipEneDropItemAllAmount151 = true;
+		bool dropItemInfoAllZero = true;
 		for(int i=0; i<152; i++){
 			if(DataVIro13.inst.enemyDropItemInfo == null || DataVIro13.inst.enemyDropItemInfo[i]!=0){
-				equipEneDropItemAllAmount151 = false;
+				dropItemInfoAllZero = false;
 				break;
 			}
 		}
-		if(equipEneDropItemAllAmount151){
+		if(dropItemInfoAllZero){
 			enemyDropItemSet(true);
 		}
 		floorA = new GameObject[floorMaxTimes];
@@ -326,14 +326,14 @@ public class EnemyFloorManager : MonoBehaviour {
 			enemyDropItemInfo[69] = 1;
 		}else{
 			mainParaMana.errorCheckStr174 += "E";
-			int ImaZurePola = kakeraParaMana.GetDataFromIID(2).lv;
+			int atkItemLv = kakeraParaMana.GetDataFromIID(2).lv;
 			mainParaMana.errorCheckStr174 += "1";
-			bool init7SinAmount = true;
+			bool earlyDropOn = true;
 
-			if(( ImaZurePola >= 100 && Random.value <= 0.28f) || (ImaZurePola >= 150 && Random.value <= 0.34f) || (ImaZurePola >= 200 && Random.value <= 0.38f) || (ImaZurePola >= 250 && Random.value <= 0.5f)){
-				init7SinAmount = false;
+			if(( atkItemLv >= 100 && Random.value <= 0.28f) || (atkItemLv >= 150 && Random.value <= 0.34f) || (atkItemLv >= 200 && Random.value <= 0.38f) || (atkItemLv >= 250 && Random.value <= 0.5f)){
+				earlyDropOn = false;
 			}
-			if(init7SinAmount){
+			if(earlyDropOn){
 
 
 				float random4_10 = Random.value;
