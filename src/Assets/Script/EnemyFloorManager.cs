@@ -642,7 +642,6 @@ public class EnemyFloorManager : MonoBehaviour {
 		Vector2 vec = new Vector2(setPos[enemyNum-1][eneNum],128 * floor - 10);
 		vec.x = vec.x * -k;
 		Enemy enemyObj = Instantiate(PEneC ,vec,Quaternion.identity,enemyObjLayer.transform);
-		GameObject enemyobjectobject = enemyObj.gameObject;
 		enemyObj.name = GALBETIAStrBuffer.enemy;
 
 		bool m = (DataVIro13.inst.enemyDropItemInfo[floor] != 0 && enemyNum - 1 == eneNum && DataVIro81Wrapper.getItemBestFloor < floor);
@@ -661,7 +660,7 @@ public class EnemyFloorManager : MonoBehaviour {
 				Vector2 vecItem;
 				vecItem = vec;
 				vecItem.x = vecItem.x - (26f + i * ItemHyoujiHabahaba - GetImageOytiHanniHabahaba) *k;
-				var aa=Instantiate(PDropItem,vecItem,Quaternion.identity,enemyobjectobject.transform);
+				var aa=Instantiate(PDropItem,vecItem,Quaternion.identity,enemyObj.transform);
 				var aaItemPos = aa.transform.localPosition;
 				aaItemPos.y = 0;
 				aa.transform.localPosition = aaItemPos;
@@ -674,7 +673,7 @@ public class EnemyFloorManager : MonoBehaviour {
 				Vector2 vecItem;
 				vecItem = vec;
 				vecItem.x = vecItem.x + (-26f)*k;
-				var aa=Instantiate(PDropGoldItem,vecItem,Quaternion.identity,enemyobjectobject.transform);
+				var aa=Instantiate(PDropGoldItem,vecItem,Quaternion.identity,enemyObj.transform);
 				var aaItemPos = aa.transform.localPosition;
 				aaItemPos.y = 0;
 				aa.transform.localPosition = aaItemPos;
