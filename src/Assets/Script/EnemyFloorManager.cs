@@ -645,9 +645,9 @@ public class EnemyFloorManager : MonoBehaviour {
 		enemyObj.name = GALBETIAStrBuffer.enemy;
 
 		bool m = (DataVIro13.inst.enemyDropItemInfo[floor] != 0 && enemyNum - 1 == eneNum && DataVIro81Wrapper.getItemBestFloor < floor);
-		int isTakarabako = 0;
+		int getItemTimes = 0;
 		if(m){
-			var all = isTakarabako = DataVIro13.inst.enemyDropItemInfo[floor];
+			var all = getItemTimes = DataVIro13.inst.enemyDropItemInfo[floor];
 
 			int ItemHyoujiHabahaba = 13 + (3 - (all - 1)) * 6;//all2=18  all3=12 all4=6
 			int GetImageOytiHanniHabahaba = (all - 1) * (ItemHyoujiHabahaba / 2) + all -1;
@@ -708,19 +708,19 @@ public class EnemyFloorManager : MonoBehaviour {
 		}
 		hpScalByEnemyNum *= item27EnemyHpDown;
 		atkScalByEnemyNum *= item28EnemyATKDown;
-		bool purebujyueki = (0.0025f + 0.0175f * item18TakarabakoRitu <= Random.value) ? false:true;
+		bool takarabako = (0.0025f + 0.0175f * item18TakarabakoRitu <= Random.value) ? false:true;
 		if((floor + 1) % 5 == 0 || floor < 25){//5の倍数の時ボス　100 200 300 400
-			purebujyueki = false;
+			takarabako = false;
 		}
 
-		float deadtime = 1;
+		float startAnimeBaisoku = 1;
 		if(startTime < 3f){
-			deadtime = 12f;
+			startAnimeBaisoku = 12f;
 		}else if(firstMake){
-			deadtime = 6f;
+			startAnimeBaisoku = 6f;
 		}
 
-		enemyObj.setData(floor,eneNum,(enemyNum - 1 == eneNum),baseHP_forScByLevelUp * hpScalByEnemyNum,baseATK_forScByLevelUp * atkScalByEnemyNum,deadtime,purebujyueki,isTakarabako,goldIntData);
+		enemyObj.setData(floor,eneNum,(enemyNum - 1 == eneNum),baseHP_forScByLevelUp * hpScalByEnemyNum,baseATK_forScByLevelUp * atkScalByEnemyNum,startAnimeBaisoku,takarabako,getItemTimes,goldIntData);
 		if(skillOugonka){
 			enemyObj.skillOugonkaOn();
 		}
