@@ -337,10 +337,9 @@ public class Enemy: MonoBehaviour
                 }else {
                     localScale.x = localScale.y;
                 }
-                SpriteRenderer gou = spriteRenderer;
-                Color cc = gou.color;
+                Color cc = spriteRenderer.color;
                 cc.r = cc.g = cc.b = localScale.x;
-                gou.color = cc;
+                spriteRenderer.color = cc;
 
                 TF.localScale = localScale;
                 if (localScale.y < 0.01){
