@@ -68,8 +68,7 @@ public class SnsFunc : MonoBehaviour
 
 	public string getImagePath()
 	{
-		string result = Application.persistentDataPath + "/" + this.fileName;
-		return result;
+		return Application.persistentDataPath + "/" + this.fileName;
 	}
 
 	private void Update()
@@ -206,8 +205,7 @@ public class SnsFunc : MonoBehaviour
 			}
 			imagePath = string.Empty;
 		}
-		string content = text;
-		SWorker.SocialWorker.PostLine(content, imagePath, new Action<SWorker.SocialWorkerResult>(this.OnResult));
+		SWorker.SocialWorker.PostLine(text, imagePath, new Action<SWorker.SocialWorkerResult>(this.OnResult));
 	}
 
 	private void okFunc()
@@ -288,9 +286,9 @@ public class SnsFunc : MonoBehaviour
 		}
 
 		double[] array = ES2Load.LoadDoubleArray(7, "rB");
-		if (array[0] != (double)MainParameMana.rebyuMinVarInt)
+		if (array[0] != MainParameMana.rebyuMinVarInt)
 		{
-			array[0] = (double)MainParameMana.rebyuMinVarInt;
+			array[0] = MainParameMana.rebyuMinVarInt;
 			array[1] = 0.0;
 			array[6] = 0.0;
 			ES2Load.Save<double>(array, "rB");
@@ -338,7 +336,7 @@ public class SnsFunc : MonoBehaviour
 	public void cVarRebyuOFF(int t)
 	{
 		double[] array = ES2Load.LoadDoubleArray(7, "rB");
-		array[6] = (double)t;
+		array[6] = t;
 		ES2Load.Save<double>(array, "rB");
 	}
 
