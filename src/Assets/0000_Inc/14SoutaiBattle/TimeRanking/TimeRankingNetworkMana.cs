@@ -78,19 +78,15 @@ public class TimeRankingNetworkMana : MonoBehaviour {
         //中止された時と送信結果が返ってこないと始まらない
         if (sendZumiFloor <= 0) return;
         Debug.Log("ランクアップデート");
-        int sum_ = sumPlayer;
-        int rank_temp = rank;
-        int zyuni = TRankTool.getZyuni(rank_temp, sum_);
+        int zyuni = TRankTool.getZyuni(rank, sumPlayer);
         mana.housyuWindow.rankUpdate_fromNet(sendZumiFloor, zyuni);
-        mana.timeRankingResultMana.rankUPDATE_GetResult(getDayID, sendZumiFloor, sum_, rank_temp);
+        mana.timeRankingResultMana.rankUPDATE_GetResult(getDayID, sendZumiFloor, sumPlayer, rank);
     }
 
     public void reRankUpdate(){
         //中止された時と送信結果が返ってこないと始まらない
         if (sendZumiFloor <= 0) return;
-        int sum_ = sumPlayer;
-        int rank_temp = rank;
-        int zyuni = TRankTool.getZyuni(rank_temp, sum_);
+        int zyuni = TRankTool.getZyuni(rank, sumPlayer);
         mana.housyuWindow.rankUpdate_fromNet(sendZumiFloor, zyuni);
     }
 
