@@ -31,8 +31,7 @@ public class SystemData
 			});
 			float availableBlocks = (float)statFs.Call<int>("getAvailableBlocks", new object[0]);
 			float blockSize = (float)statFs.Call<int>("getBlockSize", new object[0]);
-			float availableMB = availableBlocks * blockSize / 1048576f;
-			result = availableMB;
+			result = availableBlocks * blockSize / 1048576f;
 		}
 		catch
 		{
