@@ -80,21 +80,21 @@ public class GALBETIAMath {
     {
         Vector2 v;
 
-        float p1y = p1.x;
-        float p1x = p1.y;
+        float p1x = p1.x;
+        float p1y = p1.y;
 
-        float c1y = c1.x;
-        float c1x = c1.y;
+        float c1x = c1.x;
+        float c1y = c1.y;
 
-        float c2y = c2.x;
-        float c2x = c2.y;
+        float c2x = c2.x;
+        float c2y = c2.y;
 
-        float p2y = p2.x;
-        float p2x = p2.y;
+        float p2x = p2.x;
+        float p2y = p2.y;
 
         float r = 1.0f - t;
-        v.x = (t * t * t * p2y) + (3.0f * t * t * r * c2y) + (3.0f * t * r * r * c1y) + (r * r * r * p1y);
-        v.y = (t * t * t * p2x) + (3.0f * t * t * r * c2x) + (3.0f * t * r * r * c1x) + (r * r * r * p1x);
+        v.x = (t * t * t * p2x) + (3.0f * t * t * r * c2x) + (3.0f * t * r * r * c1x) + (r * r * r * p1x);
+        v.y = (t * t * t * p2y) + (3.0f * t * t * r * c2y) + (3.0f * t * r * r * c1y) + (r * r * r * p1y);
 
         return v;
     }
@@ -109,24 +109,24 @@ public class GALBETIAMath {
     {
         Vector2 v;
 
-        float p1y = p1.x;
-        float p1x = p1.y;
+        float p1x = p1.x;
+        float p1y = p1.y;
 
-        float c1y = c1.x;
-        float c1x = c1.y;
+        float c1x = c1.x;
+        float c1y = c1.y;
 
-        float c2y = c2.x;
-        float c2x = c2.y;
+        float c2x = c2.x;
+        float c2y = c2.y;
 
-        float c3y = c3.x;
-        float c3x = c3.y;
+        float c3x = c3.x;
+        float c3y = c3.y;
 
-        float p2y = p2.x;
-        float p2x = p2.y;
+        float p2x = p2.x;
+        float p2y = p2.y;
 
         float r = 1.0f - t;
-        v.x = (t * t * t * t * p2y) + (4.0f * t * t * t * r * c3y) + (6.0f * t * t * r * r * c2y) + (4.0f * t * r * r * r * c1y) + (r * r * r * r * p1y);
-        v.y = (t * t * t * t * p2x) + (4.0f * t * t * t * r * c3x) + (6.0f * t * t * r * r * c2x) + (4.0f * t * r * r * r * c1x) + (r * r * r * r * p1x);
+        v.x = (t * t * t * t * p2x) + (4.0f * t * t * t * r * c3x) + (6.0f * t * t * r * r * c2x) + (4.0f * t * r * r * r * c1x) + (r * r * r * r * p1x);
+        v.y = (t * t * t * t * p2y) + (4.0f * t * t * t * r * c3y) + (6.0f * t * t * r * r * c2y) + (4.0f * t * r * r * r * c1y) + (r * r * r * r * p1y);
 
         return v;
     }
@@ -141,27 +141,27 @@ public class GALBETIAMath {
     {
         Vector2 v;
 
-        float p1y = p1.x;
-        float p1x = p1.y;
+        float p1x = p1.x;
+        float p1y = p1.y;
 
-        float c1y = c1.x;
-        float c1x = c1.y;
+        float c1x = c1.x;
+        float c1y = c1.y;
 
-        float c2y = c2.x;
-        float c2x = c2.y;
+        float c2x = c2.x;
+        float c2y = c2.y;
 
-        float c3y = c3.x;
-        float c3x = c3.y;
+        float c3x = c3.x;
+        float c3y = c3.y;
 
-        float c4y = c4.x;
-        float c4x = c4.y;
+        float c4x = c4.x;
+        float c4y = c4.y;
 
-        float p2y = p2.x;
-        float p2x = p2.y;
+        float p2x = p2.x;
+        float p2y = p2.y;
 
         float r = 1.0f - t;
-        v.x = (t * t * t * t * t * p2y) + (5.0f * t * t * t * t * r * c4y) + (10.0f * t * t * t * r * r * c3y) + (10.0f * t * t * r * r * r * c2y) + (t * r * r * r * r * c1y * 5.0f) + (r * r * r * r * r * p1y);
-        v.y = (t * t * t * t * t * p2x) + (5.0f * t * t * t * t * r * c4x) + (10.0f * t * t * t * r * r * c3x) + (10.0f * t * t * r * r * r * c2x) + (t * r * r * r * r * c1x * 5.0f) + (r * r * r * r * r * p1x);
+        v.x = (t * t * t * t * t * p2x) + (5.0f * t * t * t * t * r * c4x) + (10.0f * t * t * t * r * r * c3x) + (10.0f * t * t * r * r * r * c2x) + (t * r * r * r * r * c1x * 5.0f) + (r * r * r * r * r * p1x);
+        v.y = (t * t * t * t * t * p2y) + (5.0f * t * t * t * t * r * c4y) + (10.0f * t * t * t * r * r * c3y) + (10.0f * t * t * r * r * r * c2y) + (t * r * r * r * r * c1y * 5.0f) + (r * r * r * r * r * p1y);
 
         return v;
     }
