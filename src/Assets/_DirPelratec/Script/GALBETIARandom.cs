@@ -8,9 +8,7 @@ public class GALBETIARandom
 
     public static float ThreadRandom(float a, float b)
     {
-        double num = GALBETIARandom.cRandom.NextDouble();
-        float num2 = (float)num;
-        return a + num2 * b;
+        return a + (float)GALBETIARandom.cRandom.NextDouble() * b;
     }
 
     public static float ThreadVaule()
@@ -20,17 +18,17 @@ public class GALBETIARandom
 
     public static float plusMinus()
     {
-        return (float) ((double) UnityEngine.Random.value >= 0.5 ? -1 : 1);
+        return UnityEngine.Random.value >= 0.5 ? -1 : 1;
     }
 
     public static float plusMinus(float r)
     {
-        return (float) ((double) UnityEngine.Random.value >= (double) r ? -1 : 1);
+        return UnityEngine.Random.value >= r ? -1 : 1;
     }
 
     public static float plusMinus_range_base1(float plusMin, float r)
     {
-        float num = (float) ((double) UnityEngine.Random.value >= 0.5 ? -1 : 1);
+        float num = UnityEngine.Random.value >= 0.5 ? -1 : 1;
         float num2 = plusMin + UnityEngine.Random.value * r;
         return 1f + num * num2;
     }
