@@ -131,7 +131,7 @@ public class GP_SavedGames_GALBETIA : MonoBehaviour {
 
 
         Texture2D ScreenShot = new Texture2D(1, 1, TextureFormat.RGB24, false);
-        long unixTimestampSeconds = (long)(DataVIro81Wrapper.playTime + DataVIro81Wrapper.playTimeSum) * 1000;
+        long playedTime = (long)(DataVIro81Wrapper.playTime + DataVIro81Wrapper.playTimeSum) * 1000;
         string s1 = "Tower-of-Hero";
         string s2 = "Modified data at: " + System.DateTime.Now.ToString("MM/dd/yyyy H:mm:ss");
 
@@ -139,7 +139,7 @@ public class GP_SavedGames_GALBETIA : MonoBehaviour {
 
 
         GooglePlaySavedGamesManager.ActionGameSaveResult += ActionGameSaveResult;
-        GooglePlaySavedGamesManager.Instance.CreateNewSnapshot(s1, s2, ScreenShot, savedata, unixTimestampSeconds);
+        GooglePlaySavedGamesManager.Instance.CreateNewSnapshot(s1, s2, ScreenShot, savedata, playedTime);
 
         Destroy(ScreenShot);
 
