@@ -20,11 +20,11 @@ public class LoguinBonusPlusWindow : MonoBehaviour
 		{
 			this.isInit = true;
 			{
-				DateTime unixEpoch = new DateTime(2000, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
+				DateTime dayStart = new DateTime(2000, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
 				TimeSpan localOffset = System.TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
 				if (localOffset.TotalSeconds != 0.0)
 				{
-					this.updateTimeText.text = L.g("更新時間") + " " + unixEpoch.Add(localOffset).ToString("HH:mm:ss");
+					this.updateTimeText.text = L.g("更新時間") + " " + dayStart.Add(localOffset).ToString("HH:mm:ss");
 				}
 			}
 		
