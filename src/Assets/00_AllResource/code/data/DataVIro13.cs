@@ -82,11 +82,11 @@ public class DataVIro13 {
         if (inst.startTime[1] > now) inst.startTime[1] = now;
         if (inst.startTime[2] < now) inst.startTime[2] = now;
         if (inst.enemyDropItemInfo == null) {
-            inst.enemyDropItemInfo = new int[2405];
+            inst.enemyDropItemInfo = new int[EnemyFloorManager.floorMaxTimes];
         }
-        if (inst.enemyDropItemInfo != null && inst.enemyDropItemInfo.Length != 2405) {
+        if (inst.enemyDropItemInfo != null && inst.enemyDropItemInfo.Length != EnemyFloorManager.floorMaxTimes) {
             int[] old = inst.enemyDropItemInfo;
-            inst.enemyDropItemInfo = new int[2405];
+            inst.enemyDropItemInfo = new int[EnemyFloorManager.floorMaxTimes];
             int good = old.Length;
             if (good > inst.enemyDropItemInfo.Length)good=inst.enemyDropItemInfo.Length;
             for (int i=0; i<good; i++) {
