@@ -112,21 +112,21 @@ public class DataVIro13 {
             ES2VarIro.hukugenTag(fileNum);
         } else {
 
-            bool kowareruFlag = false;
+            bool tagFound = false;
             string[] tagA = {"eneDropItemIo","crystalBuyIDTimes","crystalBuyIDZyun"};
             try {
                 string[]tags = ES2.GetTags(fileName);
                 for (int i=0; i<tags.Length; i++) {
                     for (int j=0; j<tagA.Length; j++) {
-                        if (tags[i] == tagA[j])kowareruFlag=true;
-                        if (kowareruFlag)break;
+                        if (tags[i] == tagA[j])tagFound=true;
+                        if (tagFound)break;
                     }
-                    if (kowareruFlag)break;
+                    if (tagFound)break;
                 }
             } catch {
-                kowareruFlag = false;
+                tagFound = false;
             }
-            if (kowareruFlag == false) {
+            if (tagFound == false) {
                 Log("ファイルが壊れている:" + fileName+" 復元開始");
                 if (ES2VarIro.hukugenTagFileCheck(fileNum)) {
                     ES2Sousa.Delete(fileName);
