@@ -35,7 +35,7 @@ public class SoldierSkillMana : MonoBehaviour
 	public void dataLoad_dataRefactoring()
 	{
 		this.soldierSkillLVList = GALBETIAArray.DictIntLInt_FromStr(DataVIro7.inst.solSkillLVStr);
-		this.soldierData2A = new MY2Data[this.excelMy2.param.Count - 1 + 1];
+		this.soldierData2A = new MY2Data[this.excelMy2.param.Count];
 		for (int i = 0; i < this.soldierData2A.Length; i++)
 		{
 			Excel_My2.Param param = this.excelMy2.param[i];
