@@ -121,7 +121,7 @@ public class CommonPopWindow : MonoBehaviour
 		Vector2 ss = icoImage.rectTransform.sizeDelta;
 		ss.x = w;
 		ss.y = h;
-		(icoImage).rectTransform.sizeDelta = ss;
+		icoImage.rectTransform.sizeDelta = ss;
 	}
 	public void ForceClose()
 	{
