@@ -82,11 +82,11 @@ public class DataVIro13 {
         if (inst.startTime[1] > now) inst.startTime[1] = now;
         if (inst.startTime[2] < now) inst.startTime[2] = now;
         if (inst.enemyDropItemInfo == null) {
-            inst.enemyDropItemInfo = new int[2405];
+            inst.enemyDropItemInfo = new int[EnemyFloorManager.floorMaxTimes];
         }
-        if (inst.enemyDropItemInfo != null && inst.enemyDropItemInfo.Length != 2405) {
+        if (inst.enemyDropItemInfo != null && inst.enemyDropItemInfo.Length != EnemyFloorManager.floorMaxTimes) {
             int[] old = inst.enemyDropItemInfo;
-            inst.enemyDropItemInfo = new int[2405];
+            inst.enemyDropItemInfo = new int[EnemyFloorManager.floorMaxTimes];
             int good = old.Length;
             if (good > inst.enemyDropItemInfo.Length)good=inst.enemyDropItemInfo.Length;
             for (int i=0; i<good; i++) {
@@ -112,21 +112,21 @@ public class DataVIro13 {
             ES2VarIro.hukugenTag(fileNum);
         } else {
 
-            bool kowareruFlag = false;
+            bool tagFound = false;
             string[] tagA = {"eneDropItemIo","crystalBuyIDTimes","crystalBuyIDZyun"};
             try {
                 string[]tags = ES2.GetTags(fileName);
                 for (int i=0; i<tags.Length; i++) {
                     for (int j=0; j<tagA.Length; j++) {
-                        if (tags[i] == tagA[j])kowareruFlag=true;
-                        if (kowareruFlag)break;
+                        if (tags[i] == tagA[j])tagFound=true;
+                        if (tagFound)break;
                     }
-                    if (kowareruFlag)break;
+                    if (tagFound)break;
                 }
             } catch {
-                kowareruFlag = false;
+                tagFound = false;
             }
-            if (kowareruFlag == false) {
+            if (tagFound == false) {
                 Log("ファイルが壊れている:" + fileName+" 復元開始");
                 if (ES2VarIro.hukugenTagFileCheck(fileNum)) {
                     ES2Sousa.Delete(fileName);

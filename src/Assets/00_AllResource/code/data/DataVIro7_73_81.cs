@@ -3,13 +3,13 @@ using UnityEngine;
 
 public class DataVIro7
 {
-    public double[] keO12;
+    public double[] kuesutoOn;
     public BigDoubleGALBETIA coinExp;
     public BigDoubleGALBETIA coinRuikeiExp;
     public BigDoubleGALBETIA coinRuikeiSumExp;
     public int[] heroSkillLV;
     public int[] lvMy;
-    public double[] m5ob;
+    public double[] myObjData;
     public string solSkillLVStr;
     float dlaySaveTimer = 0;    //セーブディレイ用タイマー
     float dlayBackUpTimer = 0;
@@ -91,14 +91,14 @@ public class DataVIro7
         coinRuikeiExp = new BigDoubleGALBETIA(0);
         coinRuikeiSumExp = new BigDoubleGALBETIA(0);
 
-        keO12 = ES2VarIro.LoadDoubleArrayTag(12, fileNum, "kuesutoOn");		//回数制セーブバックアップ非対応
+        kuesutoOn = ES2VarIro.LoadDoubleArrayTag(12, fileNum, "kuesutoOn");		//回数制セーブバックアップ非対応
         coinExp.loadTag(fileNum, "coinExp");
         coinRuikeiExp.loadTag(fileNum, "coinRuikeiExp");
         coinRuikeiSumExp.loadTag(fileNum, "coinRuikeiSumExp");
 
         heroSkillLV = ES2VarIro.LoadIntArrayTag(0, fileNum, "heroSkillLV");
         lvMy = ES2VarIro.LoadIntArrayTag(0, fileNum, "lvMy");	//回数制セーブバックアップ非対応
-        m5ob = ES2VarIro.LoadDoubleArrayTag(0, fileNum, "m5ob");	//回数制セーブバックアップ非対応
+        myObjData = ES2VarIro.LoadDoubleArrayTag(0, fileNum, "m5ob");	//回数制セーブバックアップ非対応
         solSkillLVStr = ES2VarIro.LoadStringTag("", fileNum, "solSkillStr");
 
         moniCoin = coinExp.getMonitorData();
@@ -118,14 +118,14 @@ public class DataVIro7
         {
             using (ES2Writer writer = ES2Writer.Create(fileName))
             {
-                writer.Write(keO12, "kuesutoOn");
+                writer.Write(kuesutoOn, "kuesutoOn");
                 writer.Write(coinExpSaveDouble, "coinExp");
                 writer.Write(coinRuikeiExpSaveDouble, "coinRuikeiExp");
                 writer.Write(coinRuikeiSumExpSaveDouble, "coinRuikeiSumExp");
                 writer.Write(heroSkillLV, "heroSkillLV");
                 writer.Write(lvMy, "lvMy");
-                if (m5ob != null)
-                    writer.Write(m5ob, "m5ob");
+                if (myObjData != null)
+                    writer.Write(myObjData, "m5ob");
 
                 writer.Save();
             }
@@ -136,14 +136,14 @@ public class DataVIro7
 
             using (ES2Writer writer = ES2Writer.Create(fileName))
             {
-                writer.Write(keO12, "kuesutoOn");
+                writer.Write(kuesutoOn, "kuesutoOn");
                 writer.Write(coinExpSaveDouble, "coinExp");
                 writer.Write(coinRuikeiExpSaveDouble, "coinRuikeiExp");
                 writer.Write(coinRuikeiSumExpSaveDouble, "coinRuikeiSumExp");
                 writer.Write(heroSkillLV, "heroSkillLV");
                 writer.Write(lvMy, "lvMy");
-                if (m5ob != null)
-                    writer.Write(m5ob, "m5ob");
+                if (myObjData != null)
+                    writer.Write(myObjData, "m5ob");
 
                 writer.Save();
             }
@@ -539,14 +539,14 @@ public class DataVIro81
         dlaySaveTimer = -1;
         Log("DataVIro" + fileNum + "_Save");
 
-        double[] sorerutatimeOneLvPrice = kidouBonusCoin.getSaveArray();
+        double[] kidouBonusCoinSaveDouble = kidouBonusCoin.getSaveArray();
 
         try
         {
             using (ES2Writer writer = ES2Writer.Create(fileName))
             {
                 writer.Write(pto15, "pto15");
-                writer.Write(sorerutatimeOneLvPrice, "GEI20");
+                writer.Write(kidouBonusCoinSaveDouble, "GEI20");
                 writer.Write(gei, "gei");
                 writer.Write(bfo25, "bfo25");
                 writer.Write(versionStr, "versionStr");
@@ -563,7 +563,7 @@ public class DataVIro81
             using (ES2Writer writer = ES2Writer.Create(fileName))
             {
                 writer.Write(pto15, "pto15");
-                writer.Write(sorerutatimeOneLvPrice, "GEI20");
+                writer.Write(kidouBonusCoinSaveDouble, "GEI20");
                 writer.Write(gei, "gei");
                 writer.Write(bfo25, "bfo25");
                 writer.Write(versionStr, "versionStr");

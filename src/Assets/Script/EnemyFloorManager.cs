@@ -227,14 +227,14 @@ public class EnemyFloorManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		bool equipEneDropItemAllAmount151 = true;
+		bool dropItemInfoAllZero = true;
 		for(int i=0; i<152; i++){
 			if(DataVIro13.inst.enemyDropItemInfo == null || DataVIro13.inst.enemyDropItemInfo[i]!=0){
-				equipEneDropItemAllAmount151 = false;
+				dropItemInfoAllZero = false;
 				break;
 			}
 		}
-		if(equipEneDropItemAllAmount151){
+		if(dropItemInfoAllZero){
 			enemyDropItemSet(true);
 		}
 		floorA = new GameObject[floorMaxTimes];
@@ -326,14 +326,14 @@ public class EnemyFloorManager : MonoBehaviour {
 			enemyDropItemInfo[69] = 1;
 		}else{
 			mainParaMana.errorCheckStr174 += "E";
-			int ImaZurePola = kakeraParaMana.GetDataFromIID(2).lv;
+			int atkItemLv = kakeraParaMana.GetDataFromIID(2).lv;
 			mainParaMana.errorCheckStr174 += "1";
-			bool init7SinAmount = true;
+			bool earlyDropOn = true;
 
-			if(( ImaZurePola >= 100 && Random.value <= 0.28f) || (ImaZurePola >= 150 && Random.value <= 0.34f) || (ImaZurePola >= 200 && Random.value <= 0.38f) || (ImaZurePola >= 250 && Random.value <= 0.5f)){
-				init7SinAmount = false;
+			if(( atkItemLv >= 100 && Random.value <= 0.28f) || (atkItemLv >= 150 && Random.value <= 0.34f) || (atkItemLv >= 200 && Random.value <= 0.38f) || (atkItemLv >= 250 && Random.value <= 0.5f)){
+				earlyDropOn = false;
 			}
-			if(init7SinAmount){
+			if(earlyDropOn){
 
 
 				float random4_10 = Random.value;
@@ -642,13 +642,12 @@ public class EnemyFloorManager : MonoBehaviour {
 		Vector2 vec = new Vector2(setPos[enemyNum-1][eneNum],128 * floor - 10);
 		vec.x = vec.x * -k;
 		Enemy enemyObj = Instantiate(PEneC ,vec,Quaternion.identity,enemyObjLayer.transform);
-		GameObject enemyobjectobject = enemyObj.gameObject;
 		enemyObj.name = GALBETIAStrBuffer.enemy;
 
 		bool m = (DataVIro13.inst.enemyDropItemInfo[floor] != 0 && enemyNum - 1 == eneNum && DataVIro81Wrapper.getItemBestFloor < floor);
-		int isTakarabako = 0;
+		int getItemTimes = 0;
 		if(m){
-			var all = isTakarabako = DataVIro13.inst.enemyDropItemInfo[floor];
+			var all = getItemTimes = DataVIro13.inst.enemyDropItemInfo[floor];
 
 			int ItemHyoujiHabahaba = 13 + (3 - (all - 1)) * 6;//all2=18  all3=12 all4=6
 			int GetImageOytiHanniHabahaba = (all - 1) * (ItemHyoujiHabahaba / 2) + all -1;
@@ -661,7 +660,7 @@ public class EnemyFloorManager : MonoBehaviour {
 				Vector2 vecItem;
 				vecItem = vec;
 				vecItem.x = vecItem.x - (26f + i * ItemHyoujiHabahaba - GetImageOytiHanniHabahaba) *k;
-				var aa=Instantiate(PDropItem,vecItem,Quaternion.identity,enemyobjectobject.transform);
+				var aa=Instantiate(PDropItem,vecItem,Quaternion.identity,enemyObj.transform);
 				var aaItemPos = aa.transform.localPosition;
 				aaItemPos.y = 0;
 				aa.transform.localPosition = aaItemPos;
@@ -674,7 +673,7 @@ public class EnemyFloorManager : MonoBehaviour {
 				Vector2 vecItem;
 				vecItem = vec;
 				vecItem.x = vecItem.x + (-26f)*k;
-				var aa=Instantiate(PDropGoldItem,vecItem,Quaternion.identity,enemyobjectobject.transform);
+				var aa=Instantiate(PDropGoldItem,vecItem,Quaternion.identity,enemyObj.transform);
 				var aaItemPos = aa.transform.localPosition;
 				aaItemPos.y = 0;
 				aa.transform.localPosition = aaItemPos;
@@ -709,19 +708,19 @@ public class EnemyFloorManager : MonoBehaviour {
 		}
 		hpScalByEnemyNum *= item27EnemyHpDown;
 		atkScalByEnemyNum *= item28EnemyATKDown;
-		bool purebujyueki = (0.0025f + 0.0175f * item18TakarabakoRitu <= Random.value) ? false:true;
+		bool takarabako = (0.0025f + 0.0175f * item18TakarabakoRitu <= Random.value) ? false:true;
 		if((floor + 1) % 5 == 0 || floor < 25){//5の倍数の時ボス　100 200 300 400
-			purebujyueki = false;
+			takarabako = false;
 		}
 
-		float deadtime = 1;
+		float startAnimeBaisoku = 1;
 		if(startTime < 3f){
-			deadtime = 12f;
+			startAnimeBaisoku = 12f;
 		}else if(firstMake){
-			deadtime = 6f;
+			startAnimeBaisoku = 6f;
 		}
 
-		enemyObj.setData(floor,eneNum,(enemyNum - 1 == eneNum),baseHP_forScByLevelUp * hpScalByEnemyNum,baseATK_forScByLevelUp * atkScalByEnemyNum,deadtime,purebujyueki,isTakarabako,goldIntData);
+		enemyObj.setData(floor,eneNum,(enemyNum - 1 == eneNum),baseHP_forScByLevelUp * hpScalByEnemyNum,baseATK_forScByLevelUp * atkScalByEnemyNum,startAnimeBaisoku,takarabako,getItemTimes,goldIntData);
 		if(skillOugonka){
 			enemyObj.skillOugonkaOn();
 		}
