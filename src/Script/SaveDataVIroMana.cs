@@ -129,7 +129,7 @@ public class SaveDataVIroMana : MonoBehaviour
 
         DataVIro7.inst.kuesutoOn[3] = 0;
 
-        DataVIro13.inst.enemyDropItemInfo = new int[2405];
+        DataVIro13.inst.enemyDropItemInfo = new int[EnemyFloorManager.floorMaxTimes];
 
         DataVIro7.inst.DelaySAVE(0.1f);
         DataVIro13.inst.DelaySAVE();
