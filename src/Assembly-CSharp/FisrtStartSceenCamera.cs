@@ -116,57 +116,57 @@ public class FisrtStartSceenCamera : MonoBehaviour
 		backSoraSR.transform.position = gameCamera.ViewportToWorldPoint(new Vector3(0.5f, 0f));
 		float x = backSoraSR.sprite.bounds.max.x;
 		float y = backSoraSR.sprite.bounds.max.y;
-		float num = temp.x / x;
-		float num2 = temp.y / y;
-		backSoraSR.gameObject.transform.setLocalScale(num, num2);
+		float scaleX = temp.x / x;
+		float scaleY = temp.y / y;
+		backSoraSR.gameObject.transform.setLocalScale(scaleX, scaleY);
 		position.y = 0f;
 		gameCamera.transform.position = position;
 		Vector3 localScale = fog.transform.localScale;
 		fog.transform.localScale = localScale;
 		tempY = position.y;
-		int num3 = kumo.Length;
-		kumoSR = new SpriteRenderer[num3];
-		for (int i = 0; i < num3; i++)
+		int maxLen = kumo.Length;
+		kumoSR = new SpriteRenderer[maxLen];
+		for (int i = 0; i < maxLen; i++)
 		{
 			kumoSR[i] = kumo[i].gameObject.GetComponent<SpriteRenderer>();
 		}
-		kumoXtime = new float[num3];
-		kumoFirxtX = new float[num3];
-		kumoMaxX = new float[num3];
+		kumoXtime = new float[maxLen];
+		kumoFirxtX = new float[maxLen];
+		kumoMaxX = new float[maxLen];
 		float y2 = base.transform.position.y;
-		for (int j = 0; j < num3; j++)
+		for (int j = 0; j < maxLen; j++)
 		{
-			int num4 = ((UnityEngine.Random.Range(0f, 1f) >= 0.5) ? (-1) : 1);
-			kumoFirxtX[j] = (float)UnityEngine.Random.Range(90, 260) * (float)num4;
+			int hugou = ((UnityEngine.Random.Range(0f, 1f) >= 0.5) ? (-1) : 1);
+			kumoFirxtX[j] = UnityEngine.Random.Range(90, 260) * hugou;
 			kumoXtime[j] = UnityEngine.Random.Range(0f, 100f);
 			kumoMaxX[j] = UnityEngine.Random.Range(18f, 36f);
 			kumoSR[j].sprite = kumoSP[getKumoSPNum()];
 			Color color = kumoSR[j].color;
-			color.a = 1f - UnityEngine.Random.Range(0.2f + (float)j * 0.01f, 0.3f + (float)j * 0.05f);
+			color.a = 1f - UnityEngine.Random.Range(0.2f + j * 0.01f, 0.3f + j * 0.05f);
 			kumoSR[j].color = color;
 			Vector3 localScale2 = kumo[j].localScale;
-			localScale2.x = UnityEngine.Random.Range(1.3f, 1.55f) - UnityEngine.Random.Range((float)j * 0.03f, (float)j * 0.08f) * 0.75f;
+			localScale2.x = UnityEngine.Random.Range(1.3f, 1.55f) - UnityEngine.Random.Range(j * 0.03f, j * 0.08f) * 0.75f;
 			localScale2.y = localScale2.x - UnityEngine.Random.Range(0f, 0.3f);
 			kumo[j].localScale = localScale2;
 			Vector3 position2 = kumo[j].position;
 			position2.x = kumoFirxtX[j] + Mathf.Sin(kumoXtime[j]) * kumoMaxX[j];
-			if ((double)UnityEngine.Random.Range(0f, 1f) < 0.5)
+			if (UnityEngine.Random.Range(0f, 1f) < 0.5)
 			{
-				position2.y = y2 + (float)UnityEngine.Random.Range(-100, -400);
+				position2.y = y2 + UnityEngine.Random.Range(-100, -400);
 			}
-			else if ((double)UnityEngine.Random.Range(0f, 1f) < 0.5)
+			else if (UnityEngine.Random.Range(0f, 1f) < 0.5)
 			{
-				position2.y = y2 + (float)UnityEngine.Random.Range(-400, 400);
+				position2.y = y2 + UnityEngine.Random.Range(-400, 400);
 			}
 			else
 			{
-				position2.y = y2 + (float)UnityEngine.Random.Range(300, 400);
+				position2.y = y2 + UnityEngine.Random.Range(300, 400);
 			}
 			kumo[j].position = position2;
 		}
 		for (int k = 0; k < offKumoTimes; k++)
 		{
-			kumo[num3 - 1 - k].gameObject.SetActive(value: false);
+			kumo[maxLen - 1 - k].gameObject.SetActive(value: false);
 		}
 	}
 
@@ -220,19 +220,19 @@ public class FisrtStartSceenCamera : MonoBehaviour
 		time += Time.deltaTime;
 		if (!startAnimeEnd)
 		{
-			float num = Time.deltaTime;
-			if (num > 0.04f)
+			float dt = Time.deltaTime;
+			if (dt > 0.04f)
 			{
-				num = 0.04f;
+				dt = 0.04f;
 			}
-			startAnimeTime += num;
+			startAnimeTime += dt;
 			if (startAnimeTime > 0.15f)
 			{
 				Color color = screenOverRideWall.sr.color;
-				color.a -= num * 0.8f;
+				color.a -= dt * 0.8f;
 				screenOverRideWall.sr.color = color;
 				Color color2 = startLoadImage.color;
-				color2.a -= num * 1.6f;
+				color2.a -= dt * 1.6f;
 				if (color2.a < 0f)
 				{
 					color2.a = 0f;
@@ -251,12 +251,12 @@ public class FisrtStartSceenCamera : MonoBehaviour
 			Color color3 = startText.color;
 			if (color3.r > 0.9f)
 			{
-				float num2 = startTextATimes;
-				if (num2 > 1f)
+				float fadeIn = startTextATimes;
+				if (fadeIn > 1f)
 				{
-					num2 = 1f;
+					fadeIn = 1f;
 				}
-				color3.a = (Mathf.Sin(startTextATimes * 2.6f) + 1f) * num2;
+				color3.a = (Mathf.Sin(startTextATimes * 2.6f) + 1f) * fadeIn;
 				startText.color = color3;
 				Color color4 = currentImageAB.color;
 				if (color4.a < color3.a)
@@ -294,73 +294,73 @@ public class FisrtStartSceenCamera : MonoBehaviour
 		fog3.transform.localScale = localScale2;
 		fog4.transform.localScale = localScale2;
 		position2 = base.transform.position;
-		float num3 = position2.y - 70f;
-		float num4 = 183000f;
-		float num5 = 186000f;
+		float height = position2.y - 70f;
+		float checkMinY = 183000f;
+		float checkMaxY = 186000f;
 		backSoraTime += Time.deltaTime;
-		if (backSoraTime > 0.7f || (num3 >= num4 && num3 <= num5))
+		if (backSoraTime > 0.7f || (height >= checkMinY && height <= checkMaxY))
 		{
 			backSoraTime = 0f;
-			float num6 = num3 / 133f + 30f;
-			float num7 = (num6 - 90f) / 80f - 1f;
-			int num8 = (int)num7;
-			if (num8 > offKumoTimesOnTimes && offKumoTimesOnTimes < offKumoTimes)
+			float floor = height / 133f + 30f;
+			float onTimesF = (floor - 90f) / 80f - 1f;
+			int onTimes = (int)onTimesF;
+			if (onTimes > offKumoTimesOnTimes && offKumoTimesOnTimes < offKumoTimes)
 			{
-				int num9 = kumo.Length - offKumoTimes + offKumoTimesOnTimes;
-				kumo[num9].gameObject.SetActive(value: true);
-				Vector3 position3 = kumo[num9].position;
+				int kumoID = kumo.Length - offKumoTimes + offKumoTimesOnTimes;
+				kumo[kumoID].gameObject.SetActive(value: true);
+				Vector3 position3 = kumo[kumoID].position;
 				position3.y = 0f;
-				kumo[num9].position = position3;
+				kumo[kumoID].position = position3;
 				offKumoTimesOnTimes++;
 			}
 		}
 		float y = base.transform.position.y;
-		int num10 = kumo.Length;
-		for (int i = 0; i < num10; i++)
+		int maxLen = kumo.Length;
+		for (int i = 0; i < maxLen; i++)
 		{
-			int num11 = i;
-			if (num11 > 12)
+			int iT = i;
+			if (iT > 12)
 			{
-				num11 = 12;
+				iT = 12;
 			}
 			Vector3 position4 = kumo[i].position;
 			if (position4.y < y - 860f || position4.y > y + 860f)
 			{
-				float num12 = ((!((double)UnityEngine.Random.Range(0f, 1f) < 0.5)) ? (-1) : 1);
-				float num13 = ((!((double)UnityEngine.Random.Range(0f, 1f) < 0.5)) ? (-1) : 1);
-				kumoFirxtX[i] = (position4.x = (float)UnityEngine.Random.Range(70, 330) * num13);
+				float hugou = ((!(UnityEngine.Random.Range(0f, 1f) < 0.5)) ? (-1) : 1);
+				float hugou2 = ((!(UnityEngine.Random.Range(0f, 1f) < 0.5)) ? (-1) : 1);
+				kumoFirxtX[i] = (position4.x = UnityEngine.Random.Range(70, 330) * hugou2);
 				kumoXtime[i] = UnityEngine.Random.Range(0f, 100f);
 				kumoMaxX[i] = UnityEngine.Random.Range(18f, 36f);
-				position4.y = y + (float)UnityEngine.Random.Range(670, 830) * num12;
+				position4.y = y + UnityEngine.Random.Range(670, 830) * hugou;
 				kumoSR[i].sprite = kumoSP[getKumoSPNum()];
 				if (i > 3 && UnityEngine.Random.Range(0f, 1f) < 0.5)
 				{
 					Color color5 = kumoSR[i].color;
-					color5.a = 1f - UnityEngine.Random.Range(0.2f + (float)num11 * 0.008f, 0.3f + (float)num11 * 0.05f);
+					color5.a = 1f - UnityEngine.Random.Range(0.2f + iT * 0.008f, 0.3f + iT * 0.05f);
 					kumoSR[i].color = color5;
 				}
 				if (UnityEngine.Random.Range(0f, 1f) < 0.5)
 				{
 					Vector3 localScale4 = kumo[i].localScale;
-					float num14 = UnityEngine.Random.Range((float)num11 * 0.03f, (float)num11 * 0.08f);
-					localScale4.x = UnityEngine.Random.Range(1.3f, 1.55f) - num14 * 0.75f;
+					float scaleDown = UnityEngine.Random.Range(iT * 0.03f, iT * 0.08f);
+					localScale4.x = UnityEngine.Random.Range(1.3f, 1.55f) - scaleDown * 0.75f;
 					localScale4.y = localScale4.x - UnityEngine.Random.Range(0f, 0.3f);
 					kumo[i].localScale = localScale4;
 				}
 			}
 			position4.x = kumoFirxtX[i] + Mathf.Sin(kumoXtime[i]) * kumoMaxX[i];
-			float num15 = 1.5f - position4.y / 5000f;
-			if (num15 < 1f)
+			float keisu = 1.5f - position4.y / 5000f;
+			if (keisu < 1f)
 			{
-				num15 = 1f;
+				keisu = 1f;
 			}
-			float num16 = tempY - y;
-			float num17 = (float)num11 * 0.03f + (float)(num11 * num11) * 0.0025f;
-			if (num17 > 0.3f)
+			float gapY = tempY - y;
+			float hoseiA = iT * 0.03f + iT * iT * 0.0025f;
+			if (hoseiA > 0.3f)
 			{
-				num17 = 0.3f;
+				hoseiA = 0.3f;
 			}
-			position4.y -= num16 * (0.2f + num17) * num15;
+			position4.y -= gapY * (0.2f + hoseiA) * keisu;
 			kumo[i].position = position4;
 			kumoXtime[i] += Time.deltaTime * 0.36f;
 		}
