@@ -109,46 +109,46 @@ public class InfoWindow : MonoBehaviour
 		infoItemObj.SetActive(value: false);
 		infoItemMiniObj.SetActive(value: false);
 		int itemIDTypeSum = ItemFuncExtends.inst.getItemIDTypeSum();
-		int num = (int)(((float)itemIDTypeSum - 0.0001f) / 11f) + 1;
-		int num2 = (itemIDTypeSum + 10) / 11 + 1;
-		float num3 = 68.55f;
+		int lines = (int)((itemIDTypeSum - 0.0001f) / 11f) + 1;
+		int showLines = (itemIDTypeSum + 10) / 11 + 1;
+		float itemH = 68.55f;
 		infoItemMiniObj.name = (infoItemObj.name = "moto");
-		GameObject gameObject2 = infoItemObj;
-		if (num >= 5)
+		GameObject moto = infoItemObj;
+		if (lines >= 5)
 		{
-			num3 = 62f;
-			gameObject2 = infoItemMiniObj;
+			itemH = 62f;
+			moto = infoItemMiniObj;
 		}
-		int num4 = num2 * 11;
-		float num5 = 30f + (float)num2 * num3 - 4.55f;
-		RectTransform component = gameObject2.transform.parent.gameObject.GetComponent<RectTransform>();
-		component.sizeDelta = new Vector2(component.sizeDelta.x, num5);
+		int showMax = showLines * 11;
+		float height = 30f + showLines * itemH - 4.55f;
+		RectTransform parentRT = moto.transform.parent.gameObject.GetComponent<RectTransform>();
+		parentRT.sizeDelta = new Vector2(parentRT.sizeDelta.x, height);
 		Sprite[] item = mainParaMana.skillTounokakeraGraMane.item;
-		gameObject2.name = "moto";
+		moto.name = "moto";
 		if (firstPos == Vector3.zero)
 		{
-			firstPos = gameObject2.transform.localPosition;
+			firstPos = moto.transform.localPosition;
 		}
-		foreach (Transform item2 in gameObject2.transform.parent)
+		foreach (Transform child in moto.transform.parent)
 		{
-			if (item2.name != "moto" && item2.name != "mask")
+			if (child.name != "moto" && child.name != "mask")
 			{
-				Object.Destroy(item2.gameObject);
+				Object.Destroy(child.gameObject);
 			}
 		}
-		gameObject2.transform.parent.gameObject.SetActive(itemIDTypeSum != 0);
+		moto.transform.parent.gameObject.SetActive(itemIDTypeSum != 0);
 		int itemSyuMaxTimes = mainParaMana.kakeraParaMana.getItemSyuMaxTimes();
-		if (itemSyuMaxTimes > num4)
+		if (itemSyuMaxTimes > showMax)
 		{
-			itemSyuMaxTimes = num4;
+			itemSyuMaxTimes = showMax;
 		}
 		for (int i = 0; i < itemSyuMaxTimes; i++)
 		{
-			GameObject obj = Object.Instantiate(gameObject2, Vector3.one, Quaternion.identity);
-			obj.transform.SetParent(gameObject2.transform.parent);
+			GameObject obj = Object.Instantiate(moto, Vector3.one, Quaternion.identity);
+			obj.transform.SetParent(moto.transform.parent);
 			obj.transform.localScale = Vector3.one;
-			obj.transform.localPosition = firstPos + new Vector3(68.55f * (float)(i % 11), (0f - num3) * (float)(i / 11));
-			InfoItem component2 = obj.GetComponent<InfoItem>();
+			obj.transform.localPosition = firstPos + new Vector3(68.55f * (i % 11), (0f - itemH) * (i / 11));
+			InfoItem infoItem = obj.GetComponent<InfoItem>();
 			if (i < itemIDTypeSum)
 			{
 				int itemID = ItemFuncExtends.inst.getItemID(i);
@@ -159,27 +159,27 @@ public class InfoWindow : MonoBehaviour
 					{
 						itemLV -= KakeraParameMane.fireSorwdHenkinTimes;
 					}
-					component2.ico.sprite = item[itemID];
-					component2.lv.text = itemLV + "LV";
+					infoItem.ico.sprite = item[itemID];
+					infoItem.lv.text = itemLV + "LV";
 					obj.SetActive(value: true);
 				}
 			}
 			else
 			{
-				component2.hatena.gameObject.SetActive(value: true);
-				component2.ico.gameObject.SetActive(value: false);
-				component2.lv.gameObject.SetActive(value: false);
+				infoItem.hatena.gameObject.SetActive(value: true);
+				infoItem.ico.gameObject.SetActive(value: false);
+				infoItem.lv.gameObject.SetActive(value: false);
 				obj.SetActive(value: true);
 			}
 		}
 		maskObj.transform.SetAsLastSibling();
-		gameObject2.SetActive(value: false);
+		moto.SetActive(value: false);
 	}
 
 	public void kougekiryokuSetumeiButtonON()
 	{
 		AudioMana.ok();
-		int num = 20;
+		int textSize = 20;
 		string text = string.Empty;
 		ItemParame kItem = mainParaMana.kakeraParaMana.GetDataFromIID(2);
 		ItemParame kItem2 = mainParaMana.kakeraParaMana.GetDataFromIID(30);
@@ -190,169 +190,169 @@ public class InfoWindow : MonoBehaviour
 		ItemParame kItem7 = mainParaMana.kakeraParaMana.GetDataFromIID(46);
 		float para48_49_50_tubo = mainParaMana.kakeraParaMana.getPara48_49_50_tubo(48);
 		text = text + L.g("■") + "<b>" + L.g("装備アイテム") + "</b>\n";
-		string text2 = L.Tani(kItem.para) + "%";
-		string text3 = L.Tani(kItem2.para) + "%";
-		string text4 = L.Tani(kItem3.para) + "%";
-		string text5 = L.Tani(kItem4.para) + "%";
-		string text6 = L.Tani(kItem5.para) + "%";
-		string text7 = L.Tani(kItem7.para2) + "%";
-		string text8 = para48_49_50_tubo + "%";
-		string text9 = " ?  ?  ?  ?  ?\n";
+		string perItem2 = L.Tani(kItem.para) + "%";
+		string perItem30 = L.Tani(kItem2.para) + "%";
+		string perItem32 = L.Tani(kItem3.para) + "%";
+		string perItem35 = L.Tani(kItem4.para) + "%";
+		string perItem38 = L.Tani(kItem5.para) + "%";
+		string perItem46 = L.Tani(kItem7.para2) + "%";
+		string perItem48 = para48_49_50_tubo + "%";
+		string hatenaLine = " ?  ?  ?  ?  ?\n";
 		if (kItem.lv != 0)
 		{
-			text = text + " " + kItem.name + " ( " + text2 + " )\n";
+			text = text + " " + kItem.name + " ( " + perItem2 + " )\n";
 		}
 		else
 		{
-			text += text9;
+			text += hatenaLine;
 		}
 		if (kItem2.lv != 0)
 		{
-			text = text + " " + kItem2.name + " ( " + text3 + " )\n";
+			text = text + " " + kItem2.name + " ( " + perItem30 + " )\n";
 		}
 		else
 		{
-			text += text9;
+			text += hatenaLine;
 		}
 		if (kItem3.lv != 0)
 		{
-			text = text + " " + kItem3.name + " ( " + text4 + " )\n";
+			text = text + " " + kItem3.name + " ( " + perItem32 + " )\n";
 		}
 		else
 		{
-			text += text9;
+			text += hatenaLine;
 		}
 		if (kItem7.lv != 0)
 		{
-			text = text + " " + kItem7.name + " ( " + text7 + " )\n";
+			text = text + " " + kItem7.name + " ( " + perItem46 + " )\n";
 		}
 		else
 		{
-			text += text9;
+			text += hatenaLine;
 		}
 		if (kItem6.lv != 0)
 		{
-			text = text + " " + kItem6.name + " ( " + text8 + " )\n";
+			text = text + " " + kItem6.name + " ( " + perItem48 + " )\n";
 		}
 		else
 		{
-			text += text9;
+			text += hatenaLine;
 		}
 		if (kItem4.lv != 0)
 		{
-			text = text + " " + kItem4.name + " ( " + text5 + " )\n";
+			text = text + " " + kItem4.name + " ( " + perItem35 + " )\n";
 		}
 		else
 		{
-			text += text9;
+			text += hatenaLine;
 		}
 		if (kItem5.lv != 0)
 		{
-			text = text + " " + kItem5.name + " ( " + text6 + " )\n";
+			text = text + " " + kItem5.name + " ( " + perItem38 + " )\n";
 		}
 		else
 		{
-			text += text9;
+			text += hatenaLine;
 		}
 		text += "\n";
 		float para = (1f + kItem.para * 0.01f + kItem2.para * 0.01f + kItem3.para * 0.01f + kItem7.para2 * 0.01f) * (1f + para48_49_50_tubo * 0.01f) * 100f - 100f;
-		string text10 = L.Tani(para);
+		string perKihon = L.Tani(para);
 		float para2 = (1f + kItem.para * 0.01f + kItem2.para * 0.01f + kItem3.para * 0.01f + kItem7.para2 * 0.01f) * (1f + kItem4.para * 0.01f) * (1f + para48_49_50_tubo * 0.01f) * 100f - 100f;
-		string text11 = L.Tani(para2);
+		string per1000LV = L.Tani(para2);
 		float para3 = (1f + kItem.para * 0.01f + kItem2.para * 0.01f + kItem3.para * 0.01f + kItem7.para2 * 0.01f) * (1f + kItem4.para * 0.01f) * (1f + kItem5.para * 0.01f) * (1f + para48_49_50_tubo * 0.01f) * 100f - 100f;
-		string text12 = L.Tani(para3);
+		string per10000LV = L.Tani(para3);
 		text = text + L.g("■") + "<b>" + L.g("基本値") + "</b>\n";
-		text = text + "  ( " + text2;
+		text = text + "  ( " + perItem2;
 		if (kItem2.lv != 0)
 		{
-			text = text + " + " + text3;
+			text = text + " + " + perItem30;
 		}
 		if (kItem3.lv != 0)
 		{
-			text = text + " + " + text4;
+			text = text + " + " + perItem32;
 		}
 		if (kItem7.lv != 0)
 		{
-			text = text + " + " + text7;
+			text = text + " + " + perItem46;
 		}
 		text += " )";
 		if (kItem6.lv != 0)
 		{
-			text = text + " x " + text8;
+			text = text + " x " + perItem48;
 		}
-		text = text + "\n  = " + text10 + "%\n";
+		text = text + "\n  = " + perKihon + "%\n";
 		text += "\n";
 		text = text + L.g("■") + "<b>" + L.g("1000LV以上の兵士") + "</b>\n";
 		if (kItem4.lv != 0)
 		{
-			text = text + "  ( " + text2;
+			text = text + "  ( " + perItem2;
 			if (kItem2.lv != 0)
 			{
-				text = text + " + " + text3;
+				text = text + " + " + perItem30;
 			}
 			if (kItem3.lv != 0)
 			{
-				text = text + " + " + text4;
+				text = text + " + " + perItem32;
 			}
 			if (kItem7.lv != 0)
 			{
-				text = text + " + " + text7;
+				text = text + " + " + perItem46;
 			}
 			text += " )";
 			if (kItem6.lv != 0)
 			{
-				text = text + " x " + text8;
+				text = text + " x " + perItem48;
 			}
 			if (kItem4.lv != 0)
 			{
-				text = text + " x " + text5;
+				text = text + " x " + perItem35;
 			}
-			text = text + "\n = " + text11 + "%\n";
+			text = text + "\n = " + per1000LV + "%\n";
 		}
 		else
 		{
-			text += text9;
+			text += hatenaLine;
 		}
 		text += "\n";
 		text = text + L.g("■") + "<b>" + L.g("10000LV以上の兵士") + "</b>\n";
 		if (kItem5.lv != 0)
 		{
-			text = text + "  ( " + text2;
+			text = text + "  ( " + perItem2;
 			if (kItem2.lv != 0)
 			{
-				text = text + " + " + text3;
+				text = text + " + " + perItem30;
 			}
 			if (kItem3.lv != 0)
 			{
-				text = text + " + " + text4;
+				text = text + " + " + perItem32;
 			}
 			if (kItem7.lv != 0)
 			{
-				text = text + " + " + text7;
+				text = text + " + " + perItem46;
 			}
 			text += " )";
 			if (kItem6.lv != 0)
 			{
-				text = text + " x " + text8;
+				text = text + " x " + perItem48;
 			}
 			if (kItem4.lv != 0)
 			{
-				text = text + " x " + text5;
+				text = text + " x " + perItem35;
 			}
 			if (kItem5.lv != 0)
 			{
-				text = text + " x " + text6;
+				text = text + " x " + perItem38;
 			}
-			text = text + "\n = " + text12 + "%\n";
+			text = text + "\n = " + per10000LV + "%\n";
 		}
 		else
 		{
-			text += text9;
+			text += hatenaLine;
 		}
 		CommonPopWindow commonPopWindow = OverloadWindowMana.inst.ComMesageButton1(L.g("攻撃力"), text, L.gTMP("閉じる"));
 		commonPopWindow.SetWH(720f, 700f);
-		commonPopWindow.SetTextSize(num);
-		commonPopWindow.SetTextAutoMax(num);
+		commonPopWindow.SetTextSize(textSize);
+		commonPopWindow.SetTextAutoMax(textSize);
 		commonPopWindow.SetLineSpacing(-10f);
 	}
 }
